@@ -1,0 +1,66 @@
+using System;
+using System.Data.SqlClient;
+using System.Runtime.CompilerServices;
+using ObtaNia;
+using System.Web;
+using System.Web.UI.WebControls;
+
+public partial class passport_address : System.Web.UI.Page
+{
+	protected void Page_Load(object sender, EventArgs e)
+	{
+		PowerCheck.po2(base.Session["user_id"].ToString(), this.Page);
+		if (!base.IsPostBack)
+		{
+			this.proband();
+		}
+	}
+
+	private void proband()
+	{
+		this.data1.DataSource = DB.Query("select * from udz where uid=" + base.Session["user_id"].ToString() + " order by id asc");
+		this.data1.DataBind();
+		if (this.data1.Items.Count > 0)
+		{
+			this.nodata1.Visible = false;
+		}
+	}
+
+	protected void data1_ItemDataBound(object sender, DataGridItemEventArgs e)
+	{
+		if (e.Item.ItemIndex >= 0)
+		{
+			string text = e.Item.Cells[7].Text.Trim();
+			string a;
+			if ((a = text) != null)
+			{
+				if (!(a == "0"))
+				{
+					if (a == "1")
+					{
+						text = "<font color='red'>是</font>";
+					}
+				}
+				else
+				{
+					text = "否";
+				}
+			}
+			e.Item.Cells[7].Text = text;
+			e.Item.Cells[8].Attributes.Add("onclick", "return confirm('是否要删除？');");
+		}
+	}
+
+	protected void data1_DeleteCommand(object source, DataGridCommandEventArgs e)
+	{
+		int num = int.Parse(e.Item.Cells[0].Text);
+		DB.ExecuteSql(string.Concat(new object[]
+		{
+			"delete from udz where uid=",
+			base.Session["user_id"].ToString(),
+			" and id=",
+			num
+		}));
+		this.proband();
+	}
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+
+public partial class admin_5_indexmanage : System.Web.UI.Page
+{
+    public string gyslist;
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        PowerCheck.po0(Session["admin_id"].ToString(), Page);
+        if (!IsPostBack)
+        {
+            ProcedurePage();
+            btn_del.Attributes.Add("onclick", "return confirm('您确定要删除所有选中的记录吗？')");
+        }
+    }
+    private void ProcedurePage()
+    {
+        Pager1.RecordCount = DB.Query("select id from indexlb where 1=1").Tables[0].Rows.Count;
+        if (Pager1.RecordCount > 0)
+        {
+            string sql = "select * from indexlb where 1=1 order by sort asc,id asc";
+            SqlDataAdapter sda = new SqlDataAdapter(sql, DB.connectionString);
+            DataSet ds = new DataSet();
+            sda.Fill(ds, Pager1.PageSize * (Pager1.CurrentPageIndex - 1), Pager1.PageSize, "news");
+            data1.DataSource = ds.Tables["news"];
+            data1.DataBind();
+            data1.Visible = true;
+            nodata1.Visible = false;
+        }
+        else
+        {
+            data1.Visible = false;
+            nodata1.Visible = true;
+        }
+    }
+
+    protected void Pager1_PageChanging(object src, Wuqi.Webdiyer.PageChangingEventArgs e)
+    {
+        Pager1.CurrentPageIndex = e.NewPageIndex;
+        ProcedurePage();
+    }
+    protected void LinkButton1_Click(object sender, EventArgs e)
+    {
+        string ids = Request.Form["cplb"];
+        if ((ids + "a") != "a" && Regex.IsMatch(ids, @"^\d+(,\d+)*$"))
+        {
+            DB.ExecuteSql("delete from indexlb where id in (" + ids + ")");
+        }
+        ProcedurePage();
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Data.SqlClient;
+using System.Runtime.CompilerServices;
+using ObtaNia;
+using System.Web;
+using System.Web.Security;
+
+public partial class passport_retrievepassword : System.Web.UI.Page
+{
+	protected void Page_Load(object sender, EventArgs e)
+	{
+	}
+
+	protected void btn_state1_Click(object sender, EventArgs e)
+	{
+		if (string.Compare(base.Request.Cookies["ADMIN_LOGIN_CODE"].Value, this.code.Text.Trim(), true) != 0)
+		{
+			base.Response.Write("<script>alert('验证码错误!');location.href='retrievepassword.aspx';</script>");
+			base.Response.End();
+			return;
+		}
+		string text = STR.GetText(this.username.Text.Trim());
+		string text2 = "";
+		using (SqlConnection sqlConnection = new SqlConnection(DB.connectionString))
+		using (SqlCommand sqlCommand = new SqlCommand("select email from u where username=@username", sqlConnection))
+		{
+			sqlCommand.Parameters.AddWithValue("@username", text);
+			sqlConnection.Open();
+			object email = sqlCommand.ExecuteScalar();
+			if (email != null && email != DBNull.Value)
+			{
+				text2 = email.ToString();
+			}
+		}
+		if (text2 + "a" != "a")
+		{
+			Guid guid = Guid.NewGuid();
+			string text3 = guid.ToString().Substring(0, 6);
+			string[] fields = new string[3];
+			fields[0] = "";
+			fields[1] = "";
+			fields[2] = "";
+			string[] array = fields;
+			array[2] = STR.ToText(text2);
+			array[2] = array[2].Replace("＠", "@");
+			array[0] = "找回密码";
+			array[1] = "尊敬的" + text + "，您好：<br />";
+			array[1] = array[1] + "您的新密码为：" + text3;
+			if (PowerCheck.SendEmail("service@shop.example", "SMTP_PASSWORD_PLACEHOLDER", "smtp.126.com", array[2], array[0], array[1]))
+			{
+				using (SqlConnection sqlConnection = new SqlConnection(DB.connectionString))
+				using (SqlCommand sqlCommand = new SqlCommand("update u set [password]=@password where [username]=@username", sqlConnection))
+				{
+					sqlCommand.Parameters.AddWithValue("@password", FormsAuthentication.HashPasswordForStoringInConfigFile(text3, "MD5").ToLower());
+					sqlCommand.Parameters.AddWithValue("@username", text);
+					sqlConnection.Open();
+					sqlCommand.ExecuteNonQuery();
+				}
+				base.Response.Write("<script language=javascript>alert('新的密码已经成功发送到您注册的邮箱中了，请注意查收！');window.location.href='login.aspx';</script>");
+				base.Response.End();
+				return;
+			}
+			base.Response.Write("<script>alert('此帐号的电子信箱" + text2 + "拒绝本站的激活码，请电话联系本站客服!');window.close();</script>");
+			base.Response.End();
+			return;
+		}
+		else
+		{
+			base.Response.Write("<script>alert('查无此帐号!');location.href='retrievepassword.aspx';</script>");
+			base.Response.End();
+			return;
+		}
+	}
+}

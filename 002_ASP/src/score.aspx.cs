@@ -1,0 +1,49 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Runtime.CompilerServices;
+using ObtaNia;
+using System.Web;
+using Wuqi.Webdiyer;
+
+public partial class passport_score : System.Web.UI.Page
+{
+	protected void Page_Load(object sender, EventArgs e)
+	{
+		PowerCheck.po2(base.Session["user_id"].ToString(), this.Page);
+		if (!base.IsPostBack)
+		{
+			DataTable table = DB.GetTable("select score from u where id=" + base.Session["user_id"].ToString());
+			foreach (DataRow dataRow in table.Rows)
+			{
+				this.lab_score.Text = dataRow["score"].ToString();
+			}
+			this.ProcedurePage();
+		}
+	}
+
+	private void ProcedurePage()
+	{
+		this.Pager1.RecordCount = DB.Query("select id from us where uid=" + base.Session["user_id"].ToString()).Tables[0].Rows.Count;
+		if (this.Pager1.RecordCount <= 0)
+		{
+			this.nodata1.Visible = true;
+			this.data1.Visible = false;
+			return;
+		}
+		string selectCommand = "select * from us where uid=" + base.Session["user_id"].ToString() + " order by id desc";
+		SqlDataAdapter sqlDataAdapter = new SqlDataAdapter(selectCommand, DB.connectionString);
+		DataSet dataSet = new DataSet();
+		sqlDataAdapter.Fill(dataSet, this.Pager1.PageSize * (this.Pager1.CurrentPageIndex - 1), this.Pager1.PageSize, "us");
+		this.data1.DataSource = dataSet.Tables["us"];
+		this.data1.DataBind();
+		this.nodata1.Visible = false;
+		this.data1.Visible = true;
+	}
+
+	protected void Pager1_PageChanging(object src, PageChangingEventArgs e)
+	{
+		this.Pager1.CurrentPageIndex = e.NewPageIndex;
+		this.ProcedurePage();
+	}
+}
