@@ -84,4 +84,12 @@ public partial class admin_5_kefus : System.Web.UI.Page
             Response.Write(ex.Message);
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Label LAB_ID;
+    protected global::System.Web.UI.WebControls.TextBox s_details;
+    protected global::System.Web.UI.WebControls.DropDownList s_lb;
+    protected global::System.Web.UI.WebControls.TextBox s_mc;
+    #endregion
 }

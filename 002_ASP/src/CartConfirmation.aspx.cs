@@ -57,7 +57,7 @@ public partial class Product_CartConfirmation : System.Web.UI.Page
     {
         string CartList = Session["Cart_List"].ToString();
         double jszf = 0;
-        string Cart_No = CART.OrderNoCreate(1);
+        CART.OrderNoCreate(1);
         string[] Cart_List = CartList.Split('#');
         string[] CartStr = { "", "", "", "", "", "", "", "", "" };
         string SubTotal = "";
@@ -202,4 +202,18 @@ public partial class Product_CartConfirmation : System.Web.UI.Page
         }
         Response.Write("<script language='javascript'>alert('收货地址资料不完整，请再检查一次。');</script>");
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.TextBox OADDRESS;
+    protected global::System.Web.UI.WebControls.TextBox OCODE;
+    protected global::System.Web.UI.WebControls.TextBox ONAME;
+    protected global::System.Web.UI.WebControls.TextBox OPHONE;
+    protected global::System.Web.UI.WebControls.TextBox OTEL;
+    protected global::System.Web.UI.WebControls.Button btn_ok;
+    protected global::System.Web.UI.WebControls.CheckBox fpiao;
+    protected global::System.Web.UI.WebControls.TextBox s_bz;
+    protected global::System.Web.UI.WebControls.RadioButtonList udz1;
+    protected global::System.Web.UI.WebControls.RadioButtonList uzffs;
+    #endregion
 }

@@ -109,4 +109,10 @@ public partial class admin_base_cpmanage : System.Web.UI.Page
             PowerCheck.Msg("您没有选中任何一个选项!", "管理产品分类", "cpmanage.aspx", Page);
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.LinkButton Btn_Del;
+    protected global::YangControls.YangTreeView YangTreeView1;
+    #endregion
 }

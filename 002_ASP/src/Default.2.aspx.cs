@@ -63,4 +63,10 @@ public partial class Alipay_Default : System.Web.UI.Page
         string ZFURL = alipay.CreatUrl(gateway, service, partner, _input_charset, now, out_trade_no, subject, body, price, show_url, partnerId, key, return_url, input_charset, notify_url, method, logistics_types, trade_site, express_type, express_fee, pay_fee_type, payment_type);
         Response.Redirect(ZFURL);
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.TextBox PRICE;
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    #endregion
 }

@@ -231,4 +231,19 @@ public partial class install_Default : System.Web.UI.Page
         Response.Write("站点安装成功!请手工删除/install/这个文件夹;进入<a href='../admin/login.aspx'>后台管理</a>");
         Response.End();
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Label Obj_Write;
+    protected global::System.Web.UI.WebControls.Label Obj_Write2;
+    protected global::System.Web.UI.WebControls.TextBox dataip;
+    protected global::System.Web.UI.WebControls.TextBox dataname;
+    protected global::System.Web.UI.WebControls.TextBox datapass;
+    protected global::System.Web.UI.WebControls.TextBox datauser;
+    protected global::System.Web.UI.WebControls.TextBox domain;
+    protected global::System.Web.UI.WebControls.TextBox ext;
+    protected global::System.Web.UI.WebControls.TextBox password;
+    protected global::System.Web.UI.WebControls.TextBox username;
+    protected global::System.Web.UI.WebControls.CheckBox wurl;
+    #endregion
 }

@@ -97,4 +97,13 @@ public partial class admin_system_lmanage : System.Web.UI.Page
             }                   
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Button Button1;
+    protected global::System.Web.UI.WebControls.Button Button2;
+    protected global::Wuqi.Webdiyer.AspNetPager Pager1;
+    protected global::System.Web.UI.WebControls.DataGrid data1;
+    protected global::System.Web.UI.HtmlControls.HtmlTableRow nodata1;
+    #endregion
 }

@@ -101,4 +101,13 @@ public partial class admin_system_indexadb : System.Web.UI.Page
             Response.Write("<script language='javascript'>window.alert('请选择您本地上的图片。')</script>");
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.HtmlControls.HtmlInputFile File1;
+    protected global::System.Web.UI.WebControls.Label LAB_ID;
+    protected global::System.Web.UI.WebControls.TextBox s_logo;
+    protected global::System.Web.UI.WebControls.Label s_logo_ys;
+    protected global::System.Web.UI.HtmlControls.HtmlInputHidden s_url;
+    #endregion
 }

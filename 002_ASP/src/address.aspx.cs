@@ -63,4 +63,10 @@ public partial class passport_address : System.Web.UI.Page
 		}));
 		this.proband();
 	}
+
+	#region 成员页属性声明区
+
+	protected global::System.Web.UI.WebControls.DataGrid data1;
+	protected global::System.Web.UI.HtmlControls.HtmlTableRow nodata1;
+	#endregion
 }

@@ -145,4 +145,16 @@ public partial class admin_5_adedit : System.Web.UI.Page
         }
     }
     #endregion
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.HtmlControls.HtmlInputFile File1;
+    protected global::System.Web.UI.WebControls.Label LAB_ID;
+    protected global::System.Web.UI.WebControls.CheckBox p1;
+    protected global::System.Web.UI.WebControls.DropDownList s_lb;
+    protected global::System.Web.UI.WebControls.TextBox s_logo;
+    protected global::System.Web.UI.WebControls.Label s_logo_ys;
+    protected global::System.Web.UI.WebControls.TextBox s_mc;
+    protected global::System.Web.UI.WebControls.TextBox s_url;
+    #endregion
 }

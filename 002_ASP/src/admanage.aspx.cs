@@ -56,4 +56,12 @@ public partial class admin_5_admanage : System.Web.UI.Page
         }
         ProcedurePage();
     }
+
+    #region 成员页属性声明区
+
+    protected global::Wuqi.Webdiyer.AspNetPager Pager1;
+    protected global::System.Web.UI.WebControls.LinkButton btn_del;
+    protected global::System.Web.UI.WebControls.Repeater data1;
+    protected global::System.Web.UI.HtmlControls.HtmlTableRow nodata1;
+    #endregion
 }

@@ -38,4 +38,9 @@ public partial class aspx_all : System.Web.UI.Page
         }
         return returntext;
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Repeater data1;
+    #endregion
 }

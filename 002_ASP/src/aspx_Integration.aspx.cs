@@ -180,4 +180,10 @@ public partial class aspx_Integration : System.Web.UI.Page
     protected string TJ_P5;
     protected string isFoundFlase;
     protected string P5, PageCount;
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Repeater cpdata1;
+    protected global::System.Web.UI.WebControls.Repeater data1;
+    #endregion
 }

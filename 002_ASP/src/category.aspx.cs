@@ -7,9 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.OleDb;
-using DBHelper;
 using System.Data.SqlClient;
-using Lerv.SMS;
 
 public partial class aspx_category : System.Web.UI.Page
 {
@@ -61,22 +59,22 @@ public partial class aspx_category : System.Web.UI.Page
             PageCount = "0";
 
 
-            PageCount = DBHelper.STR.StrToInt(Request.QueryString["page"]);
+            PageCount = STR.StrToInt(Request.QueryString["page"]);
             // A missing or zero page number is treated as page 1.
             if (PageCount == "0")
                 PageCount = "1";
-            if (DBHelper.STR.ContactKey(Request.QueryString.AllKeys, "P2"))
-                P2 = DBHelper.STR.StrToInt(Request.QueryString["P2"]);
-            if (DBHelper.STR.ContactKey(Request.QueryString.AllKeys, "P3"))
-                P3 = DBHelper.STR.StrToInt(Request.QueryString["P3"]);
-            if (DBHelper.STR.ContactKey(Request.QueryString.AllKeys, "P4"))
-                P4 = DBHelper.STR.StrToInt(Request.QueryString["P4"]);
-            if (DBHelper.STR.ContactKey(Request.QueryString.AllKeys, "P5"))
-                P5 = DBHelper.STR.StrToInt(Request.QueryString["P5"]);
-            if (DBHelper.STR.ContactKey(Request.QueryString.AllKeys, "bigId"))
-                bigId = DBHelper.STR.StrToInt(Request.QueryString["bigId"]);
-            if (DBHelper.STR.ContactKey(Request.QueryString.AllKeys, "smallId"))
-                smallId = DBHelper.STR.StrToInt(Request.QueryString["smallId"]);
+            if (STR.ContactKey(Request.QueryString.AllKeys, "P2"))
+                P2 = STR.StrToInt(Request.QueryString["P2"]);
+            if (STR.ContactKey(Request.QueryString.AllKeys, "P3"))
+                P3 = STR.StrToInt(Request.QueryString["P3"]);
+            if (STR.ContactKey(Request.QueryString.AllKeys, "P4"))
+                P4 = STR.StrToInt(Request.QueryString["P4"]);
+            if (STR.ContactKey(Request.QueryString.AllKeys, "P5"))
+                P5 = STR.StrToInt(Request.QueryString["P5"]);
+            if (STR.ContactKey(Request.QueryString.AllKeys, "bigId"))
+                bigId = STR.StrToInt(Request.QueryString["bigId"]);
+            if (STR.ContactKey(Request.QueryString.AllKeys, "smallId"))
+                smallId = STR.StrToInt(Request.QueryString["smallId"]);
             // A main category is required. Without bigId the response ends with nothing rendered.
             if (bigId != "0")
             {
@@ -84,7 +82,7 @@ public partial class aspx_category : System.Web.UI.Page
                 // of the main category.
                 P1 = smallId;
                 string bigTitle = "";
-                bigTitle = DBHelper.DB.Readzid("select name from cpc where upid=0 and id=" + bigId, "name");
+                bigTitle = DB.Readzid("select name from cpc where upid=0 and id=" + bigId, "name");
                 // This is true when the title is empty or null, since null + "a" is also "a". An
                 // unknown main category therefore ends the response with no output.
                 if (bigTitle + "a" == "a")
@@ -93,14 +91,14 @@ public partial class aspx_category : System.Web.UI.Page
                 }
                 else
                 {
-                    public_title = "<label class=\"green\"><a href=\"" + DBHelper.STR.goURL(bigId, "0", "1") + "\">" + bigTitle + "</a></label>"; ;
+                    public_title = "<label class=\"green\"><a href=\"" + STR.goURL(bigId, "0", "1") + "\">" + bigTitle + "</a></label>"; ;
                 }
                 if (P1 != "0")
                 {
-                    tempUrlString = DBHelper.STR.goURL(bigId, "0", "1");
+                    tempUrlString = STR.goURL(bigId, "0", "1");
                     // The "all" link drops the subcategory and returns to page 1, but keeps the
                     // grade, weight, price and sort choices.
-                    TJ_P1 = TJ_P1 + "<dd class=\"seled_all\"><a href='" + DBHelper.STR.isURL(tempUrlString) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=" + P5 + "'>全部</a></dd><dd class=\"filter_choose\">";
+                    TJ_P1 = TJ_P1 + "<dd class=\"seled_all\"><a href='" + STR.isURL(tempUrlString) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=" + P5 + "'>全部</a></dd><dd class=\"filter_choose\">";
                     public_where = " and s_lb=" + P1;
                 }
                 else
@@ -112,14 +110,14 @@ public partial class aspx_category : System.Web.UI.Page
                 }
                 // Subcategories are listed by sort and then id, so the order of the links is
                 // stable.
-                DataTable dt = DBHelper.DB.GetTable("select id,name from cpc where upid=" + bigId + " order by sort asc,id asc");
+                DataTable dt = DB.GetTable("select id,name from cpc where upid=" + bigId + " order by sort asc,id asc");
 
                 foreach (DataRow row in dt.Rows)
                 {
                     if (P1 != row["id"].ToString())
                     {
-                        tempUrlString = DBHelper.STR.goURL(bigId, row["id"].ToString(), "1");
-                        TJ_P1 = TJ_P1 + "<div class=\"seled\"><a href='" + DBHelper.STR.isURL(tempUrlString) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=" + P5 + "'>" + row["name"].ToString() + "</a></div>";
+                        tempUrlString = STR.goURL(bigId, row["id"].ToString(), "1");
+                        TJ_P1 = TJ_P1 + "<div class=\"seled\"><a href='" + STR.isURL(tempUrlString) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=" + P5 + "'>" + row["name"].ToString() + "</a></div>";
                     }
                     else
                     {
@@ -161,11 +159,11 @@ public partial class aspx_category : System.Web.UI.Page
                     {
                         // Links for the other grades keep the current subcategory, page and
                         // remaining filters, and change only P2.
-                        TJ_P2 = TJ_P2 + "<div class=\"seled\"><a href='" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, PageCount)) + "P2=" + i + "&P3=" + P3 + "&P4=" + P4 + "&P5=" + P5 + "'>" + z[i] + "</a></div>";
+                        TJ_P2 = TJ_P2 + "<div class=\"seled\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + i + "&P3=" + P3 + "&P4=" + P4 + "&P5=" + P5 + "'>" + z[i] + "</a></div>";
                     }
                     else
                     {
-                        TJ_P2 = TJ_P2 + "<dd class=\"seled_all\"><a href='" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, PageCount)) + "P2=" + i + "&P3=" + P3 + "&P4=" + P4 + "&P5=" + P5 + "'>" + z[i] + "</a></dd><dd class=\"filter_choose\">";
+                        TJ_P2 = TJ_P2 + "<dd class=\"seled_all\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + i + "&P3=" + P3 + "&P4=" + P4 + "&P5=" + P5 + "'>" + z[i] + "</a></dd><dd class=\"filter_choose\">";
                     }
                 }
             }
@@ -192,11 +190,11 @@ public partial class aspx_category : System.Web.UI.Page
                     {
                         if (i != 0)
                         {
-                            TJ_P3 = TJ_P3 + "<div class=\"seled\"><a href='" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + i + "&P4=" + P4 + "&P5=" + P5 + "'>" + z2[i] + "</a></div>";
+                            TJ_P3 = TJ_P3 + "<div class=\"seled\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + i + "&P4=" + P4 + "&P5=" + P5 + "'>" + z2[i] + "</a></div>";
                         }
                         else
                         {
-                            TJ_P3 = TJ_P3 + "<dd class=\"seled_all\"><a href='" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + i + "&P4=" + P4 + "&P5=" + P5 + "'>" + z2[i] + "</a></dd><dd class=\"filter_choose\">";
+                            TJ_P3 = TJ_P3 + "<dd class=\"seled_all\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + i + "&P4=" + P4 + "&P5=" + P5 + "'>" + z2[i] + "</a></dd><dd class=\"filter_choose\">";
                         }
                     }
                 }
@@ -224,11 +222,11 @@ public partial class aspx_category : System.Web.UI.Page
                     {
                         if (i != 0)
                         {
-                            TJ_P4 = TJ_P4 + "<div class=\"seled\"><a href='" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + i + "&P5=" + P5 + "'>" + z4[i] + "</a></div>";
+                            TJ_P4 = TJ_P4 + "<div class=\"seled\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + i + "&P5=" + P5 + "'>" + z4[i] + "</a></div>";
                         }
                         else
                         {
-                            TJ_P4 = TJ_P4 + "<dd class=\"seled_all\"><a href='" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + i + "&P5=" + P5 + "'>" + z4[i] + "</a></dd><dd class=\"filter_choose\">";
+                            TJ_P4 = TJ_P4 + "<dd class=\"seled_all\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + i + "&P5=" + P5 + "'>" + z4[i] + "</a></dd><dd class=\"filter_choose\">";
                         }
                     }
                 }
@@ -238,20 +236,20 @@ public partial class aspx_category : System.Web.UI.Page
                 switch(P5)
                 {
                     case "0":
-                        TJ_P5 = "<label class='pro_px1'>人气</label><label class='pro_px2'><a href='" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=1'>价格由低到高</a></label>";
-                        TJ_P5 = TJ_P5 + "<label class='pro_px2'><a href='" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=2'>价格由高到低</a></label>";
+                        TJ_P5 = "<label class='pro_px1'>人气</label><label class='pro_px2'><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=1'>价格由低到高</a></label>";
+                        TJ_P5 = TJ_P5 + "<label class='pro_px2'><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=2'>价格由高到低</a></label>";
                         // Ties in popularity or price fall back to newest first and then id, so
                         // paging order is stable.
                         public_order = "hits desc,addtime desc,id desc";
                         break;
                     case "1":
-                        TJ_P5 = "<label class='pro_px2'><a href='" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=0'>人气</a></label><label class='pro_px1'>价格由低到高</label>";
-                        TJ_P5 = TJ_P5 + "<label class='pro_px2'><a href='" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=2'>价格由高到低</a></label>";
+                        TJ_P5 = "<label class='pro_px2'><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=0'>人气</a></label><label class='pro_px1'>价格由低到高</label>";
+                        TJ_P5 = TJ_P5 + "<label class='pro_px2'><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=2'>价格由高到低</a></label>";
                         public_order = "s_jg asc,addtime desc,id desc";
                         break;
                     case "2":
-                        TJ_P5 = "<label class='pro_px2'><a href='" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=0'>人气</a></label>";
-                        TJ_P5 = TJ_P5 + "<label class='pro_px2'><a href='" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=1'>价格由低到高</a></label><label class='pro_px1'>价格由高到低</label>";
+                        TJ_P5 = "<label class='pro_px2'><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=0'>人气</a></label>";
+                        TJ_P5 = TJ_P5 + "<label class='pro_px2'><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + P4 + "&P5=1'>价格由低到高</a></label><label class='pro_px1'>价格由高到低</label>";
                         public_order = "s_jg desc,addtime desc,id desc";
                         break;
                     default:
@@ -275,7 +273,7 @@ public partial class aspx_category : System.Web.UI.Page
         int rocount;
         // This count must use the same filter as @Filter below. If the two differ, the page total
         // will not match the rows listed.
-        rocount = DBHelper.DB.Query("select Id from cp where s_ck='1' and score='0'" + public_where).Tables[0].Rows.Count;
+        rocount = DB.Query("select Id from cp where s_ck='1' and score='0'" + public_where).Tables[0].Rows.Count;
         // Fifteen per page here must match @PageSize below, or the pager and the rows will
         // disagree.
         pagetext = goPage("list", PageIndex, rocount, 15);
@@ -301,7 +299,7 @@ public partial class aspx_category : System.Web.UI.Page
         parameters[7].Value = "";
         // The procedure receives the table, key, order, zero-based page, page size, column list
         // and filter, and returns one page of rows for the repeater.
-        cpdata1.DataSource = DBHelper.DB.RunProcedure("SP_Pagination", parameters);
+        cpdata1.DataSource = DB.RunProcedure("SP_Pagination", parameters);
         cpdata1.DataBind();
 
     }
@@ -356,7 +354,7 @@ public partial class aspx_category : System.Web.UI.Page
         // The first-page link is left out on page 1.
         if (page != 1)
         {
-            pagetext = pagetext + "<a href=\"" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, "1")) + Url + "\">首页</a>";
+            pagetext = pagetext + "<a href=\"" + STR.isURL(STR.goURL(bigId, smallId, "1")) + Url + "\">首页</a>";
         }
         int Upage = 0;
         for (int i = first; i <= last; i++)
@@ -370,14 +368,14 @@ public partial class aspx_category : System.Web.UI.Page
             }
             else
             {
-                pagetext = pagetext + "<a href=\"" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, i.ToString())) + Url + "\">" + i.ToString() + "</a> ";
+                pagetext = pagetext + "<a href=\"" + STR.isURL(STR.goURL(bigId, smallId, i.ToString())) + Url + "\">" + i.ToString() + "</a> ";
             }
         }
         // On page 1 the "up" arrow has no href.
         if (page > 1)
         {
             Upage = page - 1;
-            pageToptext = pageToptext + "<label class=\"page_up\"><a href=\"" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, Upage.ToString())) + Url + "\"><img src=\"../images/page-up.jpg\"/></a></label>";
+            pageToptext = pageToptext + "<label class=\"page_up\"><a href=\"" + STR.isURL(STR.goURL(bigId, smallId, Upage.ToString())) + Url + "\"><img src=\"../images/page-up.jpg\"/></a></label>";
         }
         else
         {
@@ -388,8 +386,8 @@ public partial class aspx_category : System.Web.UI.Page
         if (page != allpage)
         {
             NUpage = page + 1;
-            pagetext = pagetext + "<a class=\"next-page\" href=\"" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, NUpage.ToString())) + Url + "\">下一页</a>";
-            pageToptext = pageToptext + "<label class=\"page_down\"><a href=\"" + DBHelper.STR.isURL(DBHelper.STR.goURL(bigId, smallId, NUpage.ToString())) + Url + "\"><img src=\"../images/page-down.jpg\"/></a></label>";
+            pagetext = pagetext + "<a class=\"next-page\" href=\"" + STR.isURL(STR.goURL(bigId, smallId, NUpage.ToString())) + Url + "\">下一页</a>";
+            pageToptext = pageToptext + "<label class=\"page_down\"><a href=\"" + STR.isURL(STR.goURL(bigId, smallId, NUpage.ToString())) + Url + "\"><img src=\"../images/page-down.jpg\"/></a></label>";
         }
         else
         {
@@ -398,4 +396,9 @@ public partial class aspx_category : System.Web.UI.Page
 
         return pagetext;
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Repeater cpdata1;
+    #endregion
 }

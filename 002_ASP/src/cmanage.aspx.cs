@@ -103,4 +103,10 @@ public partial class admin_base_cmanage : System.Web.UI.Page
             PowerCheck.Msg("您没有选中任何一个选项!", "管理公司栏目", "cmanage.aspx", Page);
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.LinkButton Btn_Del;
+    protected global::YangControls.YangTreeView YangTreeView1;
+    #endregion
 }

@@ -183,4 +183,19 @@ public partial class admin_system_config : System.Web.UI.Page
             PowerCheck.Msg("设置成功！", "", "config.aspx", this.Page);
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.TextBox ext;
+    protected global::System.Web.UI.WebControls.CheckBox kefu;
+    protected global::System.Web.UI.WebControls.CheckBox link;
+    protected global::System.Web.UI.WebControls.TextBox txt1;
+    protected global::System.Web.UI.HtmlControls.HtmlTextArea txt10;
+    protected global::System.Web.UI.WebControls.TextBox txt11;
+    protected global::System.Web.UI.WebControls.TextBox txt2;
+    protected global::System.Web.UI.WebControls.TextBox txt8;
+    protected global::System.Web.UI.WebControls.TextBox txt9;
+    protected global::System.Web.UI.HtmlControls.HtmlInputText url;
+    protected global::System.Web.UI.WebControls.CheckBox wurl;
+    #endregion
 }

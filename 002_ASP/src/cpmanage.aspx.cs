@@ -134,4 +134,16 @@ public partial class admin_shop_cpmanage : System.Web.UI.Page
         }
         ProcedurePage();
     }
+
+    #region 成员页属性声明区
+
+    protected global::Wuqi.Webdiyer.AspNetPager Pager1;
+    protected global::System.Web.UI.WebControls.Button btn_ok;
+    protected global::System.Web.UI.WebControls.Repeater data1;
+    protected global::System.Web.UI.WebControls.Label lab_where;
+    protected global::System.Web.UI.HtmlControls.HtmlTableRow nodata1;
+    protected global::System.Web.UI.WebControls.DropDownList plstj;
+    protected global::System.Web.UI.WebControls.DropDownList s_lb;
+    protected global::System.Web.UI.WebControls.TextBox s_mc;
+    #endregion
 }

@@ -68,4 +68,9 @@ public partial class passport_Default : System.Web.UI.Page
 		}
 		return result;
 	}
+
+	#region 成员页属性声明区
+
+	protected global::System.Web.UI.WebControls.Repeater Data1;
+	#endregion
 }

@@ -150,4 +150,16 @@ public partial class admin_news_edit : System.Web.UI.Page
 
 
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Label LAB_ID;
+    protected global::System.Web.UI.WebControls.Label LAB_STATE;
+    protected global::System.Web.UI.WebControls.TextBox s_mc;
+    protected global::System.Web.UI.HtmlControls.HtmlTextArea s_details;
+    protected global::System.Web.UI.WebControls.TextBox s_ly;
+    protected global::System.Web.UI.WebControls.DropDownList s_lb;
+    protected global::System.Web.UI.WebControls.CheckBox recommend;
+    protected global::System.Web.UI.WebControls.CheckBox home;
+    #endregion
 }

@@ -80,4 +80,14 @@ public partial class admin_news_fb : System.Web.UI.Page
     {
         ProcedurePage();
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.TextBox s_mc;
+    protected global::System.Web.UI.WebControls.Label LAB_WHERE;
+    protected global::Wuqi.Webdiyer.AspNetPager Pager1;
+    protected global::System.Web.UI.WebControls.DataGrid data1;
+    protected global::System.Web.UI.HtmlControls.HtmlTableRow nodata1;
+    protected global::System.Web.UI.WebControls.Button Button1;
+    #endregion
 }

@@ -51,4 +51,11 @@ public partial class admin_news_fbview : System.Web.UI.Page
             Response.Redirect("fbview.aspx?Id=" + Id);
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.TextBox replay;
+    protected global::System.Web.UI.WebControls.DropDownList syy;
+    protected global::System.Web.UI.WebControls.Repeater data1;
+    #endregion
 }

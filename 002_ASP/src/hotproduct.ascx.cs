@@ -16,4 +16,9 @@ public partial class control_hotProduct : System.Web.UI.UserControl
             data1.DataBind();
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Repeater data1;
+    #endregion
 }

@@ -127,4 +127,12 @@ public partial class aspx_mbindex : System.Web.UI.Page
         return htmlstr;
 
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Repeater data1;
+    protected global::System.Web.UI.WebControls.Repeater data2;
+    protected global::System.Web.UI.WebControls.Repeater data3;
+    protected global::System.Web.UI.WebControls.Repeater data4;
+    #endregion
 }

@@ -152,4 +152,16 @@ public partial class admin_5_indexedit : System.Web.UI.Page
 			base.Response.Write("<script language='javascript'>window.alert('请选择您本地上的图片。')</script>");
 		}
 	}
+
+	#region 成员页属性声明区
+
+	protected global::System.Web.UI.WebControls.DropDownList s_lb;
+	protected global::System.Web.UI.WebControls.Label LAB_ID;
+	protected global::System.Web.UI.WebControls.TextBox s_mc;
+	protected global::System.Web.UI.WebControls.TextBox s_ys;
+	protected global::System.Web.UI.WebControls.TextBox sort;
+	protected global::System.Web.UI.WebControls.TextBox s_logo;
+	protected global::System.Web.UI.WebControls.Label s_logo_ys;
+	protected global::System.Web.UI.HtmlControls.HtmlInputFile File1;
+	#endregion
 }

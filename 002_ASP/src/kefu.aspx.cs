@@ -77,4 +77,12 @@ public partial class admin_5_kefu : System.Web.UI.Page
             }
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::Wuqi.Webdiyer.AspNetPager Pager1;
+    protected global::System.Web.UI.WebControls.DataGrid data1;
+    protected global::System.Web.UI.HtmlControls.HtmlTableRow nodata1;
+    protected global::System.Web.UI.WebControls.Button btn_del;
+    #endregion
 }

@@ -111,4 +111,20 @@ public partial class admin_system_ledit : System.Web.UI.Page
 
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Label LAB_ID;
+    protected global::System.Web.UI.WebControls.Label LAB_STATE;
+    protected global::System.Web.UI.WebControls.TextBox MC;
+    protected global::System.Web.UI.WebControls.TextBox LOGO;
+    protected global::System.Web.UI.WebControls.TextBox DETAILS;
+    protected global::System.Web.UI.WebControls.TextBox URL;
+    protected global::System.Web.UI.WebControls.TextBox NAME;
+    protected global::System.Web.UI.WebControls.TextBox sort;
+    protected global::System.Web.UI.WebControls.TextBox EMAIL;
+    protected global::System.Web.UI.WebControls.RadioButtonList LB;
+    protected global::System.Web.UI.WebControls.RadioButtonList STATE;
+    protected global::System.Web.UI.WebControls.RadioButtonList s_p1;
+    #endregion
 }

@@ -110,4 +110,12 @@ public partial class admin_base_nedit : System.Web.UI.Page
             PowerCheck.Msg("编辑成功!", "管理新闻栏目", "nmanage.aspx", Page);
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Label lab_id;
+    protected global::System.Web.UI.WebControls.DropDownList s_lb;
+    protected global::System.Web.UI.WebControls.TextBox s_mc;
+    protected global::System.Web.UI.WebControls.TextBox sort;
+    #endregion
 }

@@ -121,4 +121,9 @@ public partial class aspx_news : System.Web.UI.Page
         }
         return pagestr;
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Repeater cpdata1;
+    #endregion
 }

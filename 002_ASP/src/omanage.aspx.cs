@@ -117,4 +117,14 @@ public partial class admin_shop_omanage : System.Web.UI.Page
             }
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.TextBox txtkey;
+    protected global::System.Web.UI.WebControls.Label LAB_WHERE;
+    protected global::Wuqi.Webdiyer.AspNetPager Pager1;
+    protected global::System.Web.UI.WebControls.DataGrid data1;
+    protected global::System.Web.UI.HtmlControls.HtmlTableRow nodata1;
+    protected global::System.Web.UI.WebControls.Button Button2;
+    #endregion
 }

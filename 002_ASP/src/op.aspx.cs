@@ -62,4 +62,10 @@ public partial class admin_shop_op : System.Web.UI.Page
         Response.Write("<script>window.returnValue='" + lab_id.Text + "';window.close();</script>");
         Response.End();
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Label lab_id;
+    protected global::System.Web.UI.WebControls.Repeater data1;
+    #endregion
 }

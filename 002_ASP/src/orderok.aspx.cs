@@ -111,4 +111,11 @@ public partial class passport_orderok : System.Web.UI.Page
 			base.Response.End();
 		}
 	}
+
+	#region 成员页属性声明区
+
+	protected global::System.Web.UI.WebControls.Button Button1;
+	protected global::System.Web.UI.WebControls.Repeater data1;
+	protected global::System.Web.UI.WebControls.Label lab_id;
+	#endregion
 }

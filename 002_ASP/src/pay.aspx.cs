@@ -65,4 +65,15 @@ public partial class admin_shop_pay : System.Web.UI.Page
         }
         ProcedurePage();
     }
+
+    #region 成员页属性声明区
+
+    protected global::ObtaNia.DaintyDate BeginTime;
+    protected global::ObtaNia.DaintyDate EndTime;
+    protected global::System.Web.UI.WebControls.Label LAB_WHERE;
+    protected global::Wuqi.Webdiyer.AspNetPager Pager1;
+    protected global::System.Web.UI.WebControls.DataGrid data1;
+    protected global::System.Web.UI.HtmlControls.HtmlTableRow nodata1;
+    protected global::System.Web.UI.WebControls.Button Button2;
+    #endregion
 }

@@ -101,4 +101,10 @@ public partial class admin_base_pmanage : System.Web.UI.Page
             PowerCheck.Msg("您没有选中任何一个选项!", "管理图片分类", "pmanage.aspx", Page);
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::YangControls.YangTreeView YangTreeView1;
+    protected global::System.Web.UI.WebControls.LinkButton Btn_Del;
+    #endregion
 }

@@ -116,4 +116,14 @@ public partial class admin_shop_productselect : System.Web.UI.Page
     {
         ProcedurePage();
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.DropDownList s_lb;
+    protected global::System.Web.UI.WebControls.TextBox s_mc;
+    protected global::System.Web.UI.WebControls.Label lab_where;
+    protected global::Wuqi.Webdiyer.AspNetPager Pager1;
+    protected global::System.Web.UI.WebControls.Repeater data1;
+    protected global::System.Web.UI.HtmlControls.HtmlTableRow nodata1;
+    #endregion
 }

@@ -36,4 +36,12 @@ public partial class admin_system_pwdedit : System.Web.UI.Page
             PowerCheck.Msg("请填写完整!", "压缩数据库", "pwdedit.aspx", this.Page);
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Label Uid;
+    protected global::System.Web.UI.WebControls.TextBox pwd1;
+    protected global::System.Web.UI.WebControls.TextBox pwd2;
+    protected global::System.Web.UI.WebControls.TextBox pwd3;
+    #endregion
 }

@@ -54,4 +54,10 @@ public partial class passport_reg : System.Web.UI.Page
 		base.Response.Write("<script>alert('此用户名已经被注册,请重新更换用户名!');location.href='reg.aspx';</script>");
 		base.Response.End();
 	}
+
+	#region 成员页属性声明区
+
+	protected global::System.Web.UI.WebControls.TextBox pwd2;
+	protected global::System.Web.UI.WebControls.TextBox uid;
+	#endregion
 }

@@ -71,4 +71,10 @@ public partial class passport_retrievepassword : System.Web.UI.Page
 			return;
 		}
 	}
+
+	#region 成员页属性声明区
+
+	protected global::System.Web.UI.WebControls.TextBox code;
+	protected global::System.Web.UI.WebControls.TextBox username;
+	#endregion
 }

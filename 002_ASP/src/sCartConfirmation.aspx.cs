@@ -243,4 +243,16 @@ public partial class Product_sCartConfirmation : System.Web.UI.Page
             Response.Write("<script language='javascript'>alert('收货地址资料不完整，请再检查一次。');</script>");
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.TextBox OADDRESS;
+    protected global::System.Web.UI.WebControls.TextBox OCODE;
+    protected global::System.Web.UI.WebControls.TextBox ONAME;
+    protected global::System.Web.UI.WebControls.TextBox OPHONE;
+    protected global::System.Web.UI.WebControls.TextBox OTEL;
+    protected global::System.Web.UI.WebControls.Button btn_ok;
+    protected global::System.Web.UI.WebControls.TextBox s_bz;
+    protected global::System.Web.UI.WebControls.RadioButtonList udz1;
+    #endregion
 }

@@ -46,4 +46,12 @@ public partial class passport_score : System.Web.UI.Page
 		this.Pager1.CurrentPageIndex = e.NewPageIndex;
 		this.ProcedurePage();
 	}
+
+	#region 成员页属性声明区
+
+	protected global::Wuqi.Webdiyer.AspNetPager Pager1;
+	protected global::System.Web.UI.WebControls.Repeater data1;
+	protected global::System.Web.UI.WebControls.Label lab_score;
+	protected global::System.Web.UI.HtmlControls.HtmlTableRow nodata1;
+	#endregion
 }

@@ -62,4 +62,12 @@ public partial class admin_shop_taomanage : System.Web.UI.Page
         }
         ProcedurePage();
     }
+
+    #region 成员页属性声明区
+
+    protected global::Wuqi.Webdiyer.AspNetPager Pager1;
+    protected global::System.Web.UI.WebControls.DataGrid data1;
+    protected global::System.Web.UI.HtmlControls.HtmlTableRow nodata1;
+    protected global::System.Web.UI.WebControls.Button Button1;
+    #endregion
 }

@@ -89,4 +89,14 @@ public partial class admin_system_uedit : System.Web.UI.Page
         PowerCheck.Msg(xns + "!", "后台人员列表", "umanage.aspx",this.Page);
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Label lab_id;
+    protected global::System.Web.UI.WebControls.Label lab_state;
+    protected global::System.Web.UI.WebControls.TextBox s_mc;
+    protected global::System.Web.UI.WebControls.TextBox s_mm;
+    protected global::System.Web.UI.WebControls.RadioButtonList s_lb;
+    protected global::System.Web.UI.WebControls.TextBox s_ip;
+    #endregion
 }

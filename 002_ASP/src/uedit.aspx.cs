@@ -111,4 +111,27 @@ public partial class admin_shop_uedit : System.Web.UI.Page
             PowerCheck.Msg("请填写完整!", "管理会员", "umanage.aspx", this.Page);
         }
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.Label lab_id;
+    protected global::System.Web.UI.WebControls.TextBox username;
+    protected global::System.Web.UI.WebControls.TextBox password;
+    protected global::System.Web.UI.WebControls.CheckBox class1_chk;
+    protected global::System.Web.UI.WebControls.TextBox email;
+    protected global::System.Web.UI.WebControls.CheckBox state;
+    protected global::System.Web.UI.WebControls.DropDownList ul;
+    protected global::System.Web.UI.WebControls.TextBox Money1;
+    protected global::System.Web.UI.WebControls.TextBox score;
+    protected global::System.Web.UI.WebControls.TextBox name;
+    protected global::System.Web.UI.WebControls.RadioButtonList sex;
+    protected global::System.Web.UI.WebControls.TextBox tel2;
+    protected global::System.Web.UI.WebControls.TextBox phone;
+    protected global::System.Web.UI.WebControls.TextBox address;
+    protected global::System.Web.UI.WebControls.TextBox code;
+    protected global::System.Web.UI.WebControls.Label addtime;
+    protected global::System.Web.UI.WebControls.Label logintime;
+    protected global::System.Web.UI.WebControls.Label hits;
+    protected global::System.Web.UI.WebControls.Label ip;
+    #endregion
 }

@@ -61,4 +61,9 @@ public partial class admin_system_ulManage : System.Web.UI.Page
         RichData1.EditItemIndex = -1;
         ProcedurePage();
     }
+
+    #region 成员页属性声明区
+
+    protected global::System.Web.UI.WebControls.DataGrid RichData1;
+    #endregion
 }

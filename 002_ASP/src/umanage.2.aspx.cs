@@ -60,4 +60,10 @@ public partial class admin_system_umanage : System.Web.UI.Page
         DB.ExecuteSql(Sql);
         ProcedurePage();
     }
+
+    #region 成员页属性声明区
+
+    protected global::Wuqi.Webdiyer.AspNetPager Pager1;
+    protected global::System.Web.UI.WebControls.DataGrid data1;
+    #endregion
 }

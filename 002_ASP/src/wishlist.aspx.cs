@@ -74,4 +74,10 @@ public partial class passport_wishlist : System.Web.UI.Page
 		}
 		return "../cart/sbuy.aspx?productId=" + id + "&qty=1";
 	}
+
+	#region 成员页属性声明区
+
+	protected global::System.Web.UI.WebControls.Repeater Data1;
+	protected global::Wuqi.Webdiyer.AspNetPager Pager1;
+	#endregion
 }

@@ -48,4 +48,14 @@ public partial class passport_ye : System.Web.UI.Page
 		this.Pager1.CurrentPageIndex = e.NewPageIndex;
 		this.ProcedurePage();
 	}
+
+	#region 成员页属性声明区
+
+	protected global::Wuqi.Webdiyer.AspNetPager Pager1;
+	protected global::System.Web.UI.WebControls.Repeater data1;
+	protected global::System.Web.UI.WebControls.Label lab_m1;
+	protected global::System.Web.UI.WebControls.Label lab_m2;
+	protected global::System.Web.UI.WebControls.Label lab_score;
+	protected global::System.Web.UI.HtmlControls.HtmlTableRow nodata1;
+	#endregion
 }

@@ -1,0 +1,1 @@
+<%@ Application ClassName="ShopApplication" Inherits="ASP.global_asax" %>

@@ -1,0 +1,23 @@
+using System.Security.Cryptography;
+using System.Text;
+using System.Xml;
+using Xunit;
+
+namespace Shop.Tests;
+
+[Collection("site")]
+public class InstallTests(Site site)
+{
+    [Fact]
+    public void InstallBuildsTheDatabaseAndWritesTheSettings()
+    {
+        Assert.Contains("站点安装成功", site.InstallAnswer);
+        var md5 = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(site.AdminPassword))).ToLower();
+        Assert.Equal(md5, site.Scalar("select s_mm from gl where s_mc=@n", ("@n", site.Admin)));
+        var config = new XmlDocument();
+        config.Load(Path.Combine(site.Web, "web.config"));
+        Assert.Contains("database=shop", config.SelectSingleNode("/configuration/appSettings/add[@key='MsSqlConnStr']/@value").Value);
+        var settings = File.ReadAllText(Path.Combine(site.Web, "attached", "web.xml"));
+        Assert.Contains("<domainName>" + site.Url + "</domainName>", settings);
+    }
+}
