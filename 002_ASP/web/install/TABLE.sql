@@ -101,7 +101,6 @@ CREATE TABLE fb (
   s_lb nvarchar(50) NULL,
   s_mc nvarchar(100) NULL,
   s_details nvarchar(max) NULL,
-  content nvarchar(max) NULL,
   email nvarchar(200) NULL,
   ip varchar(50) NULL,
   state varchar(10) NOT NULL DEFAULT '0',
@@ -187,7 +186,8 @@ CREATE TABLE newsc (
 CREATE TABLE pay (
   id int IDENTITY(1,1) PRIMARY KEY,
   uid int NOT NULL DEFAULT 0,
-  money float NOT NULL DEFAULT 0,
+  moneys float NOT NULL DEFAULT 0,
+  ono varchar(100) NULL,
   addtime datetime NOT NULL DEFAULT getdate()
 );
 CREATE TABLE pic (
