@@ -38,7 +38,7 @@ public class PowerCheck
         {
             // The current raw URL is passed so the login page can send the user back.
             string c = s.Request.RawUrl;
-            s.Response.Redirect("/passport/login.aspx?url=" + c);
+            s.Response.Redirect("/passport/login.aspx?redirect=" + s.Server.UrlEncode(c));
             s.Response.End();
         }
 

@@ -46,7 +46,7 @@ public partial class passport_retrievepassword : System.Web.UI.Page
 			array[0] = "找回密码";
 			array[1] = "尊敬的" + text + "，您好：<br />";
 			array[1] = array[1] + "您的新密码为：" + text3;
-			if (PowerCheck.SendEmail("service@shop.example", "SMTP_PASSWORD_PLACEHOLDER", "smtp.126.com", array[2], array[0], array[1]))
+			if (PowerCheck.SendEmail("service@shop.example", "SMTP_PASSWORD_PLACEHOLDER", System.Web.Configuration.WebConfigurationManager.AppSettings["SmtpServer"], array[2], array[0], array[1]))
 			{
 				using (SqlConnection sqlConnection = new SqlConnection(DB.connectionString))
 				using (SqlCommand sqlCommand = new SqlCommand("update u set [password]=@password where [username]=@username", sqlConnection))
