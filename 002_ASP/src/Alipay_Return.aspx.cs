@@ -26,7 +26,7 @@ public partial class OnlinePayment_Alipay_Return : System.Web.UI.Page
                 partnerId = dr["BankPartner"].ToString();
                 key = dr["BankKey"].ToString();
             }
-            string Verify = "https://www.alipay.com/cooperate/gateway.do?";
+            string Verify = System.Configuration.ConfigurationManager.AppSettings["AlipayGateway"];
             String _input_charset = "utf-8";
             //以GET方式返回的参数
             Verify = Verify + "service=notify_verify&partner=" + partnerId + "&notify_id=" + Request.QueryString["notify_id"];

@@ -99,7 +99,7 @@ public partial class admin_base_cpmanage : System.Web.UI.Page
                 }
                 else
                 {
-                    PowerCheck.Msg("请确保该栏目下没有小栏目存在!", "管理新闻栏目", "nmanage.aspx", Page);
+                    PowerCheck.Msg("请确保该栏目下没有小栏目存在!", "管理产品分类", "cpmanage.aspx", Page);
                 }
             }
             PowerCheck.Msg("完成删除操作!", "管理产品分类", "cpmanage.aspx", Page);

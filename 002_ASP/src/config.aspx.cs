@@ -174,7 +174,7 @@ public partial class admin_system_config : System.Web.UI.Page
             Application["des"] = strArr[3];
             Application["copyRight"] = strArr[4];
             Application["kefu"] = strArr[5];
-            Application["music"] = strArr[6];
+            Application["yunfei"] = strArr[6];
             Application["logo"] = strArr[7];
             Application["link"] = strArr[8];
             Application["url"] = strArr[9];

@@ -135,7 +135,7 @@ public class tool_Evaluate : System.Web.UI.Page
        
         if (page != 1)
         {
-            text += "<a href=\"?page=1\">首页</a>";
+            text += "<a href=\"?Id=" + PID + "&page=1\">首页</a>";
         }
         for (int i = num2; i <= num3; i++)
         {
@@ -145,14 +145,14 @@ public class tool_Evaluate : System.Web.UI.Page
             }
             else
             {
-                text = text + "<a href=\"?page=" + i.ToString() + "\">" + i + "</a> ";
+                text = text + "<a href=\"?Id=" + PID + "&page=" + i.ToString() + "\">" + i + "</a> ";
             }
         }
 		int nextPage = 0;
 		if (page != num)
 		{
 			nextPage = page + 1;
-			text = text+ "<a class=\"next-page\" href=\"?page=" + nextPage.ToString() + "\">下一页</a>";
+			text = text+ "<a class=\"next-page\" href=\"?Id=" + PID + "&page=" + nextPage.ToString() + "\">下一页</a>";
 		}
 
         return text;

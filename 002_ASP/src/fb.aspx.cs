@@ -27,7 +27,7 @@ public partial class admin_news_fb : System.Web.UI.Page
     {
         if (STR.GetText(s_mc.Text) + "a" != "a")
         {
-            LAB_WHERE.Text = " and (s_mc like '%" + STR.GetText(s_mc.Text) + "%' or content like '%" + STR.GetText(s_mc.Text) + "%')";//
+            LAB_WHERE.Text = " and (s_mc like '%" + STR.GetText(s_mc.Text) + "%' or s_details like '%" + STR.GetText(s_mc.Text) + "%')";//
         }
         else
         {

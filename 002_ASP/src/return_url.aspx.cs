@@ -22,7 +22,7 @@ public partial class OnlinePayment_tenpay_return_url :System.Web.UI.Page
     string out_trade_no = Request.QueryString["sp_billno"];
 
     
-    key = "YOUR_TENPAY_KEY";
+    key = DB.Readzid("select BankKey from bank where name='财付通'", "BankKey");
 
     
 

@@ -13,7 +13,7 @@ public partial class OnlinePayment_tenpay_show_url : System.Web.UI.Page
     {
         //---- 密钥 ---- 
 
-    string key = "YOUR_TENPAY_KEY";
+    string key = DB.Readzid("select BankKey from bank where name='财付通'", "BankKey");
 
     PayResponseHandler resHandler = new PayResponseHandler(Context);
     resHandler.setKey(key);

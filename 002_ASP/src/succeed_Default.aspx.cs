@@ -54,7 +54,7 @@ public partial class shop_cart_Default1 : System.Web.UI.Page
                     SubTotal += "<td><span class='green'>￥" + STR.JG(xj.ToString(),1) + "</span></td>";
                     SubTotal += "<td><label class='red'><a href=\"javascript:RemoveCommodity('" + CartStr[0] + "');\">删除</a></label></td></tr>";
 
-                    if (dr["s_Fre"].ToString() != "1")
+                    if (dr["s_Fre"].ToString() != "0")
                     {
                         jszf += double.Parse(Application["yunfei"].ToString());
                         Money += double.Parse(Application["yunfei"].ToString());

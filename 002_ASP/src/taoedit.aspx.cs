@@ -18,6 +18,21 @@ public class admin_shop_taoedit : System.Web.UI.Page
     protected HtmlForm form1;
     public string[] cplist;
 
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack && STR.ContactKey(Request.QueryString.AllKeys, "Id"))
+        {
+            lab_id.Text = STR.StrToInt(Request.QueryString["Id"]);
+            foreach (System.Data.DataRow dr in DB.GetTable("select * from tc where id=" + lab_id.Text).Rows)
+            {
+                s_mc.Text = dr["s_mc"].ToString();
+                s_details.Value = STR.ToText(dr["s_details"].ToString());
+                s_fre.Text = dr["s_fre"].ToString();
+                cplist = new string[] { dr["pid"].ToString(), dr["pjg"].ToString() };
+            }
+        }
+    }
+
     protected void btn_ok_Click(object sender, EventArgs e)
     {
         if (IsValid)

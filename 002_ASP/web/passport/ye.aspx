@@ -10,7 +10,7 @@
 <uc:header ID="Header1" runat="server" />
 <uc:left ID="Passport_left1" runat="server" />
 <form id="form1" runat="server">
-<p>帐户余额：<asp:Label ID="lab_m1" runat="server" /> 元　累计消费：<asp:Label ID="lab_m2" runat="server" /> 元　积分：<asp:Label ID="lab_score" runat="server" /></p>
+<p>帐户余额：<asp:Label ID="lab_m1" runat="server" /> 元　累计消费：<asp:Label ID="lab_m2" runat="server" /> 元　积分：<asp:Label ID="lab_score" runat="server" />　<a href="/OnlinePayment/Alipay/Default.aspx">在线充值</a></p>
 <table>
 <tr><th>充值金额</th><th>时间</th></tr>
 <asp:Repeater ID="data1" runat="server"><ItemTemplate>

@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="true" ValidateRequest="false" Inherits="admin_company_cedit" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>编辑帮助页面</title></head>
+<body>
+<form id="form1" runat="server">
+<h2><asp:Label ID="lab_mc" runat="server" /></h2>
+<asp:Label ID="lab_id" runat="server" Visible="false" />
+<p>标题 <asp:TextBox ID="s_mc" runat="server" /><asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="s_mc" ErrorMessage="请填写标题" /></p>
+<p>内容<br /><textarea id="s_details" runat="server" cols="80" rows="15"></textarea></p>
+<p><asp:Button ID="btn_ok" runat="server" Text="保存" OnClick="btn_ok_Click" /></p>
+</form>
+</body>
+</html>
