@@ -11,9 +11,7 @@ public class Admin2Tests(Site site)
     readonly string u = Guid.NewGuid().ToString("N")[..8];
 
     /// <summary>A logged-in admin; logins fail until the application has restarted on the web.config the install wrote.</summary>
-    static string Submit(Browser b, string path, Dictionary<string, string> fields) => b.PostBack(path, b.Get(path), fields);
-
-    static string Save(Browser b, string path, Dictionary<string, string> fields) { fields["btn_ok"] = "保存"; return Submit(b, path, fields); }
+    static string Save(Browser b, string path, Dictionary<string, string> fields) { fields["btn_ok"] = "保存"; return b.Submit(path, fields); }
 
     static string Find(string html, string pattern) => Regex.Match(html, pattern).Groups[1].Value;
 
@@ -57,7 +55,7 @@ public class Admin2Tests(Site site)
         Assert.Equal(["本站", "1", "0", "&lt;b&gt;body&lt;/b&gt;"], site.Sql("select s_ly, recommend, home, s_details from news where id=@v", ("@v", id)).Rows[0].ItemArray);
         for (var i = 0; i < 11; i++) site.Sql("insert into news(s_lb,s_mc,s_ly,s_details) values(@l,@m,'x','y')", ("@l", col), ("@m", "more" + u + i));
 
-        var list = Submit(b, "admin/news/manage.aspx", new() { ["s_lb"] = col + "", ["s_mc"] = "", ["btn_search"] = "搜索" });
+        var list = b.Submit("admin/news/manage.aspx", new() { ["s_lb"] = col + "", ["s_mc"] = "", ["btn_search"] = "搜索" });
         Assert.Equal(10, Regex.Matches(list, "view.aspx\\?Id=").Count);
         var page2 = b.PostBack("admin/news/manage.aspx", list, new() { ["s_lb"] = col + "", ["s_mc"] = "", ["__EVENTTARGET"] = "Pager1", ["__EVENTARGUMENT"] = "2" });
         Assert.Equal(2, Regex.Matches(page2, "view.aspx\\?Id=").Count);
@@ -69,7 +67,7 @@ public class Admin2Tests(Site site)
         Assert.Equal("0", Q("select recommend from news where s_mc=@v", "edited" + u));
         Assert.Contains("edited" + u, b.Get("aspx/article.aspx?Id=" + id));
 
-        list = Submit(b, "admin/news/manage.aspx", new() { ["s_lb"] = "0", ["s_mc"] = "edited" + u, ["btn_search"] = "搜索" });
+        list = b.Submit("admin/news/manage.aspx", new() { ["s_lb"] = "0", ["s_mc"] = "edited" + u, ["btn_search"] = "搜索" });
         b.PostBack("admin/news/manage.aspx", list, new() { ["s_lb"] = "0", ["s_mc"] = "edited" + u, [RowBox(list, id)] = "on", ["Button1"] = "删除选中" });
         Gone("news", id);
     }
@@ -101,7 +99,7 @@ public class Admin2Tests(Site site)
         var b = site.AdminBrowser();
         Assert.Contains("编辑成功", Save(b, "admin/base/cedit.aspx", new() { ["s_lb"] = "0", ["s_mc"] = "h" + u }));
         var col = Id("select id from c where s_mc=@v", "h" + u);
-        Assert.Contains("添加成功", Submit(b, "admin/company/cadd.aspx", new() { ["s_lb"] = col + "", ["s_mc"] = "pg" + u, ["s_details"] = "<p>x</p>", ["btn_ok"] = "添加" }));
+        Assert.Contains("添加成功", b.Submit("admin/company/cadd.aspx", new() { ["s_lb"] = col + "", ["s_mc"] = "pg" + u, ["s_details"] = "<p>x</p>", ["btn_ok"] = "添加" }));
         var page = Id("select id from c where s_mc=@v", "pg" + u);
         Assert.Equal(col + "", Q("select s_lb from c where id=@v", page));
         Assert.Contains("company/cedit.aspx?Id=" + page, b.Get("admin/left.aspx"));
@@ -121,7 +119,7 @@ public class Admin2Tests(Site site)
         site.Sql("insert into fb(uid,s_mc,s_details,email,ip,s_lb) values(0,@m,@d,'a@b.c','127.0.0.1','q')", ("@m", "fb" + u), ("@d", "only in text " + u));
         var id = Id("select id from fb where s_mc=@v", "fb" + u);
         var b = site.AdminBrowser();
-        var list = Submit(b, "admin/news/fb.aspx", new() { ["s_mc"] = "text " + u, ["btn_search"] = "搜索" });
+        var list = b.Submit("admin/news/fb.aspx", new() { ["s_mc"] = "text " + u, ["btn_search"] = "搜索" });
         Assert.Contains("fbview.aspx?Id=" + id + "\"", list);
 
         var view = b.Get("admin/news/fbview.aspx?Id=" + id);
@@ -138,7 +136,7 @@ public class Admin2Tests(Site site)
     public void HotKeywordsAddEditDelete()
     {
         var b = site.AdminBrowser();
-        var page = Submit(b, "admin/news/helpclass.aspx", new() { ["s_mc"] = "k" + u, ["Button4"] = "添加" });
+        var page = b.Submit("admin/news/helpclass.aspx", new() { ["s_mc"] = "k" + u, ["Button4"] = "添加" });
         var id = Id("select id from soso where title=@v", "k" + u);
         var ids = Regex.Matches(page, "inf_Id[^>]*>(\\d+)<").Select(m => m.Groups[1].Value).ToList();
         page = b.PostBack("admin/news/helpclass.aspx", page, new() { ["__EVENTTARGET"] = "GridView1", ["__EVENTARGUMENT"] = "Edit$" + ids.IndexOf(id + "") });
@@ -164,7 +162,7 @@ public class Admin2Tests(Site site)
         Assert.Contains("编辑广告成功", Save(b, "admin/5/adedit.aspx?Id=" + id, fields));
         Assert.Equal("0", Q("select state from ad where id=@v", id));
         Assert.DoesNotContain("http://x/" + u, b.Get("aspx/mbindex.aspx"));
-        Submit(b, "admin/5/admanage.aspx", new() { ["cplb"] = id + "", ["__EVENTTARGET"] = "btn_del" });
+        b.Submit("admin/5/admanage.aspx", new() { ["cplb"] = id + "", ["__EVENTTARGET"] = "btn_del" });
         Gone("ad", id);
     }
 
@@ -215,7 +213,7 @@ public class Admin2Tests(Site site)
         Assert.Contains("blk" + u, b.Get("aspx/mbindex.aspx"));
         Assert.Contains("编辑广告成功", Save(b, "admin/5/indexedit.aspx?Id=" + id, new() { ["s_lb"] = cat + "", ["s_mc"] = "blk2" + u, ["sort"] = "8", ["s_ys"] = "blue", ["s_logo"] = "/attached/ad/y.jpg" }));
         Assert.Equal([cat + "", "8", "blue", "/attached/ad/y.jpg"], site.Sql("select s_lb, sort, s_ys, s_logo from indexlb where id=@v", ("@v", id)).Rows[0].ItemArray.Select(v => v + ""));
-        Submit(b, "admin/5/indexmanage.aspx", new() { ["cplb"] = id + "", ["btn_del"] = "删除选中" });
+        b.Submit("admin/5/indexmanage.aspx", new() { ["cplb"] = id + "", ["btn_del"] = "删除选中" });
         Gone("indexlb", id);
     }
 

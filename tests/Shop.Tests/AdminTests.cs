@@ -9,7 +9,7 @@ namespace Shop.Tests;
 
 /// <summary>Back office, part 1: frame, products, categories, packages, orders, members, settings.</summary>
 [Collection("site")]
-public class AdminTests(Site site)
+public class AdminTests(Site site) : IDisposable
 {
     const string NoLogin = "您登录时间过长或尚未登录;";
     readonly string n = Guid.NewGuid().ToString("N")[..6];
@@ -22,13 +22,11 @@ public class AdminTests(Site site)
         for (var until = DateTime.Now.AddMinutes(2); ; Thread.Sleep(2000))
             try
             {
-                Go(b, "admin/login.aspx", new() { ["txtUid"] = user, ["txtPwd"] = pwd ?? site.AdminPassword, ["Button1"] = "登录" });
+                b.Submit("admin/login.aspx", new() { ["txtUid"] = user, ["txtPwd"] = pwd ?? site.AdminPassword, ["Button1"] = "登录" });
                 if (b.LastUrl.EndsWith("admin/95shop.aspx") && b.Get("admin/top.aspx").Contains("您好，" + user) || DateTime.Now > until) return b;
             }
             catch (Exception) when (DateTime.Now < until) { }
     }
-
-    static string Go(Browser b, string path, Dictionary<string, string> fields) => b.PostBack(path, b.Get(path), fields);
 
     string Val(string sql, params (string, object)[] p) => site.Scalar(sql, p)?.ToString();
 
@@ -37,7 +35,6 @@ public class AdminTests(Site site)
 
     string Insert(string sql, string table, params (string, object)[] p) => Val(sql + "; select max(id) from " + table, p);
 
-    static string Md5(string s) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(s))).ToLower();
 
     // the DataGrid check box in the row whose first cell is id
     static string Box(string page, string id) =>
@@ -65,7 +62,7 @@ public class AdminTests(Site site)
     public void LoginFrameMenuAndLogout()
     {
         var b = site.Browser();
-        Assert.Contains("帐号或密码错误", Go(b, "admin/login.aspx", new() { ["txtUid"] = site.Admin, ["txtPwd"] = "wrong", ["Button1"] = "登录" }));
+        Assert.Contains("帐号或密码错误", b.Submit("admin/login.aspx", new() { ["txtUid"] = site.Admin, ["txtPwd"] = "wrong", ["Button1"] = "登录" }));
         foreach (var p in new[] { "95shop", "left", "shop/omanage", "system/config" }) Assert.Equal(NoLogin, b.Get("admin/" + p + ".aspx"));
         Login(b: b);
         var frame = b.Get("admin/95shop.aspx");
@@ -85,21 +82,21 @@ public class AdminTests(Site site)
     {
         var b = Login();
         var f = new Dictionary<string, string> { ["s_mc"] = "op" + n, ["s_mm"] = "p1", ["s_lb"] = "0", ["s_ip"] = "", ["btn_ok"] = "保存" };
-        Go(b, "admin/system/uedit.aspx", f);
-        var id = Val("select id from gl where s_mc=@n and s_mm=@p and s_lb='0'", ("@n", "op" + n), ("@p", Md5("p1")));
+        b.Submit("admin/system/uedit.aspx", f);
+        var id = Val("select id from gl where s_mc=@n and s_mm=@p and s_lb='0'", ("@n", "op" + n), ("@p", Site.Md5("p1")));
         var list = b.Get("admin/system/umanage.aspx");
         Assert.Contains("href=\"uEdit.aspx?Id=" + id + "\"", list);
         Assert.DoesNotMatch("<td>1</td><td>" + site.Admin + "</td>.*__doPostBack", list);
 
         var own = Login("op" + n, "p1");
-        string Change(string old) => Go(own, "admin/system/pwdedit.aspx", new() { ["pwd1"] = old, ["pwd2"] = "p2", ["pwd3"] = "p2", ["btn_ok"] = "修改" });
+        string Change(string old) => own.Submit("admin/system/pwdedit.aspx", new() { ["pwd1"] = old, ["pwd2"] = "p2", ["pwd3"] = "p2", ["btn_ok"] = "修改" });
         Assert.Contains("旧密码不正确", Change("bad"));
-        Assert.Equal(Md5("p1"), Val("select s_mm from gl where id=" + id));
+        Assert.Equal(Site.Md5("p1"), Val("select s_mm from gl where id=" + id));
         Assert.Contains("密码更改成功", Change("p1"));
 
         (f["s_mm"], f["s_lb"]) = ("", "1");
-        Go(b, "admin/system/uEdit.aspx?Id=" + id, f);
-        Assert.Equal("1|" + Md5("p2"), Row("select s_lb,s_mm from gl where id=" + id));
+        b.Submit("admin/system/uEdit.aspx?Id=" + id, f);
+        Assert.Equal("1|" + Site.Md5("p2"), Row("select s_lb,s_mm from gl where id=" + id));
         list = b.Get("admin/system/umanage.aspx");
         var del = Regex.Match(list, "<td>" + id + "</td><td>op" + n + "</td>.*?__doPostBack\\(&#39;([^&]*)&#39;").Groups[1].Value;
         b.PostBack("admin/system/umanage.aspx", list, new() { ["__EVENTTARGET"] = del });
@@ -130,7 +127,7 @@ public class AdminTests(Site site)
         finally
         {
             f["txt11"] = freight;
-            Go(b, "admin/system/config.aspx", f);
+            b.Submit("admin/system/config.aspx", f);
         }
     }
 
@@ -139,12 +136,12 @@ public class AdminTests(Site site)
     {
         var b = Login();
         var key = Val("select BankKey from bank where id=2");
-        var page = Go(b, "admin/system/banktype.aspx", new() { ["__EVENTTARGET"] = "RichData1$ctl02$ctl00" });
+        var page = b.Submit("admin/system/banktype.aspx", new() { ["__EVENTTARGET"] = "RichData1$ctl02$ctl00" });
         b.PostBack("admin/system/banktype.aspx", page, new() { ["__EVENTTARGET"] = "RichData1$ctl02$ctl00", ["RichData1$ctl02$BankId"] = "m" + n, ["RichData1$ctl02$BankKey"] = key, ["RichData1$ctl02$BankPartner"] = "" });
         Assert.Equal("m" + n + "|" + key + "|", Row("select BankId,BankKey,BankPartner from bank where id=2"));
 
         var old = Row("select name,zk from ul where id=4").Split('|');
-        page = Go(b, "admin/system/ulManage.aspx", new() { ["__EVENTTARGET"] = "RichData1$ctl04$ctl00" });
+        page = b.Submit("admin/system/ulManage.aspx", new() { ["__EVENTTARGET"] = "RichData1$ctl04$ctl00" });
         b.PostBack("admin/system/ulManage.aspx", page, new() { ["__EVENTTARGET"] = "RichData1$ctl04$ctl04", ["RichData1$ctl04$ctl00"] = "L" + n, ["RichData1$ctl04$ctl02"] = "0.8" });
         Assert.Equal("L" + n + "|0.8", Row("select name,zk from ul where id=4"));
         site.Sql("update ul set name=@a, zk=@z where id=4", ("@a", old[0]), ("@z", double.Parse(old[1], CultureInfo.InvariantCulture)));
@@ -173,16 +170,34 @@ public class AdminTests(Site site)
         Assert.False(File.Exists(Path.Combine(dir, "78_62", name)));
     }
 
+    Dictionary<string, string> ProductForm(string lb, string photo) => new()
+    {
+        ["s_mc"] = "p" + n, ["taobao"] = "", ["dropAddPurview"] = lb, ["s_dw"] = "250", ["s_zl"] = "一级", ["photo"] = photo, ["s_sl"] = "100",
+        ["s_jg1"] = "30", ["s_jg"] = "25.5", ["ms"] = "0", ["msj"] = "0", ["mssj"] = "2030-1-1", ["score"] = "0", ["scores"] = "0", ["p1"] = "1", ["s_fre"] = "on",
+        ["kzname"] = "包装", ["kzvalue"] = "0,简装|10,礼盒", ["hits"] = "3", ["s_details"] = "<p>好</p>", ["btn_ok"] = "保存",
+    };
+
+    /// <summary>Tests share one site: remove the products this test made, so the editor's trial cap is not reached.</summary>
+    public void Dispose() => site.Sql("delete from cp where s_mc like @n", ("@n", "%" + n + "%"));
+
+    [Fact]
+    public void ProductEditorKeepsItsTrialCap()
+    {
+        var b = Login();
+        for (var i = Convert.ToInt32(Val("select count(id) from cp")); i < 50; i++)
+            site.Sql("insert into cp(s_mc,s_lb,s_logo,s_jg) values(@n,0,'x',5)", ("@n", "cap" + n + i));
+        Assert.Contains("试用版最多只能发布30件商品", b.Submit("admin/shop/cpedit.aspx", ProductForm("0", UploadedUrl(b))));
+        Assert.Equal("50", Val("select count(id) from cp"));
+    }
+
     [Fact]
     public void AddAndEditProduct()
     {
         var b = Login();
         var lb = Insert("insert into cpc(upid,name,sort,depth) values(0,@n,0,1)", "cpc", ("@n", "c" + n));
         var url = UploadedUrl(b);
-        var f = new Dictionary<string, string> { ["s_mc"] = "p" + n, ["taobao"] = "", ["dropAddPurview"] = lb, ["s_dw"] = "250", ["s_zl"] = "一级", ["photo"] = url, ["s_sl"] = "100",
-            ["s_jg1"] = "30", ["s_jg"] = "25.5", ["ms"] = "0", ["msj"] = "0", ["mssj"] = "2030-1-1", ["score"] = "0", ["scores"] = "0", ["p1"] = "1", ["s_fre"] = "on",
-            ["kzname"] = "包装", ["kzvalue"] = "0,简装|10,礼盒", ["hits"] = "3", ["s_details"] = "<p>好</p>", ["btn_ok"] = "保存" };
-        Assert.Contains("添加商品成功", Go(b, "admin/shop/cpedit.aspx", f));
+        var f = ProductForm(lb, url);
+        Assert.Contains("添加商品成功", b.Submit("admin/shop/cpedit.aspx", f));
         var id = Val("select id from cp where s_mc=@n", ("@n", "p" + n));
         Assert.Equal(lb + "|250|一级|" + url[^23..] + "|0|25.5|1|0,简装|10,礼盒", Row("select s_lb,s_dw,s_zl,s_logo,s_fre,s_jg,s_ck,kzvalue from cp where id=" + id));
         var page = b.Get("admin/shop/cpedit.aspx?Id=" + id);
@@ -203,7 +218,7 @@ public class AdminTests(Site site)
         for (var i = 0; i < 12; i++) site.Sql("insert into cp(s_mc,s_lb,s_logo,s_jg) values(@n,@l,'x',5)", ("@n", "q" + n + i.ToString("00")), ("@l", sub));
         site.Sql("insert into cp(s_mc,s_lb,s_logo,s_jg) values(@n,0,'x',5)", ("@n", "q" + n + "other"));
         var f = new Dictionary<string, string> { ["s_lb"] = top, ["s_mc"] = "q" + n, ["Button1"] = "搜索" };
-        var list = Go(b, "admin/shop/cpmanage.aspx", f);
+        var list = b.Submit("admin/shop/cpmanage.aspx", f);
         Assert.Equal(10, Cells(list, "<td>(q" + n + "\\d+)</td>").Length);
         f.Remove("Button1");
         f["__EVENTTARGET"] = "Pager1";
@@ -213,7 +228,7 @@ public class AdminTests(Site site)
         var ids = Cells(list, "name=\"select1\" value=\"(\\d+)\"");
         b.PostBack("admin/shop/cpmanage.aspx", list, new() { ["s_lb"] = top, ["select1"] = string.Join(",", ids), ["plstj"] = "1", ["btn_ok"] = "执行" });
         Assert.Equal("0|0", Row("select min(s_ck),max(s_ck) from cp where id in (" + string.Join(",", ids) + ")"));
-        var off = Go(b, "admin/shop/cpmanages.aspx", new() { ["s_lb"] = sub, ["Button1"] = "搜索" });
+        var off = b.Submit("admin/shop/cpmanages.aspx", new() { ["s_lb"] = sub, ["Button1"] = "搜索" });
         Assert.Equal(2, Cells(off, "<td>(q" + n + "\\d+)</td>").Length);
         off = b.PostBack("admin/shop/cpmanages.aspx", off, new() { ["s_lb"] = sub, ["select1"] = ids[0], ["plstj"] = "1", ["btn_ok"] = "执行" });
         b.PostBack("admin/shop/cpmanages.aspx", off, new() { ["s_lb"] = sub, ["select1"] = ids[1], ["plstj"] = "0", ["btn_ok"] = "执行" });
@@ -229,21 +244,21 @@ public class AdminTests(Site site)
             site.Sql("insert into cp(s_mc,s_lb,s_logo,s_jg,score,ms) values(@n,0,'x',7,@s,@m)", ("@n", "k" + n + name), ("@s", score), ("@m", ms));
         Assert.Contains("<iframe src=\"productselect.aspx?Id=0\"", b.Get("admin/shop/dialog.aspx?lb=0&Id=0"));
         var f = new Dictionary<string, string> { ["s_lb"] = "0", ["s_mc"] = "k" + n, ["Button1"] = "搜索" };
-        Assert.Equal(new[] { "k" + n + "sale", "k" + n + "normal" }, Cells(Go(b, "admin/shop/productselect.aspx?Id=0", f), "<td>(k" + n + "\\w+)</td>"));
+        Assert.Equal(new[] { "k" + n + "sale", "k" + n + "normal" }, Cells(b.Submit("admin/shop/productselect.aspx?Id=0", f), "<td>(k" + n + "\\w+)</td>"));
         var sale = Val("select id from cp where s_mc=@n", ("@n", "k" + n + "sale"));
-        Assert.Equal(new[] { sale + ",../attached/image/158_126/x,k" + n + "sale,7.00" }, Cells(Go(b, "admin/shop/productselect.aspx?Id=1", f), "data-v=\"([^\"]*)\""));
+        Assert.Equal(new[] { sale + ",../attached/image/158_126/x,k" + n + "sale,7.00" }, Cells(b.Submit("admin/shop/productselect.aspx?Id=1", f), "data-v=\"([^\"]*)\""));
     }
 
     [Fact]
     public void CategoryTreeEditAndDelete()
     {
         var b = Login();
-        Go(b, "admin/base/cpedit.aspx", new() { ["s_lb"] = "0|0", ["s_mc"] = "T" + n, ["sort"] = "1", ["btn_ok"] = "保存" });
+        b.Submit("admin/base/cpedit.aspx", new() { ["s_lb"] = "0|0", ["s_mc"] = "T" + n, ["sort"] = "1", ["btn_ok"] = "保存" });
         var top = Val("select id from cpc where name=@n and upid=0 and depth=1", ("@n", "T" + n));
-        Go(b, "admin/base/cpedit.aspx", new() { ["s_lb"] = top + "|1", ["s_mc"] = "S" + n, ["sort"] = "1", ["btn_ok"] = "保存" });
+        b.Submit("admin/base/cpedit.aspx", new() { ["s_lb"] = top + "|1", ["s_mc"] = "S" + n, ["sort"] = "1", ["btn_ok"] = "保存" });
         var sub = Val("select id from cpc where name=@n and upid=@u and depth=2", ("@n", "S" + n), ("@u", top));
         Assert.Contains("selected=\"selected\" value=\"" + top + "|1\"", b.Get("admin/base/cpedit.aspx?Id=" + sub));
-        Go(b, "admin/base/cpedit.aspx?Id=" + sub, new() { ["s_lb"] = top + "|1", ["s_mc"] = "S2" + n, ["sort"] = "2", ["btn_ok"] = "保存" });
+        b.Submit("admin/base/cpedit.aspx?Id=" + sub, new() { ["s_lb"] = top + "|1", ["s_mc"] = "S2" + n, ["sort"] = "2", ["btn_ok"] = "保存" });
         Assert.Equal("S2" + n, Val("select name from cpc where id=" + sub));
         var pid = Insert("insert into cp(s_mc,s_lb,s_logo,s_jg) values(@n,@l,'x',5)", "cp", ("@n", "c" + n), ("@l", sub));
         var tree = b.Get("admin/base/cpmanage.aspx");
@@ -263,7 +278,7 @@ public class AdminTests(Site site)
     {
         var b = Login();
         var f = new Dictionary<string, string> { ["s_mc"] = "tc" + n, ["pid"] = "1,2", ["pjg"] = "9,8", ["s_fre"] = "0", ["s_details"] = "d", ["btn_ok"] = "保存" };
-        Go(b, "admin/shop/taoedit.aspx", f);
+        b.Submit("admin/shop/taoedit.aspx", f);
         var id = Val("select id from tc where s_mc=@n and pid='1,2' and pjg='9,8'", ("@n", "tc" + n));
         var page = b.Get("admin/shop/taoedit.aspx?Id=" + id);
         Assert.Contains("value=\"tc" + n + "\" name=\"s_mc\"", page);
@@ -291,17 +306,17 @@ public class AdminTests(Site site)
         var uid = Insert("insert into u(username,email,ul,money2,score) values(@n,'a@b.c',1,0,0)", "u", ("@n", "u" + n));
         var oid = Order(uid, "000", "支付宝", 1500, 30);
         var line = Val("select id from cpos where oid=" + oid);
-        string Search(string q) => Go(b, "admin/shop/omanage.aspx" + q, new() { ["txtkey"] = "N" + n, ["Button1"] = "搜索" });
+        string Search(string q) => b.Submit("admin/shop/omanage.aspx" + q, new() { ["txtkey"] = "N" + n, ["Button1"] = "搜索" });
         Assert.Contains(">N" + n + "<", Search("?ty=0&Id=000"));
         Assert.DoesNotContain(">N" + n + "<", Search("?ty=0&Id=100"));
         Assert.DoesNotContain(">N" + n + "<", Search("?ty=1"));
-        Go(b, "admin/shop/odetail.aspx?Id=" + oid, new() { ["moneys"] = "1500", ["Button1"] = "手工付款" });
+        b.Submit("admin/shop/odetail.aspx?Id=" + oid, new() { ["moneys"] = "1500", ["Button1"] = "手工付款" });
         Assert.Equal("100|手工支付", Row("select state,payment from cpo where id=" + oid));
         Assert.Contains("fhMessageBox('1','" + oid + "')", b.Get("admin/shop/odetail.aspx?Id=" + oid));
-        Go(b, "admin/shop/oedit.aspx?Id=" + oid, new() { ["kd_sj"] = "2030-1-1", ["kd_name"] = "SF", ["kd_no"] = "123", ["name"] = "k", ["Button1"] = "确认发货" });
+        b.Submit("admin/shop/oedit.aspx?Id=" + oid, new() { ["kd_sj"] = "2030-1-1", ["kd_name"] = "SF", ["kd_no"] = "123", ["name"] = "k", ["Button1"] = "确认发货" });
         Assert.Equal("110|SF|123", Row("select state,fh_name,fh_no from cpo where id=" + oid));
         Assert.Equal("该订单已经发过货了", b.Get("admin/shop/oedit.aspx?Id=" + oid));
-        Go(b, "admin/shop/op.aspx?Id=" + oid, new() { ["a" + line] = "5", ["b" + line] = "4", ["c" + line] = "3", ["d" + line] = "", ["Button1"] = "确认收货并评价" });
+        b.Submit("admin/shop/op.aspx?Id=" + oid, new() { ["a" + line] = "5", ["b" + line] = "4", ["c" + line] = "3", ["d" + line] = "", ["Button1"] = "确认收货并评价" });
         Assert.Equal("111", Val("select state from cpo where id=" + oid));
         Assert.Equal("5|4|3|默认好评", Row("select pa,pb,pc,pvalue from cpos where id=" + line));
         Assert.Equal("1500|30|2|+30", Row("select u.money2,u.score,u.ul,us.v from u,us where us.uid=u.id and u.id=" + uid));
@@ -319,7 +334,7 @@ public class AdminTests(Site site)
         foreach (var (state, pay, want) in new[] { ("100", "支付宝", "100"), ("110", "积分兑换", "111") })
         {
             var oid = Order(uid, state, pay, 2000, 20);
-            Go(b, "admin/shop/op.aspx?Id=" + oid, new() { ["Button1"] = "确认收货并评价" });
+            b.Submit("admin/shop/op.aspx?Id=" + oid, new() { ["Button1"] = "确认收货并评价" });
             Assert.Equal(want, Val("select state from cpo where id=" + oid));
         }
         Assert.Equal("0|0|1", Row("select money2,score,ul from u where id=" + uid));
@@ -332,15 +347,15 @@ public class AdminTests(Site site)
         var uid = Insert("insert into u(username,email,state,ul) values(@n,@e,'0',1)", "u", ("@n", "m" + n), ("@e", "m" + n + "@x.cn"));
         site.Sql("insert into udz(uid,name) values(@u,'a')", ("@u", uid));
         var f = new Dictionary<string, string> { ["dropAddPurview"] = "u.email", ["txtkey"] = "m" + n + "@", ["Button1"] = "搜索" };
-        var found = Go(b, "admin/shop/umanage.aspx", f);
+        var found = b.Submit("admin/shop/umanage.aspx", f);
         Assert.Equal(new[] { "m" + n }, Cells(found, "<td>(m" + n + ")</td>"));
         f.Remove("Button1");
         f[Box(found, uid)] = "on";
         b.PostBack("admin/shop/umanage.aspx", found, new(f) { ["Button3"] = "审核选中" });
         Assert.Equal("1", Val("select state from u where id=" + uid));
-        Go(b, "admin/shop/uedit.aspx?Id=" + uid, new() { ["username"] = "m" + n, ["email"] = "m" + n + "@x.cn", ["state"] = "on", ["ul"] = "3", ["Money1"] = "88.5", ["score"] = "99",
+        b.Submit("admin/shop/uedit.aspx?Id=" + uid, new() { ["username"] = "m" + n, ["email"] = "m" + n + "@x.cn", ["state"] = "on", ["ul"] = "3", ["Money1"] = "88.5", ["score"] = "99",
             ["class1_chk"] = "on", ["password"] = "pw9", ["name"] = "n", ["sex"] = "女", ["cmbProvince"] = "浙江", ["btn_ok"] = "保存" });
-        Assert.Equal("3|88.5|99|" + Md5("pw9") + "|浙江", Row("select ul,money1,score,password,dq1 from u where id=" + uid));
+        Assert.Equal("3|88.5|99|" + Site.Md5("pw9") + "|浙江", Row("select ul,money1,score,password,dq1 from u where id=" + uid));
         b.PostBack("admin/shop/umanage.aspx", found, new(f) { ["Button2"] = "删除选中" });
         Assert.Null(Val("select id from u where id=" + uid));
         Assert.Null(Val("select id from udz where uid=" + uid));
@@ -353,7 +368,7 @@ public class AdminTests(Site site)
         var ids = new[] { "2001-03-01 00:00", "2001-03-10 10:00", "2001-03-20 10:00", "2001-04-05 10:00" }
             .Select(t => Insert("insert into pay(uid,moneys,addtime) values(0,1,@t)", "pay", ("@t", DateTime.Parse(t, CultureInfo.InvariantCulture)))).ToArray();
         var f = new Dictionary<string, string> { ["BeginTime"] = "3/1/2001", ["EndTime"] = "3/20/2001", ["Button1"] = "查询" };
-        var list = Go(b, "admin/shop/pay.aspx", f);
+        var list = b.Submit("admin/shop/pay.aspx", f);
         Assert.Equal(new[] { ids[1] }, Cells(list, "<td>(\\d+)</td><td><a"));
         (f["BeginTime"], f["EndTime"]) = ("2/28/2001", "4/30/2001");
         list = b.PostBack("admin/shop/pay.aspx", list, f);

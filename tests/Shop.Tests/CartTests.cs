@@ -11,7 +11,7 @@ using Xunit;
 namespace Shop.Tests;
 
 [Collection("site")]
-public class CartTests
+public class CartTests : IDisposable
 {
     static readonly string U = Guid.NewGuid().ToString("N")[..6];
     static readonly ConcurrentDictionary<string, bool> Verified = new();
@@ -41,17 +41,19 @@ public class CartTests
     }
     const string Finished = "TRADE_FINISHED", Notice = "OnlinePayment/Alipay/Alipay_Notify.aspx";
 
-    static string Md5(string s) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(s))).ToLower();
     static string AliSign(IDictionary<string, string> p, string key) =>
-        Md5(string.Join("&", p.Where(kv => kv.Key != "sign" && kv.Key != "sign_type").Select(kv => kv.Key + "=" + kv.Value).Order(StringComparer.Ordinal)) + key);
+        Site.Md5(string.Join("&", p.Where(kv => kv.Key != "sign" && kv.Key != "sign_type").Select(kv => kv.Key + "=" + kv.Value).Order(StringComparer.Ordinal)) + key);
     static string TenSign(IDictionary<string, string> p, string key) =>
-        Md5(string.Concat(p.Where(kv => kv.Key != "sign" && kv.Value != "").OrderBy(kv => kv.Key, StringComparer.Ordinal).Select(kv => kv.Key + "=" + kv.Value + "&")) + "key=" + key).ToUpper();
+        Site.Md5(string.Concat(p.Where(kv => kv.Key != "sign" && kv.Value != "").OrderBy(kv => kv.Key, StringComparer.Ordinal).Select(kv => kv.Key + "=" + kv.Value + "&")) + "key=" + key).ToUpper();
     static Dictionary<string, string> Signed(Dictionary<string, string> p, string key, bool ten = false) { p["sign"] = ten ? TenSign(p, key) : AliSign(p, key); return p; }
     static Dictionary<string, string> Sent(HttpResponseMessage r) { var q = HttpUtility.ParseQueryString(r.Headers.Location.Query); return q.AllKeys.ToDictionary(k => k, k => q[k]); }
     string Get(string path, Dictionary<string, string> p) => site.Browser().Get(path + "?" + string.Join("&", p.Select(kv => kv.Key + "=" + HttpUtility.UrlEncode(kv.Value))));
     string Notify(Dictionary<string, string> p) => Send(site.Browser(), Notice, p).Content.ReadAsStringAsync().Result;
 
     int Id(string sql, params (string, object)[] p) { site.Sql(sql, p); return Convert.ToInt32(site.Scalar("select max(id) from " + Regex.Match(sql, @"into (\w+)").Groups[1].Value)); }
+    /// <summary>Tests share one site: remove the products made here, so the product editor's trial cap is not reached.</summary>
+    public void Dispose() => site.Sql("delete from cp where s_mc like @u", ("@u", "%" + U));
+
     int Product(string name, double jg, int fre, string ms = "0", double msPrice = 0, string score = "0", int scores = 0) =>
         Id("insert into cp(s_mc,s_jg,s_fre,ms,msPrice,score,scores,s_sl,s_logo,s_ck) values(@n,@j,@f,@m,@mp,@s,@ss,10,'a.jpg','1')",
             ("@n", name + U), ("@j", jg), ("@f", fre), ("@m", ms), ("@mp", msPrice), ("@s", score), ("@ss", scores));
@@ -172,7 +174,7 @@ public class CartTests
         form["OPHONE"] = "139" + U;
         var done = g.PostBack("cart/Confirmation.aspx", page, form);
         var user = site.Sql("select * from u where username=@n", ("@n", "139" + U)).Rows[0];
-        Assert.Equal(Md5("139" + U), user["password"]);
+        Assert.Equal(Site.Md5("139" + U), user["password"]);
         Assert.Equal(user["id"] + "|浙江杭州路1号", Row("select * from cpo where ono=@i", ono, "uid", "oaddress"));
         Assert.Equal("guest", site.Scalar("select name from udz where uid=@u", ("@u", user["id"])));
         Assert.Contains("订单已提交", g.Get("cart/" + Regex.Match(done, @"succeed\.aspx\?Id=\d+").Value));
@@ -276,10 +278,10 @@ public class CartTests
         var form = site.Browser().Get($"OnlinePayment/chinabank/pay.aspx?Id={ono}&Je=1");
         string F(string n) => Regex.Match(form, $"name=\"{n}\" value=\"([^\"]*)\"").Groups[1].Value;
         Assert.Equal($"{ono}|88.5|1001", F("v_oid") + "|" + F("v_amount") + "|" + F("v_mid"));
-        Assert.Equal(Md5("88.5CNY" + ono + "1001" + site.Url + "OnlinePayment/chinabank/Receive.aspxcbkey").ToUpper(), F("v_md5info"));
+        Assert.Equal(Site.Md5("88.5CNY" + ono + "1001" + site.Url + "OnlinePayment/chinabank/Receive.aspxcbkey").ToUpper(), F("v_md5info"));
         foreach (var (key, answer, state) in new[] { ("wrong", "校验失败", "000"), ("cbkey", "window.close", "100") })
         {
-            Assert.Contains(answer, site.Browser().Get($"OnlinePayment/chinabank/Receive.aspx?v_oid={ono}&v_pstatus=20&v_amount=88.5&v_moneytype=CNY&v_md5str={Md5(ono + "2088.5CNY" + key).ToUpper()}"));
+            Assert.Contains(answer, site.Browser().Get($"OnlinePayment/chinabank/Receive.aspx?v_oid={ono}&v_pstatus=20&v_amount=88.5&v_moneytype=CNY&v_md5str={Site.Md5(ono + "2088.5CNY" + key).ToUpper()}"));
             Assert.Equal(state, Col("state", ono));
         }
     }

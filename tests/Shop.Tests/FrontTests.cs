@@ -4,9 +4,12 @@ using Xunit;
 namespace Shop.Tests;
 
 [Collection("site")]
-public class FrontTests(Site site)
+public class FrontTests(Site site) : IDisposable
 {
     readonly string u = "f" + Guid.NewGuid().ToString("N")[..6];
+
+    /// <summary>Tests share one site: remove the products this test made, so the product editor's trial cap is not reached.</summary>
+    public void Dispose() => site.Sql("delete from cp where s_mc like @u", ("@u", u + "%"));
 
     static int Add(Site s, string table, params (string Col, object Value)[] cols)
     {

@@ -1,5 +1,3 @@
-using System.Security.Cryptography;
-using System.Text;
 using System.Xml;
 using Xunit;
 
@@ -12,8 +10,7 @@ public class InstallTests(Site site)
     public void InstallBuildsTheDatabaseAndWritesTheSettings()
     {
         Assert.Contains("站点安装成功", site.InstallAnswer);
-        var md5 = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(site.AdminPassword))).ToLower();
-        Assert.Equal(md5, site.Scalar("select s_mm from gl where s_mc=@n", ("@n", site.Admin)));
+        Assert.Equal(Site.Md5(site.AdminPassword), site.Scalar("select s_mm from gl where s_mc=@n", ("@n", site.Admin)));
         var config = new XmlDocument();
         config.Load(Path.Combine(site.Web, "web.config"));
         Assert.Contains("database=shop", config.SelectSingleNode("/configuration/appSettings/add[@key='MsSqlConnStr']/@value").Value);

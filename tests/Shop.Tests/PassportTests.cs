@@ -11,7 +11,6 @@ namespace Shop.Tests;
 [Collection("site")]
 public class PassportTests(Site site)
 {
-    static string Md5(string s) => Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(s))).ToLower();
     static string Name(string p) => p + Guid.NewGuid().ToString("N")[..8];
 
     /// <summary>Registers a new member through reg.aspx; the browser stays logged in.</summary>
@@ -42,7 +41,7 @@ public class PassportTests(Site site)
         var name = Name("r");
         var (_, id) = Member(name);
         var row = site.Sql("select password,ul from u where id=@i", ("@i", id)).Rows[0];
-        Assert.Equal(Md5("pw123"), row["password"]);
+        Assert.Equal(Site.Md5("pw123"), row["password"]);
         Assert.Equal(1, Convert.ToInt32(row["ul"]));
         var b = site.Browser();
         Assert.Contains("此用户名已经被注册", b.PostBack("passport/reg.aspx", b.Get("passport/reg.aspx"), new() { ["uid"] = name, ["pwd1"] = "x", ["pwd2"] = "x", ["btn_ok"] = "注册" }));
@@ -79,7 +78,7 @@ public class PassportTests(Site site)
         var smtp = (XmlElement)config.SelectSingleNode("/configuration/appSettings/add[@key='SmtpServer']");
         if (smtp.GetAttribute("value") != "127.0.0.1") { smtp.SetAttribute("value", "127.0.0.1"); config.Save(Path.Combine(site.Web, "web.config")); }
         var name = Name("f");
-        site.Sql("insert into u(username,password,email) values(@n,@p,'f@example.test')", ("@n", name), ("@p", Md5("old")));
+        site.Sql("insert into u(username,password,email) values(@n,@p,'f@example.test')", ("@n", name), ("@p", Site.Md5("old")));
         var b = site.Browser();
         var page = b.Get("passport/retrievepassword.aspx");
         b.Get("Ajax/ValidateCode.aspx");
@@ -94,7 +93,7 @@ public class PassportTests(Site site)
         listener.Stop();
         Assert.Contains("f@example.test", text);
         var pwd = Regex.Match(text, "您的新密码为：([0-9a-f]{6})").Groups[1].Value;
-        Assert.Equal(Md5(pwd), site.Scalar("select password from u where username=@n", ("@n", name)));
+        Assert.Equal(Site.Md5(pwd), site.Scalar("select password from u where username=@n", ("@n", name)));
         Assert.Contains(name, Login(b, b.Get("passport/login.aspx"), name, pwd));
     }
 
@@ -186,9 +185,9 @@ public class PassportTests(Site site)
         Assert.Equal("张三 女 北京 一号 100000", $"{u["name"]} {u["sex"]} {u["dq1"]} {u["address"]} {u["code"]}");
         page = b.Get("passport/password.aspx");
         Assert.Contains("旧密码不正确", b.PostBack("passport/password.aspx", page, new() { ["PWD1"] = "bad", ["PWD2"] = "new1", ["PWD3"] = "new1", ["btn_state1"] = "修改" }));
-        Assert.Equal(Md5("pw123"), site.Scalar("select password from u where id=@u", ("@u", uid)));
+        Assert.Equal(Site.Md5("pw123"), site.Scalar("select password from u where id=@u", ("@u", uid)));
         Assert.Contains("修改成功", b.PostBack("passport/password.aspx", page, new() { ["PWD1"] = "pw123", ["PWD2"] = "new1", ["PWD3"] = "new1", ["btn_state1"] = "修改" }));
-        Assert.Equal(Md5("new1"), site.Scalar("select password from u where id=@u", ("@u", uid)));
+        Assert.Equal(Site.Md5("new1"), site.Scalar("select password from u where id=@u", ("@u", uid)));
     }
 
     [Fact]
