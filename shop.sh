@@ -28,7 +28,7 @@ test)
     ;;
 start)
     mkdir -p "$RUN/data" "$RUN/nginx"
-    trap 'kill $(jobs -p) 2>/dev/null' EXIT
+    trap 'kill $(jobs -p) 2>/dev/null; exit' INT TERM EXIT
     dotnet "$ROOT/stubs/SqlServer/bin/out/SqlServer.dll" --port "$SQL_PORT" --data "$RUN/data" &
     MONO_IOMAP=all fastcgi-mono-server4 /socket=tcp:127.0.0.1:$FCGI_PORT \
         /applications=/:$SITE/,/obtania:$ROOT/001_ObtaNia/example/ &
