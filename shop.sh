@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # The shop's commands: deps | build | test | start
 #   deps   install the Debian packages it needs (as root)
-#   build  build the SQL Server stand-in, the library, the stand-ins in stubs/ and the shop
+#   build  fetch jQuery (npm), build the SQL Server stand-in, the library, the stand-ins in stubs/
+#          and the shop
 #   test   build, then run tests/Shop.Tests
 #   start  SQL Server stand-in, fastcgi-mono-server4 and nginx on 127.0.0.1:$PORT (default 8080);
 #          runs until stopped. SITE, PORT, FCGI_PORT, SQL_PORT and RUN may be set.
@@ -19,6 +20,9 @@ deps)
     DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel mono-fastcgi-server4 nginx-light
     ;;
 build)
+    npm ci --prefix "$ROOT/002_ASP" --no-audit --no-fund
+    mkdir -p "$ROOT/002_ASP/web/js"
+    cp "$ROOT/002_ASP/node_modules/jquery/dist/jquery.min.js" "$ROOT/002_ASP/web/js/"
     dotnet build "$ROOT/stubs/SqlServer" -c Release -o "$ROOT/stubs/SqlServer/bin/out"
     dotnet build "$ROOT/002_ASP/Shop.csproj"
     ;;
