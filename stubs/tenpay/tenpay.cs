@@ -47,10 +47,7 @@ namespace tenpay
         public void init()
         {
             gateUrl = "https://www.tenpay.com/cgi-bin/v1.0/pay_gate.cgi";
-            setParameter("cmdno", "1");
-            setParameter("date", DateTime.Now.ToString("yyyyMMdd"));
-            setParameter("bank_type", "0");
-            setParameter("fee_type", "1");
+            parameters.Clear();
         }
 
         public void setParameter(string name, string value) { parameters[name] = value; }
