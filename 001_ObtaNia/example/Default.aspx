@@ -3,7 +3,7 @@
 <script runat="server">
     void btnShow_Click(object sender, EventArgs e)
     {
-        lblResult.Text = "SelectedDate: " + dtDate.SelectedDate.ToString("yyyy-MM-dd") + ", ValidDateSelected: " + dtDate.ValidDateSelected;
+        lblResult.Text = "SelectedDate: " + dtDate.SelectedDate.ToString("yyyy-MM-dd") + ", ValidDateSelected: " + dtDate.ValidDateSelected + ", Time: " + tmTime.Time;
     }
 </script>
 <!DOCTYPE html>

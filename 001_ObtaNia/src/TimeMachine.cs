@@ -158,6 +158,8 @@ namespace ObtaNia
             // The end point is exclusive, so 12-hour mode lists 1 through 12 and 24-hour mode
             // lists 0 up to 24.
             int iEndHourPoint = TimeMode == eTimeMode.Hours24 ? 25 : 13;
+            // The hour of Time as the hour list shows it: 0 to 23, or 12, 1 to 11 on a 12-hour clock.
+            int iSelectedHour = TimeMode == eTimeMode.Hours24 ? time.Hours : (time.Hours + 11) % 12 + 1;
             string sTempV;
 
             // In the designer there is no live request to read the URL from, so the host check
@@ -184,6 +186,7 @@ namespace ObtaNia
             for (int i = iStartHourPoint; i < iEndHourPoint; i++)
             {
                 writer.AddAttribute(HtmlTextWriterAttribute.Value, i.ToString());
+                if (i == iSelectedHour) writer.AddAttribute(HtmlTextWriterAttribute.Selected, "selected");
                 writer.RenderBeginTag(HtmlTextWriterTag.Option);
                 writer.Write(HttpUtility.HtmlEncode(i.ToString()));
                 writer.RenderEndTag();
@@ -208,6 +211,7 @@ namespace ObtaNia
                 for (int i = 0; i < 60; i++)
                 {
                     writer.AddAttribute(HtmlTextWriterAttribute.Value, i.ToString());
+                    if (i == time.Minutes) writer.AddAttribute(HtmlTextWriterAttribute.Selected, "selected");
                     writer.RenderBeginTag(HtmlTextWriterTag.Option);
                     writer.Write(HttpUtility.HtmlEncode(i.ToString()));
                     writer.RenderEndTag();
@@ -228,6 +232,7 @@ namespace ObtaNia
                 for (int i = 0; i < 60; i++)
                 {
                     writer.AddAttribute(HtmlTextWriterAttribute.Value, i.ToString());
+                    if (i == time.Seconds) writer.AddAttribute(HtmlTextWriterAttribute.Selected, "selected");
                     writer.RenderBeginTag(HtmlTextWriterTag.Option);
                     writer.Write(HttpUtility.HtmlEncode(i.ToString()));
                     writer.RenderEndTag();
@@ -253,6 +258,7 @@ namespace ObtaNia
                     else if (9 < i && i < 100) sTempV += "00";
 
                     writer.AddAttribute(HtmlTextWriterAttribute.Value, i.ToString());
+                    if (i == time.Milliseconds) writer.AddAttribute(HtmlTextWriterAttribute.Selected, "selected");
                     writer.RenderBeginTag(HtmlTextWriterTag.Option);
                     writer.Write(HttpUtility.HtmlEncode(i.ToString()));
                     writer.RenderEndTag();
@@ -266,7 +272,7 @@ namespace ObtaNia
             if (TimeMode == eTimeMode.Hours12)
             {
 
-                writer.AddAttribute(HtmlTextWriterAttribute.Name, GetInstanceID() + "Miliseconds");
+                writer.AddAttribute(HtmlTextWriterAttribute.Name, GetInstanceID() + "AMPM");
                 writer.RenderBeginTag(HtmlTextWriterTag.Select);
 
                 writer.AddAttribute(HtmlTextWriterAttribute.Value, "AM");
@@ -275,6 +281,7 @@ namespace ObtaNia
                 writer.RenderEndTag();
 
                 writer.AddAttribute(HtmlTextWriterAttribute.Value, "PM");
+                if (time.Hours >= 12) writer.AddAttribute(HtmlTextWriterAttribute.Selected, "selected");
                 writer.RenderBeginTag(HtmlTextWriterTag.Option);
                 writer.Write(HttpUtility.HtmlEncode("PM"));
                 writer.RenderEndTag();
@@ -288,12 +295,30 @@ namespace ObtaNia
 
         }
 
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            // Nothing is posted under UniqueID itself, so the page is asked to call LoadPostData
+            // on the next postback.
+            Page.RegisterRequiresPostBack(this);
+        }
+
         public virtual bool LoadPostData(string PostDataKey, NameValueCollection postCollection)
         {
+            // Time is read from the lists posted under the instance prefix; an untouched or
+            // hidden list counts as 0.
+            string prefix = GetInstanceID();
+            int.TryParse(postCollection[prefix + "Hours"], out int hours);
+            int.TryParse(postCollection[prefix + "Minutes"], out int minutes);
+            int.TryParse(postCollection[prefix + "Seconds"], out int seconds);
+            int.TryParse(postCollection[prefix + "Miliseconds"], out int miliseconds);
+            // On a 12-hour clock 12 AM is hour 0 and 1 PM is hour 13.
+            if (TimeMode == eTimeMode.Hours12)
+                hours = hours % 12 + (postCollection[prefix + "AMPM"] == "PM" ? 12 : 0);
+            Time = new TimeSpan(0, hours, minutes, seconds, miliseconds);
+
             // Returning false tells the page framework no data changed, so
             // RaisePostDataChangedEvent is not called for this control.
-            string incomingValue = postCollection[PostDataKey];
-
             return false;
         }
 

@@ -10,7 +10,7 @@ public class ObtaNiaTests(Site site)
     const string Page = "obtania/Default.aspx";
 
     string Show(Browser browser, string text) =>
-        Regex.Match(browser.PostBack(Page, browser.Get(Page), new() { ["dtDate"] = text, ["btnShow"] = "Show" }), "SelectedDate: [^<]*").Value;
+        Regex.Match(browser.PostBack(Page, browser.Get(Page), new() { ["dtDate"] = text, ["btnShow"] = "Show" }), "SelectedDate: [^,]*, ValidDateSelected: \\w+").Value;
 
     [Fact]
     public void DaintyDateRendersItsCalendarAndPostsThePickedDate()
@@ -41,6 +41,10 @@ public class ObtaNiaTests(Site site)
         Assert.Matches("name=\"tmTimeHours\">(?:(?!</select>)[\\s\\S])*<option value=\"24\">", html);
         Assert.Matches("name=\"tmTimeMinutes\">(?:(?!</select>)[\\s\\S])*<option value=\"59\">", html);
         Assert.Contains("name=\"tmTimeSeconds\"", html);
+        var browser = site.Browser();
+        html = browser.PostBack(Page, browser.Get(Page), new() { ["tmTimeHours"] = "14", ["tmTimeMinutes"] = "30", ["tmTimeSeconds"] = "", ["btnShow"] = "Show" });
+        Assert.Contains("Time: 14:30:00", html);
+        Assert.Matches("name=\"tmTimeHours\">(?:(?!</select>)[\\s\\S])*<option value=\"14\" selected=\"selected\">", html);
         Assert.DoesNotContain("alert(", html);
         using var http = new HttpClient();
         var request = new HttpRequestMessage(HttpMethod.Get, site.Url + Page);
