@@ -142,6 +142,8 @@ public partial class OnlinePayment_Alipay_Return : System.Web.UI.Page
             {
                 strBuilder.Append(sr.ReadLine());
             }
+            sr.Close();
+            HttpWResp.Close();
 
             strResult = strBuilder.ToString();
             return strResult;

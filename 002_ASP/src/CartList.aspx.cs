@@ -31,7 +31,7 @@ public partial class tool_CartList : System.Web.UI.Page
                 for (int i = 0; i < Cart_List_Arr.Length; i++)
                 {
                     Cart_List_Str = Cart_List_Arr[i].Split('|');
-                    listAll = listAll + "<div class=\"cart_pro\"><div class=\"cart_pro_img\"><a href=\"/products/" + Cart_List_Str[0] + ".aspx\" target=\"_blank\"><img src=\"" + Cart_List_Str[4] + "\" /></a></div>";
+                    listAll = listAll + "<div class=\"cart_pro\"><div class=\"cart_pro_img\"><a href=\"" + STR.goURL("products", Cart_List_Str[0]) + "\" target=\"_blank\"><img src=\"" + Cart_List_Str[4] + "\" /></a></div>";
                     listAll = listAll + "<div class=\"cart_pro_c\"><div class=\"cart_pro_t\">" + Cart_List_Str[5] + "</div><div><label class=\"cart_pro_p\">￥<span class=\"orange\"><span class=\"price\">" + Cart_List_Str[2] + "</span></span>X<span class=\"orange\">" + Cart_List_Str[1] + "</span></label><label class=\"cart_del\"><span class=\"red\"><a href=\"/cart/Operation.aspx?Type=1&Id=" + Cart_List_Str[0] + "\" class=\"del\">删除</a></span></label><del></del></div></div><div class=\"clear\"></div></div>";
                 }
             }
@@ -47,7 +47,7 @@ public partial class tool_CartList : System.Web.UI.Page
                 for (int i = 0; i < Cart_List_Arr.Length; i++)
                 {
                     Cart_List_Str = Cart_List_Arr[i].Split('|');                   
-                    listAll = listAll + "<div class=\"cart_pro\"><div class=\"cart_pro_img\"><a href=\"/score/" + Cart_List_Str[0] + ".aspx\" target=\"_blank\"><img src=\"" + Cart_List_Str[4] + "\" /></a></div>";
+                    listAll = listAll + "<div class=\"cart_pro\"><div class=\"cart_pro_img\"><a href=\"" + STR.goURL("score", Cart_List_Str[0]) + "\" target=\"_blank\"><img src=\"" + Cart_List_Str[4] + "\" /></a></div>";
                     listAll = listAll + "<div class=\"cart_pro_c\"><div class=\"cart_pro_t\">" + Cart_List_Str[5] + "</div><div><label class=\"cart_pro_p\">积分<span class=\"orange\"><span class=\"price\">" + Cart_List_Str[2] + "</span></span>X<span class=\"orange\">" + Cart_List_Str[1] + "</span></label><label class=\"cart_del\"><span class=\"red\"><a href=\"/cart/sOperation.aspx?Type=1&Id=" + Cart_List_Str[0] + "\" class=\"del\">删除</a></span></label><del></del></div></div><div class=\"clear\"></div></div>";
                 }
             }

@@ -136,7 +136,7 @@ public partial class aspx_Integration : System.Web.UI.Page
         htm = "<span class=\"all-page\">共<span class=\"num\">" + pagecount + "</span>页</span>";
         if (page != 1)
         {
-            htm = htm + "<a href=\"../Integration/1.aspx?" + PageP5 + "\">首页</a>";
+            htm = htm + "<a href=\"" + STR.isURL(STR.goURL("Integration", "1")) + PageP5 + "\">首页</a>";
         }
         // 插入分页及跳转连接
         for (i = endpage; i <= forpage; i++)

@@ -53,7 +53,7 @@ public partial class aspx_score : System.Web.UI.Page
                     msId = dr["ms"].ToString();
                     akzname = dr["kzname"].ToString();
                     akzvalue = dr["kzvalue"].ToString();
-                    mslist = "<div class=\"pc3\">兑换积分：<div class=\"jg2\">商城价：￥" + a7 + "</div><div class=\"jg1\"><span id=\"zjg\">" + a1 + "</span></div></div>";
+                    mslist = "<div class=\"pc3\">兑换积分：<div class=\"jg2\">市场价：￥" + a7 + "</div><div class=\"jg1\"><span id=\"zjg\">" + a1 + "</span></div></div>";
                 }
                 // A null or empty p_mc yields "a", which covers the case where no row matched.
                 if (p_mc + "a" != "a")

@@ -43,7 +43,7 @@ public partial class cart_tbuy : System.Web.UI.Page
                         {
                             sbz = "0,随机包装";
                         }
-                        PJgOne = sJg[i];
+                        PJgOne = sJg[Array.IndexOf(Pid.Split(','), row["id"].ToString())];
                         logo = STR.FirstLogo(row["s_logo"].ToString(), "78_62/");
                         mc = row["s_mc"].ToString();
                         if (!PJgOne.Equals("0"))

@@ -157,13 +157,13 @@ public partial class aspx_category : System.Web.UI.Page
                 {
                     if (i != 0)
                     {
-                        // Links for the other grades keep the current subcategory, page and
-                        // remaining filters, and change only P2.
-                        TJ_P2 = TJ_P2 + "<div class=\"seled\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + i + "&P3=" + P3 + "&P4=" + P4 + "&P5=" + P5 + "'>" + z[i] + "</a></div>";
+                        // Links for the other grades keep the current subcategory and remaining
+                        // filters, change only P2 and start again at page 1.
+                        TJ_P2 = TJ_P2 + "<div class=\"seled\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, "1")) + "P2=" + i + "&P3=" + P3 + "&P4=" + P4 + "&P5=" + P5 + "'>" + z[i] + "</a></div>";
                     }
                     else
                     {
-                        TJ_P2 = TJ_P2 + "<dd class=\"seled_all\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + i + "&P3=" + P3 + "&P4=" + P4 + "&P5=" + P5 + "'>" + z[i] + "</a></dd><dd class=\"filter_choose\">";
+                        TJ_P2 = TJ_P2 + "<dd class=\"seled_all\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, "1")) + "P2=" + i + "&P3=" + P3 + "&P4=" + P4 + "&P5=" + P5 + "'>" + z[i] + "</a></dd><dd class=\"filter_choose\">";
                     }
                 }
             }
@@ -190,11 +190,11 @@ public partial class aspx_category : System.Web.UI.Page
                     {
                         if (i != 0)
                         {
-                            TJ_P3 = TJ_P3 + "<div class=\"seled\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + i + "&P4=" + P4 + "&P5=" + P5 + "'>" + z2[i] + "</a></div>";
+                            TJ_P3 = TJ_P3 + "<div class=\"seled\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, "1")) + "P2=" + P2 + "&P3=" + i + "&P4=" + P4 + "&P5=" + P5 + "'>" + z2[i] + "</a></div>";
                         }
                         else
                         {
-                            TJ_P3 = TJ_P3 + "<dd class=\"seled_all\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + i + "&P4=" + P4 + "&P5=" + P5 + "'>" + z2[i] + "</a></dd><dd class=\"filter_choose\">";
+                            TJ_P3 = TJ_P3 + "<dd class=\"seled_all\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, "1")) + "P2=" + P2 + "&P3=" + i + "&P4=" + P4 + "&P5=" + P5 + "'>" + z2[i] + "</a></dd><dd class=\"filter_choose\">";
                         }
                     }
                 }
@@ -222,11 +222,11 @@ public partial class aspx_category : System.Web.UI.Page
                     {
                         if (i != 0)
                         {
-                            TJ_P4 = TJ_P4 + "<div class=\"seled\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + i + "&P5=" + P5 + "'>" + z4[i] + "</a></div>";
+                            TJ_P4 = TJ_P4 + "<div class=\"seled\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, "1")) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + i + "&P5=" + P5 + "'>" + z4[i] + "</a></div>";
                         }
                         else
                         {
-                            TJ_P4 = TJ_P4 + "<dd class=\"seled_all\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, PageCount)) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + i + "&P5=" + P5 + "'>" + z4[i] + "</a></dd><dd class=\"filter_choose\">";
+                            TJ_P4 = TJ_P4 + "<dd class=\"seled_all\"><a href='" + STR.isURL(STR.goURL(bigId, smallId, "1")) + "P2=" + P2 + "&P3=" + P3 + "&P4=" + i + "&P5=" + P5 + "'>" + z4[i] + "</a></dd><dd class=\"filter_choose\">";
                         }
                     }
                 }

@@ -167,6 +167,19 @@ public partial class admin_system_config : System.Web.UI.Page
                 }
             }
             doc.Save(Server.MapPath("../../attached/web.xml"));
+            // Rewritten links need the rewriter's handler for *.ext, as the install registers it;
+            // an entry already there is changed, not added twice.
+            if (strArr[9] == "1" && strArr[10] + "a" != "a")
+            {
+                string appPath = Server.MapPath("~/web.config");
+                doc.Load(appPath);
+                XmlNode handlers = doc.SelectSingleNode("/configuration/system.web/httpHandlers") ?? doc.SelectSingleNode("/configuration/system.web").AppendChild(doc.CreateElement("httpHandlers"));
+                XmlElement handler = (XmlElement)handlers.SelectSingleNode("add[@type='URLRewriter.RewriterFactoryHandler, URLRewriter']") ?? (XmlElement)handlers.AppendChild(doc.CreateElement("add"));
+                handler.SetAttribute("verb", "*");
+                handler.SetAttribute("path", "*." + strArr[10]);
+                handler.SetAttribute("type", "URLRewriter.RewriterFactoryHandler, URLRewriter");
+                doc.Save(appPath);
+            }
             Application.Lock();
             Application["title"] = strArr[0];
             Application["domainName"] = strArr[1];

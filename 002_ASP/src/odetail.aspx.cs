@@ -125,6 +125,6 @@ public class admin_shop_odetail : System.Web.UI.Page
     protected void Button1_Click(object sender, EventArgs e)
     {
         DB.ExecuteSql("update cpo set Payment='手工支付',state='100',Time2=getdate() where Id=" + lab_id.Text);
-        Response.Redirect("OManage.aspx?Id=100");
+        Response.Redirect("OManage.aspx?ty=0&Id=100");
     }
 }

@@ -2,8 +2,9 @@
 // *.<ext>. It turns the links STR.goURL makes in rewritten mode back into pages, by the <rule>s of
 // the <rewriter> section in web.config (url: a regular expression on the path; to: the page and
 // its query, with $1.. from the match), keeping the request's own query string. Any other request
-// goes to the page it names.
+// goes to the page it names, or, when it names no page (index.html under *.html), to its file.
 using System.Configuration;
+using System.IO;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
@@ -39,11 +40,30 @@ namespace URLRewriter
                 pathTranslated = context.Server.MapPath(url);
                 break;
             }
+            if (!url.EndsWith(".aspx", System.StringComparison.OrdinalIgnoreCase))
+                return new FileHandler();
             return PageParser.GetCompiledPageInstance(url, pathTranslated, context);
         }
 
         public void ReleaseHandler(IHttpHandler handler)
         {
+        }
+    }
+
+    class FileHandler : IHttpHandler
+    {
+        public bool IsReusable
+        {
+            get { return true; }
+        }
+
+        public void ProcessRequest(HttpContext context)
+        {
+            string file = context.Request.PhysicalPath;
+            if (!File.Exists(file))
+                throw new HttpException(404, "Not found");
+            context.Response.ContentType = MimeMapping.GetMimeMapping(file);
+            context.Response.TransmitFile(file);
         }
     }
 }

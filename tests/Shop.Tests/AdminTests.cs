@@ -311,6 +311,7 @@ public class AdminTests(Site site) : IDisposable
         Assert.DoesNotContain(">N" + n + "<", Search("?ty=0&Id=100"));
         Assert.DoesNotContain(">N" + n + "<", Search("?ty=1"));
         b.Submit("admin/shop/odetail.aspx?Id=" + oid, new() { ["moneys"] = "1500", ["Button1"] = "手工付款" });
+        Assert.EndsWith("OManage.aspx?ty=0&Id=100", b.LastUrl);
         Assert.Equal("100|手工支付", Row("select state,payment from cpo where id=" + oid));
         Assert.Contains("fhMessageBox('1','" + oid + "')", b.Get("admin/shop/odetail.aspx?Id=" + oid));
         b.Submit("admin/shop/oedit.aspx?Id=" + oid, new() { ["kd_sj"] = "2030-1-1", ["kd_name"] = "SF", ["kd_no"] = "123", ["name"] = "k", ["Button1"] = "确认发货" });

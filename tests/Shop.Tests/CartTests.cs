@@ -79,7 +79,8 @@ public class CartTests : IDisposable
         return http.PostAsync(path, new FormUrlEncodedContent(form)).Result;
     }
 
-    /// <summary>Bank keys, and Alipay's verify address pointed at a listener here that says "true" only for notify_ids in Verified.</summary>
+    /// <summary>Bank keys, and Alipay's verify address pointed at a listener here that says "true" only for notify_ids in Verified
+    /// (keeping the connection open, as a gateway does).</summary>
     void Banks()
     {
         foreach (var (n, id, k) in new[] { ("支付宝", "seller@shop", "alikey"), ("网银在线", "1001", "cbkey"), ("财付通", "1200000001", "tenkey") })
@@ -96,8 +97,8 @@ public class CartTests : IDisposable
             listener.Start();
             new Thread(() =>
             {
-                for (HttpListenerContext c; ; c.Response.Close())
-                    (c = listener.GetContext()).Response.OutputStream.Write(Encoding.ASCII.GetBytes(Verified.ContainsKey(c.Request.QueryString["notify_id"] ?? "") ? "true" : "false"));
+                for (HttpListenerContext c; ; )
+                    (c = listener.GetContext()).Response.Close(Encoding.ASCII.GetBytes(Verified.ContainsKey(c.Request.QueryString["notify_id"] ?? "") ? "true" : "false"), false);
             }) { IsBackground = true }.Start();
             var config = Path.Combine(site.Web, "web.config");
             var doc = new XmlDocument { PreserveWhitespace = true };
@@ -115,6 +116,7 @@ public class CartTests : IDisposable
         var g = site.Browser();
         Assert.Contains("包邮" + U, g.Get($"cart/buy.aspx?productId={a}&qty=2&url=0"));
         Assert.Contains("window.close", g.Get($"cart/buy.aspx?productId={b}&qty=1&url=1"));
+        Assert.Contains("href=\"/product/details.aspx?Id=" + a + "\"", g.Get("tool/CartList.aspx"));
         var cart = g.Get("cart/default.aspx");
         Assert.Equal("运费(10)|250", Regex.Match(cart, @"运费\(\d+\)").Value + "|" + Total(cart));
         g.Get($"cart/Operation.aspx?Type=2&Id={a}&psl=3");
@@ -183,10 +185,10 @@ public class CartTests : IDisposable
     [Fact]
     public void PackagePutsItsProductsInTheCartAtPackagePrices()
     {
-        var tc = Id("insert into tc(s_mc,pid,pjg,state) values(@n,@p,'50,30','1')", ("@n", "套餐" + U), ("@p", Product("套餐甲", 100, 0) + "," + Product("套餐乙", 40, 20)));
+        int first = Product("套餐甲", 100, 0);
+        var tc = Id("insert into tc(s_mc,pid,pjg,state) values(@n,@p,'30,50','1')", ("@n", "套餐" + U), ("@p", Product("套餐乙", 40, 20) + "," + first));
         var page = site.Browser().Post("cart/tbuy.aspx", new() { ["productId"] = tc.ToString(), ["qty"] = "1" });
-        Assert.Contains("套餐甲" + U, page);
-        Assert.Contains("￥30.0", page);
+        Assert.Matches("套餐甲" + U + "(?:(?!套餐乙)[\\s\\S])*￥50.0", page);
         Assert.Equal("90", Total(page));
     }
 
@@ -197,6 +199,7 @@ public class CartTests : IDisposable
         var p = Product("积分品", 99, 0, score: "1", scores: 300);
         var m = As(uid);
         Assert.Contains("积分品" + U, m.Get($"cart/sbuy.aspx?productId={p}&qty=1"));
+        Assert.Contains("href=\"/aspx/Score.aspx?Id=" + p + "\"", m.Get("tool/CartList.aspx"));
         m.Get($"cart/sOperation.aspx?Type=2&Id={p}&psl=2");
         Assert.Contains("商品总积分: <span class='green'>600", m.Get("cart/sdefault.aspx"));
         m.Get($"cart/sOperation.aspx?Type=2&Id={p}&psl=1");

@@ -71,7 +71,9 @@ public class FrontTests(Site site) : IDisposable
         var html = b.Get("aspx/category.aspx?bigId=" + top + "&smallId=0&page=1");
         Assert.Contains("共<span class=\"num\">2</span>页", html);
         Assert.Equal(Enumerable.Range(3, 15).Reverse().Select(i => $"{u}c{i:00}"), List(html));
-        Assert.Equal(new[] { u + "c02", u + "c01", u + "c99" }, List(b.Get(Link(html, "下一页"))));
+        var page2 = b.Get(Link(html, "下一页"));
+        Assert.Equal(new[] { u + "c02", u + "c01", u + "c99" }, List(page2));
+        Assert.Equal(new[] { u + "c99" }, List(b.Get(Link(page2, "特级"))));
 
         Assert.Equal(u + "c01", Query("smallId=0&P5=1")[0]);
         Assert.Equal(u + "c99", Query("smallId=0&P5=2")[0]);
@@ -114,17 +116,16 @@ public class FrontTests(Site site) : IDisposable
         int p = Product(site, u + "p01", lb, 12.5, ("s_logo", "p1.jpg,p2.jpg"), ("kzname", "包装"), ("kzvalue", "2,礼盒|0,简装"));
         int live = Product(site, u + "p02", lb, 40, ("ms", "1"), ("msPrice", 25), ("msTime", DateTime.Now.AddDays(1)), ("s_sl", 3));
         int over = Product(site, u + "p03", lb, 40, ("ms", "1"), ("msPrice", 25), ("msTime", DateTime.Now.AddDays(-1)), ("s_sl", 3));
-        int tc = Add(site, "tc", ("s_mc", u + "tc"), ("pid", p + "," + live), ("pjg", "10,30"), ("state", "1"));
+        int tc = Add(site, "tc", ("s_mc", u + "tc"), ("pid", live + "," + p), ("pjg", "30,10"), ("state", "1"));
         var b = site.Browser();
         var html = b.Get("product/details.aspx?Id=" + p);
         Has(html, "<h1>" + u + "p01</h1>", "<img src=\"../attached/image/p1.jpg\"", "../attached/image/78_62/p2.jpg", "<span id=\"zjg\">12.5</span>",
             "会员价:￥<span class=\"vipjg\">12.5</span>", "name=\"s_bz\" value=\"2,礼盒\"", "<form method=\"get\" action=\"/cart/buy.aspx\">",
-            "name=\"productId\" value=\"" + p + "\"", "套餐价格：<span>￥40.0</span><br />节省：<span>￥12.5</span>",
-            "href=\"/aspx/Packages.aspx?Id=" + tc + "\"", "src=\"/tool/evaluate.aspx?Id=" + p + "\"");
+            "name=\"productId\" value=\"" + p + "\"", "src=\"/tool/evaluate.aspx?Id=" + p + "\"", "href=\"/passport/wishlist.aspx?Id=" + p + "&amp;Lx=0\">收藏");
         Assert.Equal(1, Convert.ToInt32(Col("select hits from cp", p)));
 
         Assert.Contains("限时特价：￥<span id=\"zjg\">25.0</span>", html = b.Get("product/details.aspx?Id=" + live));
-        Assert.Contains("class=\"endtime\"", html);
+        Has(html, "class=\"endtime\"", "套餐价格：<span>￥40.0</span><br />节省：<span>￥12.5</span>", "href=\"/aspx/Packages.aspx?Id=" + tc + "\"");
         Assert.Equal("1", Col("select ms from cp", live));
         Assert.Contains("活动已结束", b.Get("product/details.aspx?Id=" + over));
         Assert.Equal("0", Col("select ms from cp", over));
@@ -134,6 +135,7 @@ public class FrontTests(Site site) : IDisposable
         var pack = b.Get("aspx/Packages.aspx?Id=" + tc);
         Has(pack, "原价:￥<span class=\"yuanjia\">52.5</span> 套餐价:￥<span class=\"xianjia\">40</span> 节省:￥<span class=\"jieyue\">12.5</span>",
             "<form method=\"post\" action=\"/cart/tbuy.aspx\">", "name=\"productId\" value=\"" + tc + "\"", "name=\"bz" + p + "\"");
+        Assert.Matches(u + "p01</a><br />原价:[^<]*现价:￥10<", pack);
     }
 
     [Fact]
@@ -203,10 +205,11 @@ public class FrontTests(Site site) : IDisposable
             html = b.Get(next);
         }
         Assert.Equal(Enumerable.Range(1, 17).Reverse().Select(i => $"{u}i{i:00}"), seen);
+        Assert.Equal(u + "i17", Names(b.Get(Link(html[html.IndexOf("<span class=\"all-page\">")..], "首页")), "i")[0]);
         Assert.Contains("href=\"/aspx/Score.aspx?Id=" + item + "\"", pages);
 
         var score = b.Get("aspx/Score.aspx?Id=" + item);
-        Has(score, "<h1>" + u + "i03</h1>", "<span id=\"zjg\">103</span>", "<form method=\"get\" action=\"/cart/sbuy.aspx\">");
+        Has(score, "<h1>" + u + "i03</h1>", "<span id=\"zjg\">103</span>", "<form method=\"get\" action=\"/cart/sbuy.aspx\">", "市场价：￥60.0", "商城价:￥50.0");
         Assert.Equal(1, Convert.ToInt32(Col("select hits from cp", item)));
         int normal = Product(site, u + "x", lb, 5);
         Assert.StartsWith("该商品已经下架;", b.Get("aspx/Score.aspx?Id=" + normal));
@@ -284,5 +287,21 @@ public class FrontTests(Site site) : IDisposable
         Has(mall, u + "q01", "href='/Integration/1.aspx?P5=2'");
         var search = b.Get("catalogsearch/1.aspx?P4=" + u + "p");
         Has(search, u + "p01", "href='/catalogsearch/1.aspx?P4=" + u + "p&P5=1'");
+
+        Assert.Contains("设置成功", rw.AdminBrowser().Submit("admin/system/config.aspx", new()
+        {
+            ["txt1"] = "网上商城", ["txt2"] = rw.Url, ["txt8"] = "网上商城", ["txt9"] = "网上商城", ["txt10"] = "Copyright 网上商城",
+            ["txt11"] = "10", ["url"] = "", ["wurl"] = "on", ["ext"] = "html", ["btn_ok"] = "保存",
+        }));
+        var config = File.ReadAllText(Path.Combine(rw.Web, "web.config"));
+        Assert.Single(Regex.Matches(config, "<httpHandlers>"));
+        Assert.Contains("path=\"*.html\" type=\"URLRewriter.RewriterFactoryHandler, URLRewriter\"", config);
+        // The saved web.config restarts the site.
+        for (var until = DateTime.Now.AddMinutes(2); b.Raw("products/" + p + ".html").StatusCode != System.Net.HttpStatusCode.OK; Thread.Sleep(1000))
+            Assert.True(DateTime.Now < until, "the .html links do not answer");
+        Has(b.Get("products/" + p + ".html"), "<h1>" + u + "p01</h1>", "href=\"/category/" + top + "_0_1.html\"");
+        Has(b.Get("category/" + top + "_" + sub + "_1.html"), u + "p01", "href=\"/products/" + p + ".html\"");
+        Assert.Contains("已成生首页静态化", rw.AdminBrowser().Get("admin/system/createIndexHtml.aspx"));
+        Assert.Contains("href=\"/products/" + p + ".html\"", b.Get("index.html"));
     }
 }

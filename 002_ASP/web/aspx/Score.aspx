@@ -10,7 +10,7 @@
 <div class="pics"><img src="<%= pic1 %>" /><ul><%= alpic %></ul></div>
 <h1><%= p_mc %></h1>
 <%= mslist %>
-<div>市场价:￥<%= a2 %> 已兑换:<%= a5 %></div>
+<div>商城价:￥<%= a2 %> 已兑换:<%= a5 %></div>
 <form method="get" action="/cart/sbuy.aspx">
 <input type="hidden" name="productId" value="<%= pid %>" />
 <%= akzvalue %>

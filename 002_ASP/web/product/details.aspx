@@ -19,6 +19,7 @@
 数量: <input type="text" name="qty" value="1" size="3" />
 <input type="submit" value="加入购物车" />
 </form>
+<a href="/passport/wishlist.aspx?Id=<%= pid %>&amp;Lx=0">收藏</a>
 <div class="taocans"><%= taocanText %></div>
 <div class="evaluate"><a href="/tool/evaluate.aspx?Id=<%= pid %>">商品评价</a><br /><iframe src="/tool/evaluate.aspx?Id=<%= pid %>" width="100%" height="400" frameborder="0"></iframe></div>
 <div class="details"><%= a6 %></div>
