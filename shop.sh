@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # The shop's commands: deps | build | test | start
-#   deps   install the Debian packages it needs (as root)
+#   deps   install the Debian packages it needs and allow more inotify instances (as root)
 #   build  fetch jQuery (npm), build the SQL Server stand-in, the library, the stand-ins in stubs/
 #          and the shop
 #   test   build, then run tests/Shop.Tests
@@ -18,6 +18,9 @@ case "${1:-}" in
 deps)
     apt-get update
     DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel mono-fastcgi-server4 nginx-light
+    # Mono watches each folder of the site with an inotify instance of its own: two sites soon pass
+    # the 128 a user may have, and a site that can watch no more misses its changed web.config.
+    sysctl -w fs.inotify.max_user_instances=1024
     ;;
 build)
     npm ci --prefix "$ROOT/002_ASP" --no-audit --no-fund

@@ -3,7 +3,6 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Xml;
 using Xunit;
 
 namespace Shop.Tests;
@@ -73,10 +72,6 @@ public class PassportTests(Site site)
     [Fact]
     public void RetrievePasswordMailsANewPasswordAndStoresIt()
     {
-        var config = new XmlDocument();
-        config.Load(Path.Combine(site.Web, "web.config"));
-        var smtp = (XmlElement)config.SelectSingleNode("/configuration/appSettings/add[@key='SmtpServer']");
-        if (smtp.GetAttribute("value") != "127.0.0.1") { smtp.SetAttribute("value", "127.0.0.1"); config.Save(Path.Combine(site.Web, "web.config")); }
         var name = Name("f");
         site.Sql("insert into u(username,password,email) values(@n,@p,'f@example.test')", ("@n", name), ("@p", Site.Md5("old")));
         var b = site.Browser();
