@@ -60,7 +60,7 @@ public class aspx_Packages : System.Web.UI.Page
                         {
                             c_tcjg += double.Parse(lsList[i]);
                         }
-                        int lsi = 0;
+                        string[] pidList = pid.Split(',');
                         foreach (DataRow drd in tab.Rows)
                         {
                             cp_tcjg += double.Parse(drd["s_jg"].ToString());
@@ -73,8 +73,7 @@ public class aspx_Packages : System.Web.UI.Page
                             taocanText += "<div class=\"tcbox\"><div class=\"tccp\"><div class=\"tccpl\">" +
                             "<a href=\"" + STR.goURL("products", drd["id"].ToString()) + "\"><img src=\"" + STR.FirstLogo(drd["s_logo"].ToString(), "78_62/") + "\" /></a></div>" +
                             "<div class=\"tccpr\"><a href=\"" + STR.goURL("products", drd["id"].ToString()) + "\">" + drd["s_mc"].ToString() + "</a><br />原价:￥" + STR.JG(drd["s_jg"].ToString(), 1) + "(库存" + drd["s_sl"].ToString() + "件) " +
-                            "现价:￥" + lsList[Array.IndexOf(pid.Split(','), drd["id"].ToString())] + "</div></div>";
-                            lsi++;
+                            "现价:￥" + lsList[Array.IndexOf(pidList, drd["id"].ToString())] + "</div></div>";
                             if (kz1Value + "a" != "a")
                             {
                                 string[] splitTemp = kz1Value.Split('|');

@@ -34,7 +34,7 @@ public partial class cart_tbuy : System.Web.UI.Page
                 if (Pid + "a" != "a")
                 {
                     string[] sJg = PJg.Split(',');
-                    int i = 0;
+                    string[] sPid = Pid.Split(',');
                     myTable = DB.GetTable("select * from cp where id in (" + Pid + ")");
                     foreach (DataRow row in myTable.Rows)
                     {
@@ -43,7 +43,7 @@ public partial class cart_tbuy : System.Web.UI.Page
                         {
                             sbz = "0,随机包装";
                         }
-                        PJgOne = sJg[Array.IndexOf(Pid.Split(','), row["id"].ToString())];
+                        PJgOne = sJg[Array.IndexOf(sPid, row["id"].ToString())];
                         logo = STR.FirstLogo(row["s_logo"].ToString(), "78_62/");
                         mc = row["s_mc"].ToString();
                         if (!PJgOne.Equals("0"))
@@ -55,7 +55,6 @@ public partial class cart_tbuy : System.Web.UI.Page
                             string s = STR.JG((double.Parse(PJgOne) * userUl[1]).ToString(), 0);
                             CART.CartAdd(row["id"].ToString(), qty, PJgOne, sbz, logo, mc, s);
                         }
-                        i++;
                     }
                     Response.Redirect("Confirmation.aspx", true);
                 }
