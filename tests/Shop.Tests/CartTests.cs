@@ -164,8 +164,10 @@ public class CartTests : IDisposable
     {
         var g = site.Browser();
         g.Get($"cart/buy.aspx?productId={Product("游客", 30, 0)}&qty=1&url=1");
-        for (var s = -2; s < 40; s++)
-            site.Sql("insert into cpo(ono,uid) values(@o,-1)", ("@o", DateTime.Now.AddSeconds(s).ToString("yyyyMMddHHmmss") + "0041"));
+        // Seconds from the site's own clock, which the first number shows.
+        var now = DateTime.ParseExact(Regex.Match(g.Get("cart/Confirmation.aspx"), @"订购单号：(\d{14})").Groups[1].Value, "yyyyMMddHHmmss", null);
+        for (var s = 0; s < 40; s++)
+            site.Sql("insert into cpo(ono,uid) values(@o,-1)", ("@o", now.AddSeconds(s).ToString("yyyyMMddHHmmss") + "0041"));
         var page = g.Get("cart/Confirmation.aspx");
         var ono = Regex.Match(page, @"订购单号：(\d+)").Groups[1].Value;
         Assert.True(Regex.IsMatch(ono, @"^\d{14}0042$"), page);
