@@ -1,7 +1,5 @@
 using System.Globalization;
 using System.Net;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -14,26 +12,13 @@ public class AdminTests(Site site) : IDisposable
     const string NoLogin = "您登录时间过长或尚未登录;";
     readonly string n = Guid.NewGuid().ToString("N")[..6];
 
-    Browser Login(string user = null, string pwd = null, Browser b = null)
-    {
-        b ??= site.Browser();
-        user ??= site.Admin;
-        // A changed web.config (install, other tests) restarts the application and drops the session: log in until it holds.
-        for (var until = DateTime.Now.AddMinutes(2); ; Thread.Sleep(2000))
-            try
-            {
-                b.Submit("admin/login.aspx", new() { ["txtUid"] = user, ["txtPwd"] = pwd ?? site.AdminPassword, ["Button1"] = "登录" });
-                if (b.LastUrl.EndsWith("admin/95shop.aspx") && b.Get("admin/top.aspx").Contains("您好，" + user) || DateTime.Now > until) return b;
-            }
-            catch (Exception) when (DateTime.Now < until) { }
-    }
+    string Insert(string sql, params (string, object)[] p) => site.Insert(sql, p).ToString();
 
     string Val(string sql, params (string, object)[] p) => site.Scalar(sql, p)?.ToString();
 
     string Row(string sql, params (string, object)[] p) =>
         string.Join("|", site.Sql(sql, p).Rows[0].ItemArray.Select(v => Convert.ToString(v, CultureInfo.InvariantCulture)));
 
-    string Insert(string sql, string table, params (string, object)[] p) => Val(sql + "; select max(id) from " + table, p);
 
 
     // the DataGrid check box in the row whose first cell is id
@@ -64,7 +49,7 @@ public class AdminTests(Site site) : IDisposable
         var b = site.Browser();
         Assert.Contains("帐号或密码错误", b.Submit("admin/login.aspx", new() { ["txtUid"] = site.Admin, ["txtPwd"] = "wrong", ["Button1"] = "登录" }));
         foreach (var p in new[] { "95shop", "left", "shop/omanage", "system/config" }) Assert.Equal(NoLogin, b.Get("admin/" + p + ".aspx"));
-        Login(b: b);
+        site.AdminBrowser(b: b);
         var frame = b.Get("admin/95shop.aspx");
         foreach (var f in new[] { "top.aspx", "left.aspx", "system/default.aspx" }) Assert.Contains("src=\"" + f + "\"", frame);
         var menu = b.Get("admin/left.aspx");
@@ -80,7 +65,7 @@ public class AdminTests(Site site) : IDisposable
     [Fact]
     public void AdminAccountsAndOwnPassword()
     {
-        var b = Login();
+        var b = site.AdminBrowser();
         var f = new Dictionary<string, string> { ["s_mc"] = "op" + n, ["s_mm"] = "p1", ["s_lb"] = "0", ["s_ip"] = "", ["btn_ok"] = "保存" };
         b.Submit("admin/system/uedit.aspx", f);
         var id = Val("select id from gl where s_mc=@n and s_mm=@p and s_lb='0'", ("@n", "op" + n), ("@p", Site.Md5("p1")));
@@ -88,7 +73,7 @@ public class AdminTests(Site site) : IDisposable
         Assert.Contains("href=\"uEdit.aspx?Id=" + id + "\"", list);
         Assert.DoesNotMatch("<td>1</td><td>" + site.Admin + "</td>.*__doPostBack", list);
 
-        var own = Login("op" + n, "p1");
+        var own = site.AdminBrowser("op" + n, "p1");
         string Change(string old) => own.Submit("admin/system/pwdedit.aspx", new() { ["pwd1"] = old, ["pwd2"] = "p2", ["pwd3"] = "p2", ["btn_ok"] = "修改" });
         Assert.Contains("旧密码不正确", Change("bad"));
         Assert.Equal(Site.Md5("p1"), Val("select s_mm from gl where id=" + id));
@@ -106,7 +91,7 @@ public class AdminTests(Site site) : IDisposable
     [Fact]
     public void SiteSettingsChangeTheFreightAtOnce()
     {
-        var b = Login();
+        var b = site.AdminBrowser();
         var page = b.Get("admin/system/config.aspx");
         var f = Regex.Matches(page, "<input type=\"text\" value=\"([^\"]*)\" name=\"([^\"]*)\"").ToDictionary(m => m.Groups[2].Value, m => WebUtility.HtmlDecode(m.Groups[1].Value));
         f["txt10"] = WebUtility.HtmlDecode(Regex.Match(page, "<textarea[^>]*>([^<]*)<").Groups[1].Value);
@@ -119,7 +104,7 @@ public class AdminTests(Site site) : IDisposable
         {
             Assert.Contains("设置成功", b.PostBack("admin/system/config.aspx", page, f));
             Assert.Contains("<yunfei>13</yunfei>", File.ReadAllText(Path.Combine(site.Web, "attached", "web.xml")));
-            var pid = Insert("insert into cp(s_mc,s_lb,s_logo,s_jg,s_fre) values(@n,0,'x',5,20)", "cp", ("@n", "fr" + n));
+            var pid = Insert("insert into cp(s_mc,s_lb,s_logo,s_jg,s_fre) values(@n,0,'x',5,20)", ("@n", "fr" + n));
             var shopper = site.Browser();
             shopper.Get("cart/buy.aspx?productId=" + pid + "&qty=1");
             Assert.Contains("运费(13)", shopper.Get("cart/default.aspx"));
@@ -134,7 +119,7 @@ public class AdminTests(Site site) : IDisposable
     [Fact]
     public void PaymentAccountsLevelsAndStaticHomePage()
     {
-        var b = Login();
+        var b = site.AdminBrowser();
         var key = Val("select BankKey from bank where id=2");
         var page = b.Submit("admin/system/banktype.aspx", new() { ["__EVENTTARGET"] = "RichData1$ctl02$ctl00" });
         b.PostBack("admin/system/banktype.aspx", page, new() { ["__EVENTTARGET"] = "RichData1$ctl02$ctl00", ["RichData1$ctl02$BankId"] = "m" + n, ["RichData1$ctl02$BankKey"] = key, ["RichData1$ctl02$BankPartner"] = "" });
@@ -153,7 +138,7 @@ public class AdminTests(Site site) : IDisposable
     [Fact]
     public void PhotoUploadMakesThumbnailsAndPicdelRemovesThem()
     {
-        var b = Login();
+        var b = site.AdminBrowser();
         Assert.Contains("上传的文件格式错误", Upload(b, "a.txt"));
         var url = UploadedUrl(b);
         var name = url[(url.LastIndexOf('/') + 1)..];
@@ -183,7 +168,7 @@ public class AdminTests(Site site) : IDisposable
     [Fact]
     public void ProductEditorKeepsItsTrialCap()
     {
-        var b = Login();
+        var b = site.AdminBrowser();
         for (var i = Convert.ToInt32(Val("select count(id) from cp")); i < 50; i++)
             site.Sql("insert into cp(s_mc,s_lb,s_logo,s_jg) values(@n,0,'x',5)", ("@n", "cap" + n + i));
         Assert.Contains("试用版最多只能发布30件商品", b.Submit("admin/shop/cpedit.aspx", ProductForm("0", UploadedUrl(b))));
@@ -193,8 +178,8 @@ public class AdminTests(Site site) : IDisposable
     [Fact]
     public void AddAndEditProduct()
     {
-        var b = Login();
-        var lb = Insert("insert into cpc(upid,name,sort,depth) values(0,@n,0,1)", "cpc", ("@n", "c" + n));
+        var b = site.AdminBrowser();
+        var lb = Insert("insert into cpc(upid,name,sort,depth) values(0,@n,0,1)", ("@n", "c" + n));
         var url = UploadedUrl(b);
         var f = ProductForm(lb, url);
         Assert.Contains("添加商品成功", b.Submit("admin/shop/cpedit.aspx", f));
@@ -212,9 +197,9 @@ public class AdminTests(Site site) : IDisposable
     [Fact]
     public void ProductListsFilterPageUnlistApproveDelete()
     {
-        var b = Login();
-        var top = Insert("insert into cpc(upid,name,sort,depth) values(0,@n,0,1)", "cpc", ("@n", "t" + n));
-        var sub = Insert("insert into cpc(upid,name,sort,depth) values(@u,@n,0,2)", "cpc", ("@u", top), ("@n", "s" + n));
+        var b = site.AdminBrowser();
+        var top = Insert("insert into cpc(upid,name,sort,depth) values(0,@n,0,1)", ("@n", "t" + n));
+        var sub = Insert("insert into cpc(upid,name,sort,depth) values(@u,@n,0,2)", ("@u", top), ("@n", "s" + n));
         for (var i = 0; i < 12; i++) site.Sql("insert into cp(s_mc,s_lb,s_logo,s_jg) values(@n,@l,'x',5)", ("@n", "q" + n + i.ToString("00")), ("@l", sub));
         site.Sql("insert into cp(s_mc,s_lb,s_logo,s_jg) values(@n,0,'x',5)", ("@n", "q" + n + "other"));
         var f = new Dictionary<string, string> { ["s_lb"] = top, ["s_mc"] = "q" + n, ["Button1"] = "搜索" };
@@ -239,7 +224,7 @@ public class AdminTests(Site site) : IDisposable
     [Fact]
     public void ProductPickerInDialog()
     {
-        var b = Login();
+        var b = site.AdminBrowser();
         foreach (var (name, score, ms) in new[] { ("normal", "0", "0"), ("points", "1", "0"), ("sale", "0", "1") })
             site.Sql("insert into cp(s_mc,s_lb,s_logo,s_jg,score,ms) values(@n,0,'x',7,@s,@m)", ("@n", "k" + n + name), ("@s", score), ("@m", ms));
         Assert.Contains("<iframe src=\"productselect.aspx?Id=0\"", b.Get("admin/shop/dialog.aspx?lb=0&Id=0"));
@@ -252,7 +237,7 @@ public class AdminTests(Site site) : IDisposable
     [Fact]
     public void CategoryTreeEditAndDelete()
     {
-        var b = Login();
+        var b = site.AdminBrowser();
         b.Submit("admin/base/cpedit.aspx", new() { ["s_lb"] = "0|0", ["s_mc"] = "T" + n, ["sort"] = "1", ["btn_ok"] = "保存" });
         var top = Val("select id from cpc where name=@n and upid=0 and depth=1", ("@n", "T" + n));
         b.Submit("admin/base/cpedit.aspx", new() { ["s_lb"] = top + "|1", ["s_mc"] = "S" + n, ["sort"] = "1", ["btn_ok"] = "保存" });
@@ -260,7 +245,7 @@ public class AdminTests(Site site) : IDisposable
         Assert.Contains("selected=\"selected\" value=\"" + top + "|1\"", b.Get("admin/base/cpedit.aspx?Id=" + sub));
         b.Submit("admin/base/cpedit.aspx?Id=" + sub, new() { ["s_lb"] = top + "|1", ["s_mc"] = "S2" + n, ["sort"] = "2", ["btn_ok"] = "保存" });
         Assert.Equal("S2" + n, Val("select name from cpc where id=" + sub));
-        var pid = Insert("insert into cp(s_mc,s_lb,s_logo,s_jg) values(@n,@l,'x',5)", "cp", ("@n", "c" + n), ("@l", sub));
+        var pid = Insert("insert into cp(s_mc,s_lb,s_logo,s_jg) values(@n,@l,'x',5)", ("@n", "c" + n), ("@l", sub));
         var tree = b.Get("admin/base/cpmanage.aspx");
         string Tick(string button, string id) => b.PostBack("admin/base/cpmanage.aspx", tree, new() { ["__EVENTTARGET"] = button,
             [Regex.Match(tree, "name=\"(YangTreeView1_cs_[\\d_]+)\" type=\"checkbox\" /><a [^>]*href=\"CpEdit.aspx\\?Id=" + id + "\"").Groups[1].Value] = "on" });
@@ -276,7 +261,7 @@ public class AdminTests(Site site) : IDisposable
     [Fact]
     public void PackagesAddEditDelete()
     {
-        var b = Login();
+        var b = site.AdminBrowser();
         var f = new Dictionary<string, string> { ["s_mc"] = "tc" + n, ["pid"] = "1,2", ["pjg"] = "9,8", ["s_fre"] = "0", ["s_details"] = "d", ["btn_ok"] = "保存" };
         b.Submit("admin/shop/taoedit.aspx", f);
         var id = Val("select id from tc where s_mc=@n and pid='1,2' and pjg='9,8'", ("@n", "tc" + n));
@@ -293,7 +278,7 @@ public class AdminTests(Site site) : IDisposable
 
     string Order(string uid, string state, string payment, double money, int points)
     {
-        var oid = Insert("insert into cpo(ono,uid,payment,state,moneys,oscore,otype) values(@o,@u,@p,@s,@m,@c,'0')", "cpo",
+        var oid = Insert("insert into cpo(ono,uid,payment,state,moneys,oscore,otype) values(@o,@u,@p,@s,@m,@c,'0')",
             ("@o", "N" + n), ("@u", uid), ("@p", payment), ("@s", state), ("@m", money), ("@c", points));
         site.Sql("insert into cpos(oid,pid,pname,psl,pjg,uid) values(@o,1,'x',1,@m,@u)", ("@o", oid), ("@m", money), ("@u", uid));
         return oid;
@@ -302,8 +287,8 @@ public class AdminTests(Site site) : IDisposable
     [Fact]
     public void OrderFiltersStateStepsAndCredits()
     {
-        var b = Login();
-        var uid = Insert("insert into u(username,email,ul,money2,score) values(@n,'a@b.c',1,0,0)", "u", ("@n", "u" + n));
+        var b = site.AdminBrowser();
+        var uid = Insert("insert into u(username,email,ul,money2,score) values(@n,'a@b.c',1,0,0)", ("@n", "u" + n));
         var oid = Order(uid, "000", "支付宝", 1500, 30);
         var line = Val("select id from cpos where oid=" + oid);
         string Search(string q) => b.Submit("admin/shop/omanage.aspx" + q, new() { ["txtkey"] = "N" + n, ["Button1"] = "搜索" });
@@ -330,8 +315,8 @@ public class AdminTests(Site site) : IDisposable
     [Fact]
     public void OrderCompletionOnlyFromShippedAndNoCreditForPoints()
     {
-        var b = Login();
-        var uid = Insert("insert into u(username,email,ul,money2,score) values(@n,'a@b.c',1,0,0)", "u", ("@n", "v" + n));
+        var b = site.AdminBrowser();
+        var uid = Insert("insert into u(username,email,ul,money2,score) values(@n,'a@b.c',1,0,0)", ("@n", "v" + n));
         foreach (var (state, pay, want) in new[] { ("100", "支付宝", "100"), ("110", "积分兑换", "111") })
         {
             var oid = Order(uid, state, pay, 2000, 20);
@@ -344,8 +329,8 @@ public class AdminTests(Site site) : IDisposable
     [Fact]
     public void MembersSearchApproveEditDelete()
     {
-        var b = Login();
-        var uid = Insert("insert into u(username,email,state,ul) values(@n,@e,'0',1)", "u", ("@n", "m" + n), ("@e", "m" + n + "@x.cn"));
+        var b = site.AdminBrowser();
+        var uid = Insert("insert into u(username,email,state,ul) values(@n,@e,'0',1)", ("@n", "m" + n), ("@e", "m" + n + "@x.cn"));
         site.Sql("insert into udz(uid,name) values(@u,'a')", ("@u", uid));
         var f = new Dictionary<string, string> { ["dropAddPurview"] = "u.email", ["txtkey"] = "m" + n + "@", ["Button1"] = "搜索" };
         var found = b.Submit("admin/shop/umanage.aspx", f);
@@ -365,9 +350,9 @@ public class AdminTests(Site site) : IDisposable
     [Fact]
     public void TopUpRecordsDateFilterAndDelete()
     {
-        var b = Login();
+        var b = site.AdminBrowser();
         var ids = new[] { "2001-03-01 00:00", "2001-03-10 10:00", "2001-03-20 10:00", "2001-04-05 10:00" }
-            .Select(t => Insert("insert into pay(uid,moneys,addtime) values(0,1,@t)", "pay", ("@t", DateTime.Parse(t, CultureInfo.InvariantCulture)))).ToArray();
+            .Select(t => Insert("insert into pay(uid,moneys,addtime) values(0,1,@t)", ("@t", DateTime.Parse(t, CultureInfo.InvariantCulture)))).ToArray();
         var f = new Dictionary<string, string> { ["BeginTime"] = "3/1/2001", ["EndTime"] = "3/20/2001", ["Button1"] = "查询" };
         var list = b.Submit("admin/shop/pay.aspx", f);
         Assert.Equal(new[] { ids[1] }, Cells(list, "<td>(\\d+)</td><td><a"));

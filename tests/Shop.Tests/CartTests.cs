@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Sockets;
-using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
@@ -50,18 +49,17 @@ public class CartTests : IDisposable
     string Get(string path, Dictionary<string, string> p) => site.Browser().Get(path + "?" + string.Join("&", p.Select(kv => kv.Key + "=" + HttpUtility.UrlEncode(kv.Value))));
     string Notify(Dictionary<string, string> p) => Send(site.Browser(), Notice, p).Content.ReadAsStringAsync().Result;
 
-    int Id(string sql, params (string, object)[] p) { site.Sql(sql, p); return Convert.ToInt32(site.Scalar("select max(id) from " + Regex.Match(sql, @"into (\w+)").Groups[1].Value)); }
     /// <summary>Tests share one site: remove the products made here, so the product editor's trial cap is not reached.</summary>
     public void Dispose() => site.Sql("delete from cp where s_mc like @u", ("@u", "%" + U));
 
     int Product(string name, double jg, int fre, string ms = "0", double msPrice = 0, string score = "0", int scores = 0) =>
-        Id("insert into cp(s_mc,s_jg,s_fre,ms,msPrice,score,scores,s_sl,s_logo,s_ck) values(@n,@j,@f,@m,@mp,@s,@ss,10,'a.jpg','1')",
+        site.Insert("insert into cp(s_mc,s_jg,s_fre,ms,msPrice,score,scores,s_sl,s_logo,s_ck) values(@n,@j,@f,@m,@mp,@s,@ss,10,'a.jpg','1')",
             ("@n", name + U), ("@j", jg), ("@f", fre), ("@m", ms), ("@mp", msPrice), ("@s", score), ("@ss", scores));
     /// <summary>A member with one saved default address; returns (id, address id).</summary>
     (int, string) Member(string name, int score = 0, int ul = 1)
     {
-        var id = Id("insert into u(username,password,ul,score,name) values(@n,'x',@ul,@s,@n)", ("@n", name + U), ("@ul", ul), ("@s", score));
-        return (id, Id("insert into udz(uid,name,phone,dq1,address,state) values(@u,'收货人','138','北京','长安街1号','1')", ("@u", id)).ToString());
+        var id = site.Insert("insert into u(username,password,ul,score,name) values(@n,'x',@ul,@s,@n)", ("@n", name + U), ("@ul", ul), ("@s", score));
+        return (id, site.Insert("insert into udz(uid,name,phone,dq1,address,state) values(@u,'收货人','138','北京','长安街1号','1')", ("@u", id)).ToString());
     }
     Browser As(int uid) { var b = site.Browser(); b.Cookies.Add(new Uri(site.Url), new Cookie("shop_user_id", "userid=" + uid + "&username=m")); return b; }
     string Order(double moneys) { var ono = "T" + Guid.NewGuid().ToString("N")[..12]; site.Sql("insert into cpo(ono,state,moneys) values(@o,'000',@m)", ("@o", ono), ("@m", moneys)); return ono; }
@@ -131,7 +129,7 @@ public class CartTests : IDisposable
     [Fact]
     public void DiscountFlashSaleAndFreightGiveOneTotalInCartAndCheckout()
     {
-        var m = As(Member("zk", 0, Id("insert into ul(name,exp,zk,score) values(@n,999999,0.8,2)", ("@n", "八折" + U))).Item1);
+        var m = As(Member("zk", 0, site.Insert("insert into ul(name,exp,zk,score) values(@n,999999,0.8,2)", ("@n", "八折" + U))).Item1);
         m.Get($"cart/buy.aspx?productId={Product("秒杀", 100, 0, "1", 60)}&qty=1&url=1");
         m.Get($"cart/buy.aspx?productId={Product("运费", 40, 20)}&qty=1&url=1");
         var cart = m.Get("cart/default.aspx");
@@ -188,7 +186,7 @@ public class CartTests : IDisposable
     public void PackagePutsItsProductsInTheCartAtPackagePrices()
     {
         int first = Product("套餐甲", 100, 0);
-        var tc = Id("insert into tc(s_mc,pid,pjg,state) values(@n,@p,'30,50','1')", ("@n", "套餐" + U), ("@p", Product("套餐乙", 40, 20) + "," + first));
+        var tc = site.Insert("insert into tc(s_mc,pid,pjg,state) values(@n,@p,'30,50','1')", ("@n", "套餐" + U), ("@p", Product("套餐乙", 40, 20) + "," + first));
         var page = site.Browser().Post("cart/tbuy.aspx", new() { ["productId"] = tc.ToString(), ["qty"] = "1" });
         Assert.Matches("套餐甲" + U + "(?:(?!套餐乙)[\\s\\S])*￥50.0", page);
         Assert.Equal("90", Total(page));
