@@ -10,7 +10,6 @@ public class Admin2Tests(Site site)
 {
     readonly string u = Guid.NewGuid().ToString("N")[..8];
 
-    /// <summary>A logged-in admin; logins fail until the application has restarted on the web.config the install wrote.</summary>
     static string Save(Browser b, string path, Dictionary<string, string> fields) { fields["btn_ok"] = "保存"; return b.Submit(path, fields); }
 
     static string Find(string html, string pattern) => Regex.Match(html, pattern).Groups[1].Value;

@@ -11,12 +11,9 @@ public class FrontTests(Site site) : IDisposable
     /// <summary>Tests share one site: remove the products this test made, so the product editor's trial cap is not reached.</summary>
     public void Dispose() => site.Sql("delete from cp where s_mc like @u", ("@u", u + "%"));
 
-    static int Add(Site s, string table, params (string Col, object Value)[] cols)
-    {
-        s.Sql("insert into " + table + "(" + string.Join(",", cols.Select(c => c.Col)) + ") values(" + string.Join(",", cols.Select(c => "@" + c.Col)) + ")",
+    static int Add(Site s, string table, params (string Col, object Value)[] cols) =>
+        s.Insert("insert into " + table + "(" + string.Join(",", cols.Select(c => c.Col)) + ") values(" + string.Join(",", cols.Select(c => "@" + c.Col)) + ")",
             cols.Select(c => ("@" + c.Col, c.Value)).ToArray());
-        return Convert.ToInt32(s.Scalar("select max(id) from " + table));
-    }
 
     static int Cat(Site s, string name, int upid) => Add(s, "cpc", ("upid", upid), ("name", name), ("sort", 0));
 
