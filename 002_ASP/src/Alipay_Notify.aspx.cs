@@ -43,9 +43,11 @@ public partial class OnlinePayment_Alipay_Notify : System.Web.UI.Page
                 if (body.Length == 2 && body[1] == "1")
                 {
                     //在线充值(body为"用户id,1")：每笔交易只记一次
-                    if (DB.ExecuteSql("insert into pay(uid,moneys,ono) select @uid,@moneys,@ono where not exists (select id from pay where ono=@ono)", new SqlParameter[] { new SqlParameter("@uid", int.Parse(body[0])), new SqlParameter("@moneys", double.Parse(def["total_fee"])), new SqlParameter("@ono", def["trade_no"]) }) == 1)
+                    int uid = int.Parse(body[0]);
+                    double moneys = double.Parse(def["total_fee"]);
+                    if (DB.ExecuteSql("insert into pay(uid,moneys,ono) select @uid,@moneys,@ono where not exists (select id from pay where ono=@ono)", new SqlParameter[] { new SqlParameter("@uid", uid), new SqlParameter("@moneys", moneys), new SqlParameter("@ono", def["trade_no"]) }) == 1)
                     {
-                        DB.ExecuteSql("update u set money1=money1+@moneys where id=@uid", new SqlParameter[] { new SqlParameter("@uid", int.Parse(body[0])), new SqlParameter("@moneys", double.Parse(def["total_fee"])) });
+                        DB.ExecuteSql("update u set money1=money1+@moneys where id=@uid", new SqlParameter[] { new SqlParameter("@uid", uid), new SqlParameter("@moneys", moneys) });
                     }
                 }
                 else
