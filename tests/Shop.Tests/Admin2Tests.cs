@@ -1,4 +1,3 @@
-using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -35,8 +34,7 @@ public class Admin2Tests(Site site)
     string Upload(Browser b, string path, string html, string file, int size)
     {
         var form = new MultipartFormDataContent();
-        foreach (Match m in Regex.Matches(html, "<input[^>]*type=\"hidden\"[^>]*>"))
-            form.Add(new StringContent(WebUtility.HtmlDecode(Find(m.Value, "value=\"([^\"]*)\""))), Find(m.Value, "name=\"([^\"]*)\""));
+        foreach (var kv in Browser.Hidden(html)) form.Add(new StringContent(kv.Value), kv.Key);
         form.Add(new StringContent("上传"), "BTN_UPFILE");
         form.Add(new ByteArrayContent(new byte[size]), "File1", file);
         using var http = new HttpClient(new HttpClientHandler { CookieContainer = b.Cookies });

@@ -72,8 +72,7 @@ public class CartTests : IDisposable
     {
         using var http = new HttpClient(new HttpClientHandler { CookieContainer = b.Cookies, AllowAutoRedirect = false }) { BaseAddress = new Uri(site.Url) };
         if (form == null) return http.GetAsync(path).Result;
-        foreach (Match m in Regex.Matches(html, "<input[^>]*type=\"hidden\"[^>]*>"))
-            form.TryAdd(Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value, WebUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value));
+        foreach (var kv in Browser.Hidden(html)) form.TryAdd(kv.Key, kv.Value);
         return http.PostAsync(path, new FormUrlEncodedContent(form)).Result;
     }
 
