@@ -239,9 +239,8 @@ public class FrontTests(Site site) : IDisposable
     [Fact]
     public void FriendLinksAndServiceContactsShowWhenEnabled()
     {
-        var b = site.Browser();
-        b.PostBack("admin/login.aspx", b.Get("admin/login.aspx"), new() { ["txtUid"] = site.Admin, ["txtPwd"] = site.AdminPassword, ["Button1"] = "登录" });
-        Assert.Contains("设置成功", b.PostBack("admin/system/config.aspx", b.Get("admin/system/config.aspx"), new()
+        var b = site.AdminBrowser();
+        Assert.Contains("设置成功", b.Submit("admin/system/config.aspx", new()
         {
             ["txt1"] = "网上商城", ["txt2"] = site.Url, ["txt8"] = "网上商城", ["txt9"] = "网上商城", ["txt10"] = "Copyright 网上商城",
             ["txt11"] = "10", ["url"] = "", ["kefu"] = "on", ["link"] = "on", ["ext"] = "aspx", ["btn_ok"] = "保存",
