@@ -25,10 +25,10 @@ public partial class tools_AjaxUser : System.Web.UI.Page
         else
         {
             //如果用户已经登陆.
-            user_str = "<div class=\"login_out\"><label class=\"header_text\">欢迎您,<span class=\"orange\">" + Session["user_name"].ToString() + "！</span>[<a href=\"" + domainName + "passport/\">管理中心</a>]</label><label class=\"header_eixt\"><a href=\"" + domainName + "passport/exit.aspx\"><img src=\"" + domainName + "images/header-out.jpg\"/></a></label></div>";
+            user_str = "<div class=\"login_out\"><label class=\"header_text\">欢迎您,<span class=\"orange\">" + HttpUtility.HtmlEncode(Session["user_name"].ToString()) + "！</span>[<a href=\"" + domainName + "passport/\">管理中心</a>]</label><label class=\"header_eixt\"><a href=\"" + domainName + "passport/exit.aspx\"><img src=\"" + domainName + "images/header-out.jpg\"/></a></label></div>";
         }
 
         //输出
-        Response.Write("document.write('" + user_str + "');");
+        Response.Write("document.write('" + PowerCheck.JsString(user_str) + "');");
     }
 }

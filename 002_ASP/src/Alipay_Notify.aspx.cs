@@ -52,7 +52,8 @@ public partial class OnlinePayment_Alipay_Notify : System.Web.UI.Page
                 }
                 else
                 {
-                    DB.ExecuteSql("update cpo set Payment='支付宝[即时到帐]',state='100',time2=getdate() where ono=@ono and state='000'", new SqlParameter[] { new SqlParameter("@ono", def["out_trade_no"]) });
+                    //付款金额须等于订单金额
+                    DB.ExecuteSql("update cpo set Payment='支付宝[即时到帐]',state='100',time2=getdate() where ono=@ono and state='000' and round(moneys,2)=@total_fee", new SqlParameter[] { new SqlParameter("@ono", def["out_trade_no"]), new SqlParameter("@total_fee", double.Parse(STR.StrToFloat(def["total_fee"]))) });
                 }
             }
             Response.Write("success");

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Collections.Specialized;
 using System.Web;
 using System.Web.Security;
@@ -43,7 +44,7 @@ public partial class OnlinePayment_Alipay_Return : System.Web.UI.Page
 
             for (int i = 0; i < tmpstr.Length; i++)
             {
-                if (Request.Form[tmpstr[i]] != "" && tmpstr[i] != "sign" && tmpstr[i] != "sign_type")
+                if (Request.QueryString[tmpstr[i]] != "" && tmpstr[i] != "sign" && tmpstr[i] != "sign_type")
                 {
                     if (i == tmpstr.Length - 1)
                     {
@@ -66,8 +67,9 @@ public partial class OnlinePayment_Alipay_Return : System.Web.UI.Page
                 //判断支付状态
                 if (trade_status == "TRADE_FINISHED")
                 {
-                    string sql = "update cpo set Payment='支付宝[即时到帐]',state='100',time2=getdate() where ono='" + (out_trade_no ?? "").Replace("'", "''") + "' and state='000'";
-                    DB.ExecuteSql(sql);
+                    string sql = "update cpo set Payment='支付宝[即时到帐]',state='100',time2=getdate() where ono='" + (out_trade_no ?? "").Replace("'", "''") + "' and state='000' and round(moneys,2)=@total_fee";
+                    //付款金额须等于订单金额
+                    DB.ExecuteSql(sql, new SqlParameter[] { new SqlParameter("@total_fee", double.Parse(STR.StrToFloat(Request.QueryString["total_fee"]))) });
                     Response.Write("<script language='javascript'>alert('充值完成.请及时登录管理中心检查是否到帐!');window.close();</script>");
                     Response.End();
                 }

@@ -108,7 +108,11 @@ public class CART
         HttpContext.Current.Session["Cart_List"] = cartnew;
     }
 
+    //本进程最后发出的订单号：已发出而尚未存入cpo的号不再发给别人
+    public static string LastOno = "";
+
     //生成订单号
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
     public static void OrderNoCreate(int l)
     {
         // Builds l numbers into Session "Cart_No", joined by "#": a 14-digit stamp yyyyMMddHHmmss
@@ -150,6 +154,10 @@ public class CART
         // Reads the highest number sharing this second's stamp; fixed widths make text order match
         // numeric order.
         s1 = DB.Readzid("select top 1 ono from cpo where ono like '" + s + "%' order by ono desc", "Ono");        
+        if (CART.LastOno.StartsWith(s) && string.CompareOrdinal(CART.LastOno, s1) > 0)
+        {
+            s1 = CART.LastOno;
+        }
         if (s1 + "a" == "a")
         {
             for (int i = 0; i < l; i++)
@@ -198,6 +206,7 @@ public class CART
             }
             ono = ono.Substring(1);
         }
+        CART.LastOno = ono.Substring(ono.LastIndexOf('#') + 1);
         HttpContext.Current.Session["Cart_No"] = ono;
     }
 

@@ -119,14 +119,14 @@ public partial class Product_CartConfirmation : System.Web.UI.Page
                     string strsql = "insert into U([username],[password],state,ip,ul,name,tel,phone,dq1,dq2,dq3,address,code) values('" + SqlStr(personInfo[3]) + "','" + pas + "','1','" + SqlStr(STR.GetClientIP()) + "',1,";
                     strsql += "'" + SqlStr(personInfo[0]) + "','" + SqlStr(personInfo[2]) + "','" + SqlStr(personInfo[3]) + "','" + SqlStr(cmbProvince) + "','" + SqlStr(cmbCity) + "','" + SqlStr(cmbArea) + "','" + SqlStr(saddress) + "','" + SqlStr(personInfo[4]) + "')";                    
                     DB.ExecuteSql(strsql);
-                    Session["user_id"] = DB.Readzid("select top 1 id from U order by id desc", "id");
+                    Session["user_id"] = DB.Readzid("select id from U where username=@username", "id", new SqlParameter("@username", personInfo[3]));
                     Session["user_name"] = personInfo[0];
                     strsql = "insert into udz(uid,name,phone,tel,address,dq1,dq2,dq3,code) values(";
                     strsql += Session["user_id"].ToString() + ",'" + SqlStr(personInfo[0]) + "','" + SqlStr(personInfo[3]) + "','" + SqlStr(personInfo[2]) + "','" + SqlStr(saddress) + "','" + SqlStr(cmbProvince) + "','" + SqlStr(cmbCity) + "','" + SqlStr(cmbArea) + "','" + SqlStr(personInfo[4]) + "')";
                     DB.ExecuteSql(strsql);
                     HttpCookie u_cookie = new HttpCookie("shop_user_id");
                     u_cookie.Expires = System.DateTime.Now.AddDays(1000);
-                    u_cookie["userid"] = Session["user_id"].ToString();
+                    u_cookie["userid"] = PowerCheck.CookieValue(Session["user_id"].ToString());
                     u_cookie["username"] = Session["user_name"].ToString();
                     Response.Cookies.Add(u_cookie);
                 }
@@ -183,7 +183,7 @@ public partial class Product_CartConfirmation : System.Web.UI.Page
                 strsql = "insert into cpo(Ono,uid,Payment,Ship,state,Moneys,Oname,Oaddress,Otel,Ophone,Ocode,Invoice,OYf,BZ,OScore,otype) values('" + Cart_No + "'," + Session["user_id"].ToString() + ",'" + SqlStr(uzffs.SelectedValue) + "','卖家配送','000'," + jine.ToString() + ",";
                 strsql += "'" + SqlStr(personInfo[0]) + "','" + SqlStr(personInfo[1]) + "','" + SqlStr(personInfo[2]) + "','" + SqlStr(personInfo[3]) + "','" + SqlStr(personInfo[4]) + "','" + personInfo[5] + "',0,'" + SqlStr(personInfo[6]) + "'," + zjf.ToString() + ",'0')";
                 DB.ExecuteSql(strsql);
-                string Oid = DB.Readzid("select top 1 id from cpo order by id desc", "id");
+                string Oid = DB.Readzid("select id from cpo where ono=@ono", "id", new SqlParameter("@ono", Cart_No));
                 for (int i = 0; i < Cart_List.Length; i++)
                 {
                     string list = Cart_List[i];
@@ -193,7 +193,7 @@ public partial class Product_CartConfirmation : System.Web.UI.Page
                     strsql += Oid + "," + CartStr[0] + ",'" + SqlStr(CartStr[5]) + "'," + CartStr[1] + "," + CartStr[2] + ",'" + SqlStr(CartStr[3]) + "'," + Session["user_id"].ToString() + ")";
                     DB.ExecuteSql(strsql);
                 }
-                DB.ExecuteSql("update cp set s_sl=s_sl-1,s_buy=s_buy+1 where id in (select pid from cpos where oid="+Oid+")");
+                DB.ExecuteSql("update cp set s_sl=s_sl-(select sum(psl) from cpos where oid=" + Oid + " and pid=cp.id),s_buy=s_buy+(select sum(psl) from cpos where oid=" + Oid + " and pid=cp.id) where id in (select pid from cpos where oid="+Oid+")");
                 Session["Cart_List"] = "";
                 Session["Cart_No"] = "";
                 Response.Write("<script language='javascript'>top.location.href='succeed.aspx?Id=" + Oid + "';</script>");

@@ -25,9 +25,12 @@ public class DB
     }
 
     /// <summary>第一行的某列，无行时为""</summary>
-    public static string Readzid(string sql, string column)
+    public static string Readzid(string sql, string column, params SqlParameter[] parameters)
     {
-        DataTable dt = GetTable(sql);
+        SqlDataAdapter da = new SqlDataAdapter(sql, connectionString);
+        da.SelectCommand.Parameters.AddRange(parameters);
+        DataTable dt = new DataTable();
+        da.Fill(dt);
         return dt.Rows.Count > 0 ? dt.Rows[0][column].ToString() : "";
     }
 

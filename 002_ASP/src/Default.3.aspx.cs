@@ -72,6 +72,11 @@ public partial class install_Default : System.Web.UI.Page
     }
     protected void btn3_Click(object sender, EventArgs e)
     {
+        if (DB.connectionString + "a" != "a")
+        {
+            Response.Write("站点已经安装!如需重新安装,请先清空web.config中的MsSqlConnStr");
+            Response.End();
+        }
         System.IO.StreamReader SR;
         string sql;
         SR = System.IO.File.OpenText(Server.MapPath("TABLE.sql"));
@@ -92,6 +97,7 @@ public partial class install_Default : System.Web.UI.Page
         catch (Exception exc)
         {
             Response.Write(exc.Message);
+            Response.End();
         }
         finally
         {
@@ -113,6 +119,7 @@ public partial class install_Default : System.Web.UI.Page
         catch (Exception exc)
         {
             Response.Write(exc.Message);
+            Response.End();
         }
         finally
         {
@@ -134,6 +141,7 @@ public partial class install_Default : System.Web.UI.Page
         catch (Exception exc)
         {
             Response.Write(exc.Message);
+            Response.End();
         }
         finally
         {
@@ -158,6 +166,7 @@ public partial class install_Default : System.Web.UI.Page
         catch (Exception exc)
         {
             Response.Write(exc.Message);
+            Response.End();
         }
         finally
         {

@@ -75,7 +75,7 @@ public partial class admin_Login : System.Web.UI.Page
             {
                 HttpCookie myCookie = new HttpCookie("shop_admin_id");
                 myCookie.Expires = DateTime.Now.AddDays(1);
-                myCookie["userid"] = Session["admin_id"].ToString();
+                myCookie["userid"] = PowerCheck.CookieValue(Session["admin_id"].ToString());
                 Response.Cookies.Add(myCookie);
                 DB.ExecuteSql("update gl set LoginTime=getdate(),Hits=Hits+1,Ip='" + STR.GetClientIP().Replace("'", "''") + "' where id=" + Session["admin_id"].ToString());
                 Response.Redirect("95shop.aspx");

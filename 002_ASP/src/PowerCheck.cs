@@ -1,5 +1,6 @@
 using System;
 using System.Net.Mail;
+using System.Web.Security;
 using System.Web.UI;
 
 /// <summary>
@@ -77,6 +78,26 @@ public class PowerCheck
         }
     }
     /// <summary>
+    /// 登录cookie中的id：由MachineKey加密并签名，伪造或改动的值读作"0"
+    /// </summary>
+    public static string CookieValue(string id)
+    {
+        return MachineKey.Encode(System.Text.Encoding.UTF8.GetBytes(id), MachineKeyProtection.All);
+    }
+
+    public static string CookieId(string value)
+    {
+        try
+        {
+            return STR.StrToInt(System.Text.Encoding.UTF8.GetString(MachineKey.Decode(value, MachineKeyProtection.All)));
+        }
+        catch (Exception)
+        {
+            return "0";
+        }
+    }
+
+    /// <summary>
     /// 信息弹出返回
     /// </summary>
     /// <param name="okinfo"></param>
@@ -91,7 +112,7 @@ public class PowerCheck
         s.Response.End();
     }
 
-    private static string JsString(string v)
+    public static string JsString(string v)
     {
         if (v == null)
         {

@@ -33,8 +33,9 @@ public partial class Receive : System.Web.UI.Page
         {
             if (v_pstatus.Equals("20"))
             {
-                String sqlstr = "update cpo set Payment='网银在线',state='100',time2=getdate() where ono='" + (v_oid ?? "").Replace("'", "''") + "' and state='000'";
-                DB.ExecuteSql(sqlstr);
+                String sqlstr = "update cpo set Payment='网银在线',state='100',time2=getdate() where ono='" + (v_oid ?? "").Replace("'", "''") + "' and state='000' and round(moneys,2)=@v_amount";
+                //付款金额须等于订单金额
+                DB.ExecuteSql(sqlstr, new System.Data.SqlClient.SqlParameter[] { new System.Data.SqlClient.SqlParameter("@v_amount", double.Parse(STR.StrToFloat(v_amount))) });
                 Response.Write("<script language='javascript'>alert('充值完成.请及时登录管理中心检查是否到帐!');window.close();</script>");
                 Response.End();
             }

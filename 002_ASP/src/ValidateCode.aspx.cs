@@ -29,7 +29,7 @@ public partial class Ajax_ValidateCode : System.Web.UI.Page
             char code = (char)('0' + (char)(number % 10));
             checkCode += code.ToString();
         }
-        Response.Cookies.Add(new HttpCookie("ADMIN_LOGIN_CODE", checkCode));
+        Session["ADMIN_LOGIN_CODE"] = checkCode;
         return checkCode;
     }
     //输出验证码图片

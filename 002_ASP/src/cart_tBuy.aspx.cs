@@ -39,7 +39,8 @@ public partial class cart_tbuy : System.Web.UI.Page
                     foreach (DataRow row in myTable.Rows)
                     {
                         string sbz = Request.Form.Get("bz" + row["id"].ToString());
-                        if (sbz + "a" == "a")
+                        //包装须是该商品自己的选项之一，价格不由客户端定
+                        if (sbz + "a" == "a" || Array.IndexOf(row["kzvalue"].ToString().Split('|'), sbz) < 0)
                         {
                             sbz = "0,随机包装";
                         }

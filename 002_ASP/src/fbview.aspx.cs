@@ -21,7 +21,7 @@ public partial class admin_news_fbview : System.Web.UI.Page
                 replay.Text = DB.Readzid("select s_answer from fb where id=" + Id, "s_answer");
                 this.syy.SelectedValue = DB.Readzid("select state from fb where id=" + Id, "state");
                 int RNum;
-                RNum = DB.ExecuteSql("update fb set state='1' where id=" + Id);
+                RNum = DB.GetTable("select id from fb where id=" + Id).Rows.Count;
                 if (RNum == 1)
                 {
                     DataSet dt = DB.Query("select * from fb where id=" + Id);

@@ -43,14 +43,14 @@ public class admin_shop_odetail : System.Web.UI.Page
                 foreach (DataRow dr in DB.GetTable("select * from cpo where Id=" + lab_id.Text).Rows)
                 {
                     ono.Text = dr["ono"].ToString();
-                    name.Text = dr["oname"].ToString();
-                    tel.Text = dr["otel"].ToString();
-                    phone.Text = dr["ophone"].ToString();
-                    code.Text = dr["ocode"].ToString();
+                    name.Text = STR.GetText(dr["oname"].ToString());
+                    tel.Text = STR.GetText(dr["otel"].ToString());
+                    phone.Text = STR.GetText(dr["ophone"].ToString());
+                    code.Text = STR.GetText(dr["ocode"].ToString());
                     payment.Text = dr["Payment"].ToString();
-                    bz.Text = dr["bz"].ToString();
+                    bz.Text = STR.GetText(dr["bz"].ToString());
                     time1.Text = "下单时间：" + dr["time1"].ToString();
-                    address1.Text = dr["oaddress"].ToString();
+                    address1.Text = STR.GetText(dr["oaddress"].ToString());
                     state.Text = dr["state"].ToString();
                     moneys.Text = STR.JG(dr["moneys"].ToString(), 2);
                     buyer.Text = dr["uid"].ToString();

@@ -93,7 +93,7 @@ public partial class admin_shop_omanage : System.Web.UI.Page
             if (e.Item.Cells[8].Text.Trim() == "111")
             {
                 e.Item.Cells[8].Text = "已完成";
-                data1.Columns[9].Visible = false;
+                e.Item.Cells[9].Controls.Clear();
             }
             else if (e.Item.Cells[8].Text.Trim() == "000")
             {

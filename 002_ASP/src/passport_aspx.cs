@@ -241,8 +241,8 @@ public class passport_orders : System.Web.UI.Page
         {
             if (CS[2] == "000")
             {
-                float u_m = float.Parse(DB.Readzid("select money1 from u where id=" + CS[1], "money1"));//用户已有余额
-                float moneys = float.Parse(CS[4]);//总金额
+                double u_m = double.Parse(DB.Readzid("select money1 from u where id=" + CS[1], "money1"));//用户已有余额
+                double moneys = double.Parse(CS[4]);//总金额
 
                 if (u_m >= moneys)//如果用户余额够
                 {
@@ -252,8 +252,11 @@ public class passport_orders : System.Web.UI.Page
                         d = (int)d + 1;
                     }
 
-                    DB.ExecuteSql("update u set Money1=Money1-" + moneys.ToString() + " where Id=" + CS[1]);
-                    DB.ExecuteSql("update cpo set Payment='站内支付',state='100',time2=getdate() where ono='" + ono.Text + "'");
+                    //只有把订单由未付改为已付的那一次请求才扣余额
+                    if (DB.ExecuteSql("update cpo set Payment='站内支付',state='100',time2=getdate() where ono='" + ono.Text + "' and state='000'") == 1)
+                    {
+                        DB.ExecuteSql("update u set Money1=Money1-" + moneys.ToString() + " where Id=" + CS[1]);
+                    }
 
                     Response.Write("<script>alert('支付成功，请耐心等待商家发货。');location.href='orders.aspx?Id=" + lab_id.Text + "';</script>");
                     Response.End();
@@ -596,7 +599,7 @@ public class join_usercheck : System.Web.UI.Page
         if (!IsPostBack)
         {
             string name11 = STR.GetText(Request.Form["username11"]);
-            string pass11 = FormsAuthentication.HashPasswordForStoringInConfigFile(Request.Form["password11"], "MD5").ToLower();
+            string pass11 = FormsAuthentication.HashPasswordForStoringInConfigFile(Request.Form["password11"] ?? "", "MD5").ToLower();
 
             if (name11 + "a" != "a" && pass11 + "a" != "a")
             {
@@ -622,14 +625,15 @@ public class join_usercheck : System.Web.UI.Page
                         Session["user_name"] = od11;
                         HttpCookie cookie = new HttpCookie("shop_user_id");
                         cookie.Expires = DateTime.Now.AddDays(int.Parse(STR.StrToInt(Request.Form["sku"])));
-                        cookie["userid"] = Session["user_id"].ToString();
+                        cookie["userid"] = PowerCheck.CookieValue(Session["user_id"].ToString());
                         cookie["username"] = Session["user_name"].ToString();
                         Response.Cookies.Add(cookie);
 
                         string redirect1 = Request.Form["redirect"];
 
 
-                        if (redirect1 + "a" == "a")
+                        //只回到本站的页面
+                        if (redirect1 + "a" == "a" || !(redirect1.StartsWith("/") || redirect1.StartsWith("../")) || redirect1.StartsWith("//") || redirect1.StartsWith("/\\"))
                         { redirect1 = "default.aspx"; }
 
                         Response.Redirect(redirect1, true);

@@ -19,7 +19,7 @@ public class admin_pic_picdel : System.Web.UI.Page
                 string path = Request.QueryString["Path"].Trim();
                 if (path+"a"!="a")
                 {
-                    path = path.Substring(path.LastIndexOf("/")+1,23);
+                    path = path.Substring(path.LastIndexOfAny(new char[] { '/', '\\' })+1,23);
                 }
                 if (File.Exists(Server.MapPath("../../attached/image/78_62/"+path))) { File.Delete(Server.MapPath("../../attached/image/78_62/" + path)); }
                 if (File.Exists(Server.MapPath("../../attached/image/158_126/" + path))) { File.Delete(Server.MapPath("../../attached/image/158_126/" + path)); }

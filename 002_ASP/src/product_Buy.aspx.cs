@@ -30,7 +30,7 @@ public partial class product_buy : System.Web.UI.Page
                     s_bz = "0,随机包装";
                 }
                 DataTable myTable;
-                myTable = DB.GetTable("select ms,msPrice,s_jg,s_logo,s_mc from cp where s_ck='1' and score='0' and id=" + itemID);
+                myTable = DB.GetTable("select ms,msPrice,s_jg,s_logo,s_mc,kzvalue from cp where s_ck='1' and score='0' and id=" + itemID);
                 //如果参数中传递了ID就使用指定产品ID
                 foreach (DataRow row in myTable.Rows)
                 {
@@ -43,6 +43,11 @@ public partial class product_buy : System.Web.UI.Page
                     }
                     logo = STR.FirstLogo(row["s_logo"].ToString(), "78_62/");
                     mc = row["s_mc"].ToString();
+                    //包装须是该商品自己的选项之一，价格不由客户端定
+                    if (Array.IndexOf(row["kzvalue"].ToString().Split('|'), s_bz) < 0)
+                    {
+                        s_bz = "0,随机包装";
+                    }
                 }
                 if (!ms.Equals("0"))
                 {

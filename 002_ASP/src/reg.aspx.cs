@@ -44,7 +44,7 @@ public partial class passport_reg : System.Web.UI.Page
 				sqlConnection.Open();
 				sqlCommand.ExecuteNonQuery();
 			}
-			string text5 = DB.Readzid("select top 1 id from U order by id desc", "id");
+			string text5 = DB.Readzid("select id from U where username=@username", "id", new SqlParameter("@username", array[0]));
 			base.Session["user_id"] = text5;
 			base.Session["user_name"] = array[0];
 			base.Response.Write("<script>alert('注册成功!');location.href='default.aspx';</script>");

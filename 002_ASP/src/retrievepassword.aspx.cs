@@ -13,7 +13,7 @@ public partial class passport_retrievepassword : System.Web.UI.Page
 
 	protected void btn_state1_Click(object sender, EventArgs e)
 	{
-		if (string.Compare(base.Request.Cookies["ADMIN_LOGIN_CODE"].Value, this.code.Text.Trim(), true) != 0)
+		if (string.Compare(base.Session["ADMIN_LOGIN_CODE"] as string, this.code.Text.Trim(), true) != 0)
 		{
 			base.Response.Write("<script>alert('验证码错误!');location.href='retrievepassword.aspx';</script>");
 			base.Response.End();

@@ -49,8 +49,9 @@ public partial class OnlinePayment_tenpay_return_url :System.Web.UI.Page
 
         if ("0".Equals(pay_result))
         {
-            String sqlstr = "update cpo set Payment='财付通[已经支付]',state='100',time2=getdate() where ono='" + (out_trade_no ?? "").Replace("'", "''") + "' and state='000'";
-            DB.ExecuteSql(sqlstr);
+            String sqlstr = "update cpo set Payment='财付通[已经支付]',state='100',time2=getdate() where ono='" + (out_trade_no ?? "").Replace("'", "''") + "' and state='000' and round(moneys*100,0)=@total_fee";
+            //付款金额(分)须等于订单金额
+            DB.ExecuteSql(sqlstr, new SqlParameter[] { new SqlParameter("@total_fee", double.Parse(STR.StrToFloat(total_fee))) });
           
 
             //处理支付成功逻辑

@@ -108,6 +108,7 @@ public class sCART
     }
 
 //生成订单号
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
     public static void OrderNoCreate(int l)
     {
         // Stores l order numbers in Session "sCart_No", joined by "#". Each number is the 14-digit
@@ -149,6 +150,10 @@ public class sCART
         // Finds the highest number that already uses this second's stamp. Text order equals
         // numeric order because both parts have fixed width.
         s1 = DB.Readzid("select top 1 ono from cpo where ono like '" + s + "%' order by ono desc", "Ono");
+        if (CART.LastOno.StartsWith(s) && string.CompareOrdinal(CART.LastOno, s1) > 0)
+        {
+            s1 = CART.LastOno;
+        }
         if (s1 + "a" == "a")
         {
             for (int i = 0; i < l; i++)
@@ -198,6 +203,7 @@ public class sCART
             }
             ono = ono.Substring(1);
         }
+        CART.LastOno = ono.Substring(ono.LastIndexOf('#') + 1);
         HttpContext.Current.Session["sCart_No"] = ono;
     }
 }

@@ -180,6 +180,7 @@ public partial class Product_sCartConfirmation : System.Web.UI.Page
                 {
                     Orders = CartItem[i].Split('|');
                     ScoreCount = ScoreCount + (int.Parse(Orders[1]) * int.Parse(Orders[2]));
+                    PsCount = PsCount + int.Parse(Orders[1]);
                 };
 
                 if (DB.ExecuteSql("update u set score=score-" + ScoreCount.ToString() + " where id=" + Session["user_id"].ToString() + " and score>=" + ScoreCount.ToString()) == 1)
@@ -202,8 +203,8 @@ public partial class Product_sCartConfirmation : System.Web.UI.Page
                         Conn.Open();
                         Cmd.ExecuteNonQuery();
                     }
-                    //生成订购单字列。取得最新订单号码，目前只支持SQL，FOXBASE无法跑。
-                    String OrderNo_Ids = DB.Readzid("select top 1 id from cpo order by id desc", "id");
+                    //生成订购单字列。取得本订单的id。
+                    String OrderNo_Ids = DB.Readzid("select id from cpo where ono=@ono", "id", new SqlParameter("@ono", OrderNo));
                     for (int i = 0; i < CartItem.Length; i++)
                     {
                         Orders = CartItem[i].Split('|');
@@ -222,7 +223,7 @@ public partial class Product_sCartConfirmation : System.Web.UI.Page
                         }
                     };
                     //产品计数部分,对购物车中的积分兑换的产品减少现有量，增加销售量。
-                    DB.ExecuteSql("update cp set s_sl=s_sl-1,s_buy=s_buy+1 where id in (select pid from cpos where oid=" + OrderNo_Ids + ")");
+                    DB.ExecuteSql("update cp set s_sl=s_sl-(select sum(psl) from cpos where oid=" + OrderNo_Ids + " and pid=cp.id),s_buy=s_buy+(select sum(psl) from cpos where oid=" + OrderNo_Ids + " and pid=cp.id) where id in (select pid from cpos where oid=" + OrderNo_Ids + ")");
                     Session["sCart_List"] = "";
                     Session["sCart_No"] = "";
                     Response.Write("<script language='javascript'>top.location.href='ssucceed.aspx?Id=" + OrderNo_Ids + "';</script>");

@@ -59,9 +59,9 @@ public partial class shop_cart_Default1 : System.Web.UI.Page
                         jszf += double.Parse(Application["yunfei"].ToString());
                         Money += double.Parse(Application["yunfei"].ToString());
                     }  
+                    Money = Money + double.Parse(CartStr[2]) * int.Parse(CartStr[1]);
                 }
                 dr.Close();
-                Money = Money + double.Parse(CartStr[2]) * int.Parse(CartStr[1]);
             }
             Pays = SubTotal;
             zMoney = "<label class='orange'>运费("+jszf+")</label><label>商品总金额: <span class='green'>￥" + Money.ToString() + "</span></label>";

@@ -51,7 +51,7 @@ public partial class admin_system_uedit : System.Web.UI.Page
         {
                 if (xn[1]+"a" == "a")
                 {
-                    xn[1] = FormsAuthentication.HashPasswordForStoringInConfigFile("123456", "MD5").ToLower();
+                    PowerCheck.Msg("添加管理员须填写密码!", "添加管理员", "uedit.aspx", this.Page);
                 }
                 else
                 {

@@ -121,9 +121,9 @@ public class Admin2Tests(Site site)
 
         var view = b.Get("admin/news/fbview.aspx?Id=" + id);
         Assert.Contains("only in text " + u, view);
-        Assert.Equal("1", Q("select state from fb where id=@v", id));
+        Assert.Equal("0", Q("select state from fb where id=@v", id));
         b.PostBack("admin/news/fbview.aspx?Id=" + id, view, new() { ["replay"] = "ans" + u, ["syy"] = "1", ["Button1"] = "回复" });
-        Assert.Equal("ans" + u, Q("select s_answer from fb where id=@v and time2 is not null", id));
+        Assert.Equal("ans" + u + "|1", Q("select s_answer from fb where id=@v and time2 is not null", id) + "|" + Q("select state from fb where id=@v", id));
 
         b.PostBack("admin/news/fb.aspx", list, new() { ["s_mc"] = "text " + u, [RowBox(list, id)] = "on", ["Button1"] = "删除选中" });
         Gone("fb", id);

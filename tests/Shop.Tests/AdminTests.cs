@@ -66,7 +66,10 @@ public class AdminTests(Site site) : IDisposable
     public void AdminAccountsAndOwnPassword()
     {
         var b = site.AdminBrowser();
-        var f = new Dictionary<string, string> { ["s_mc"] = "op" + n, ["s_mm"] = "p1", ["s_lb"] = "0", ["s_ip"] = "", ["btn_ok"] = "保存" };
+        var f = new Dictionary<string, string> { ["s_mc"] = "op" + n, ["s_mm"] = "", ["s_lb"] = "0", ["s_ip"] = "", ["btn_ok"] = "保存" };
+        Assert.Contains("添加管理员须填写密码", b.Submit("admin/system/uedit.aspx", f));
+        Assert.Null(Val("select id from gl where s_mc=@n", ("@n", "op" + n)));
+        f["s_mm"] = "p1";
         b.Submit("admin/system/uedit.aspx", f);
         var id = Val("select id from gl where s_mc=@n and s_mm=@p and s_lb='0'", ("@n", "op" + n), ("@p", Site.Md5("p1")));
         var list = b.Get("admin/system/umanage.aspx");
@@ -306,8 +309,10 @@ public class AdminTests(Site site) : IDisposable
         Assert.Equal("111", Val("select state from cpo where id=" + oid));
         Assert.Equal("5|4|3|默认好评", Row("select pa,pb,pc,pvalue from cpos where id=" + line));
         Assert.Equal("1500|30|2|+30", Row("select u.money2,u.score,u.ul,us.v from u,us where us.uid=u.id and u.id=" + uid));
+        var open = Order(uid, "000", "支付宝", 10, 0);
         var list = Search("");
-        b.PostBack("admin/shop/omanage.aspx", list, new() { ["txtkey"] = "N" + n, [Box(list, oid)] = "on", ["Button2"] = "删除选中" });
+        Assert.Contains("href=\"odetail.aspx?Id=" + open + "\">处理", list);
+        b.PostBack("admin/shop/omanage.aspx", list, new() { ["txtkey"] = "N" + n, [Box(list, oid)] = "on", [Box(list, open)] = "on", ["Button2"] = "删除选中" });
         Assert.Null(Val("select id from cpo where id=" + oid));
         Assert.Null(Val("select id from cpos where oid=" + oid));
     }

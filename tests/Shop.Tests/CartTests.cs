@@ -41,7 +41,7 @@ public class CartTests : IDisposable
     const string Finished = "TRADE_FINISHED", Notice = "OnlinePayment/Alipay/Alipay_Notify.aspx";
 
     static string AliSign(IDictionary<string, string> p, string key) =>
-        Site.Md5(string.Join("&", p.Where(kv => kv.Key != "sign" && kv.Key != "sign_type").Select(kv => kv.Key + "=" + kv.Value).Order(StringComparer.Ordinal)) + key);
+        Site.Md5(string.Join("&", p.Where(kv => kv.Key != "sign" && kv.Key != "sign_type" && kv.Value != "").Select(kv => kv.Key + "=" + kv.Value).Order(StringComparer.Ordinal)) + key);
     static string TenSign(IDictionary<string, string> p, string key) =>
         Site.Md5(string.Concat(p.Where(kv => kv.Key != "sign" && kv.Value != "").OrderBy(kv => kv.Key, StringComparer.Ordinal).Select(kv => kv.Key + "=" + kv.Value + "&")) + "key=" + key).ToUpper();
     static Dictionary<string, string> Signed(Dictionary<string, string> p, string key, bool ten = false) { p["sign"] = ten ? TenSign(p, key) : AliSign(p, key); return p; }
@@ -58,10 +58,10 @@ public class CartTests : IDisposable
     /// <summary>A member with one saved default address; returns (id, address id).</summary>
     (int, string) Member(string name, int score = 0, int ul = 1)
     {
-        var id = site.Insert("insert into u(username,password,ul,score,name) values(@n,'x',@ul,@s,@n)", ("@n", name + U), ("@ul", ul), ("@s", score));
+        var id = site.Insert("insert into u(username,password,ul,score,name) values(@n,@p,@ul,@s,@n)", ("@n", name + U), ("@p", Site.Md5("x")), ("@ul", ul), ("@s", score));
         return (id, site.Insert("insert into udz(uid,name,phone,dq1,address,state) values(@u,'收货人','138','北京','长安街1号','1')", ("@u", id)).ToString());
     }
-    Browser As(int uid) { var b = site.Browser(); b.Cookies.Add(new Uri(site.Url), new Cookie("shop_user_id", "userid=" + uid + "&username=m")); return b; }
+    Browser As(int uid) { var b = site.Browser(); b.Post("passport/usercheck.aspx", new() { ["username11"] = site.Scalar("select username from u where id=@i", ("@i", uid)).ToString(), ["password11"] = "x" }); return b; }
     string Order(double moneys) { var ono = "T" + Guid.NewGuid().ToString("N")[..12]; site.Sql("insert into cpo(ono,state,moneys) values(@o,'000',@m)", ("@o", ono), ("@m", moneys)); return ono; }
     string Col(string col, string ono) => Convert.ToString(site.Scalar("select " + col + " from cpo where ono=@o", ("@o", ono)));
     string Row(string sql, object id, params string[] cols) { var r = site.Sql(sql, ("@i", id)).Rows[0]; return string.Join("|", cols.Select(c => Convert.ToString(r[c], System.Globalization.CultureInfo.InvariantCulture))); }
@@ -118,6 +118,8 @@ public class CartTests : IDisposable
         Assert.Equal("运费(10)|250", Regex.Match(cart, @"运费\(\d+\)").Value + "|" + Total(cart));
         g.Get($"cart/Operation.aspx?Type=2&Id={a}&psl=3");
         Assert.Equal("350", Total(g.Get("cart/default.aspx")));
+        site.Sql("delete from cp where id=@i", ("@i", b));
+        Assert.Equal("300", Total(g.Get("cart/default.aspx")));
         g.Get($"cart/Operation.aspx?Type=1&Id={b}");
         cart = g.Get("cart/default.aspx");
         Assert.Equal("运费(0)|300", Regex.Match(cart, @"运费\(\d+\)").Value + "|" + Total(cart));
@@ -149,7 +151,7 @@ public class CartTests : IDisposable
         var oid = Regex.Match(done, @"succeed\.aspx\?Id=(\d+)").Groups[1].Value;
         Assert.Equal(uid + "|在线支付|000|200|收货人|北京长安街1号|1|请快递", Row("select * from cpo where id=@i", oid, "uid", "payment", "state", "moneys", "oname", "oaddress", "invoice", "bz"));
         Assert.Equal(a + "|2|100", Row("select * from cpos where oid=@i", oid, "pid", "psl", "pjg"));
-        Assert.True(Convert.ToInt32(site.Scalar("select s_sl from cp where id=@i", ("@i", a))) < 10);
+        Assert.Equal("8|2", Row("select s_sl,s_buy from cp where id=@i", a, "s_sl", "s_buy"));
         Assert.Contains("您的购物车为空", m.Get("cart/default.aspx"));
         var shown = m.Get("cart/succeed.aspx?Id=" + oid);
         Assert.Contains($"/OnlinePayment/Alipay/pay.aspx?Id={site.Scalar("select ono from cpo where id=@i", ("@i", oid))}&Je=200.0", shown);
@@ -168,6 +170,9 @@ public class CartTests : IDisposable
         var page = g.Get("cart/Confirmation.aspx");
         var ono = Regex.Match(page, @"订购单号：(\d+)").Groups[1].Value;
         Assert.True(Regex.IsMatch(ono, @"^\d{14}0042$"), page);
+        var other = site.Browser();
+        other.Get($"cart/buy.aspx?productId={Product("游客乙", 30, 0)}&qty=1&url=1");
+        Assert.NotEqual(ono, Regex.Match(other.Get("cart/Confirmation.aspx"), @"订购单号：(\d+)").Groups[1].Value);
         var form = new Dictionary<string, string> { ["udz1"] = "0", ["ONAME"] = "guest", ["OADDRESS"] = "路1号", ["OPHONE"] = "", ["cmbProvince"] = "浙江", ["cmbCity"] = "杭州", ["uzffs"] = "货到付款", ["btn_ok"] = "提交订单" };
         page = g.PostBack("cart/Confirmation.aspx", page, form);
         Assert.Contains("收货地址资料不完整", page);
@@ -201,12 +206,12 @@ public class CartTests : IDisposable
         Assert.Contains("href=\"/aspx/Score.aspx?Id=" + p + "\"", m.Get("tool/CartList.aspx"));
         m.Get($"cart/sOperation.aspx?Type=2&Id={p}&psl=2");
         Assert.Contains("商品总积分: <span class='green'>600", m.Get("cart/sdefault.aspx"));
-        m.Get($"cart/sOperation.aspx?Type=2&Id={p}&psl=1");
         var done = m.PostBack("cart/sConfirmation.aspx", m.Get("cart/sConfirmation.aspx"), new() { ["udz1"] = udz, ["btn_ok"] = "确认兑换" });
         var oid = Regex.Match(done, @"ssucceed\.aspx\?Id=(\d+)").Groups[1].Value;
-        Assert.Equal("700|-300", Row("select score,v from u,us where u.id=us.uid and vt='兑换' and u.id=@i", uid, "score", "v"));
-        Assert.Equal("积分兑换|100|300", Row("select * from cpo where id=@i", oid, "payment", "state", "moneys"));
-        Assert.Contains("使用积分：300", m.Get("cart/ssucceed.aspx?Id=" + oid));
+        Assert.Equal("400|-600", Row("select score,v from u,us where u.id=us.uid and vt='兑换' and u.id=@i", uid, "score", "v"));
+        Assert.Equal("积分兑换|100|600", Row("select * from cpo where id=@i", oid, "payment", "state", "moneys"));
+        Assert.Equal("8|2", Row("select s_sl,s_buy from cp where id=@i", p, "s_sl", "s_buy"));
+        Assert.Contains("使用积分：600", m.Get("cart/ssucceed.aspx?Id=" + oid));
         Assert.Contains("马上去找可兑换的商品", m.Get("cart/sdefault.aspx"));
     }
 
@@ -235,7 +240,7 @@ public class CartTests : IDisposable
         Assert.Equal($"{ono}|123.46|seller@shop|{site.Url}{Notice}", string.Join("|", sent["out_trade_no"], sent["price"], sent["seller_email"], sent["notify_url"]));
         Assert.Equal(AliSign(sent, "alikey"), sent["sign"]);
         Verified["n" + ono] = true;
-        Assert.Contains("window.close", Get("OnlinePayment/Alipay/Alipay_Return.aspx", Signed(new() { ["notify_id"] = "n" + ono, ["out_trade_no"] = ono, ["trade_status"] = Finished }, "alikey")));
+        Assert.Contains("window.close", Get("OnlinePayment/Alipay/Alipay_Return.aspx", Signed(new() { ["notify_id"] = "n" + ono, ["out_trade_no"] = ono, ["total_fee"] = "123.46", ["body"] = "", ["trade_status"] = Finished }, "alikey")));
         Assert.Equal("100|支付宝[即时到帐]|1", Row("select state,payment,count(time2) t from cpo where ono=@i group by state,payment", ono, "state", "payment", "t"));
     }
 
@@ -253,7 +258,7 @@ public class CartTests : IDisposable
             Assert.Equal("fail", Notify(Signed(back, key)));
             Assert.Equal("000", Col("state", ono));
         }
-        Assert.Equal("success", Notify(Signed(new() { ["notify_id"] = "v" + ono, ["out_trade_no"] = ono, ["trade_status"] = Finished, ["body"] = "在线购买产品", ["trade_no"] = "A" + ono }, "alikey")));
+        Assert.Equal("success", Notify(Signed(new() { ["notify_id"] = "v" + ono, ["out_trade_no"] = ono, ["trade_status"] = Finished, ["body"] = "在线购买产品", ["total_fee"] = "10.00", ["trade_no"] = "A" + ono }, "alikey")));
         Assert.Equal("100", Col("state", ono));
     }
 
@@ -298,6 +303,8 @@ public class CartTests : IDisposable
         Assert.Equal(TenSign(sent, "tenkey"), sent["sign"]);
         var back = new Dictionary<string, string> { ["sp_billno"] = ono, ["transaction_id"] = sent["transaction_id"], ["total_fee"] = "1250", ["pay_result"] = "0" };
         Assert.Contains("认证签名失败", Get("OnlinePayment/tenpay/return_url.aspx", Signed(back, "wrong", true)));
+        Assert.Equal("000", Col("state", ono));
+        Get("OnlinePayment/tenpay/return_url.aspx", Signed(new(back) { ["total_fee"] = "1000" }, "tenkey", true));
         Assert.Equal("000", Col("state", ono));
         Assert.Contains("show.aspx", Get("OnlinePayment/tenpay/return_url.aspx", Signed(back, "tenkey", true)));
         Assert.Equal("100|财付通[已经支付]", Col("state", ono) + "|" + Col("payment", ono));

@@ -233,7 +233,8 @@ public class FrontTests(Site site) : IDisposable
 
         var img = b.Raw("Ajax/ValidateCode.aspx");
         Assert.Equal("GIF", System.Text.Encoding.ASCII.GetString(img.Content.ReadAsByteArrayAsync().Result[..3]));
-        Assert.Matches("^\\d{4}$", b.Cookies.GetCookies(new Uri(site.Url))["ADMIN_LOGIN_CODE"].Value);
+        Assert.Matches("^\\d{4}$", b.Get("code.aspx"));
+        Assert.Null(b.Cookies.GetCookies(new Uri(site.Url))["ADMIN_LOGIN_CODE"]);
     }
 
     [Fact]

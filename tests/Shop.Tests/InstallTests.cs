@@ -19,16 +19,17 @@ public class InstallTests(Site site)
     }
 
     [Fact]
-    public void AWrongDatabaseAddressShowsTheErrorInsteadOfSuccess()
+    public void AnInstalledSiteRefusesASecondInstall()
     {
         var browser = site.Browser();
-        var page = browser.Get("install/default.aspx");
-        var error = Assert.ThrowsAny<Exception>(() => browser.PostBack("install/default.aspx", page, new()
+        var answer = browser.PostBack("install/default.aspx", browser.Get("install/default.aspx"), new()
         {
             ["dataip"] = "127.0.0.1,1", ["dataname"] = "other", ["datauser"] = "sa", ["datapass"] = "sa",
             ["username"] = "x", ["password"] = "x", ["domain"] = site.Url, ["ext"] = "aspx", ["btn3"] = "安装",
-        }));
-        Assert.DoesNotContain("站点安装成功", error.Message);
-        Assert.Contains("SqlException", error.Message);
+        });
+        Assert.Contains("站点已经安装", answer);
+        Assert.DoesNotContain("站点安装成功", answer);
+        Assert.Null(site.Scalar("select id from gl where s_mc='x'"));
+        Assert.Contains("database=shop", File.ReadAllText(Path.Combine(site.Web, "web.config")));
     }
 }

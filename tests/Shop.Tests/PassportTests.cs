@@ -61,6 +61,9 @@ public class PassportTests(Site site)
         Assert.Equal(0, Convert.ToInt32(site.Scalar("select count(*) from wishlist where id=@w", ("@w", wid))));
         var cookie = b.Cookies.GetCookies(new Uri(site.Url))["shop_user_id"];
         Assert.InRange((cookie.Expires - DateTime.Now).TotalDays, 6.9, 7.1);
+        var again = site.Browser();
+        again.Cookies.Add(new Uri(site.Url), new Cookie("shop_user_id", cookie.Value));
+        Assert.Contains(name, again.Get("passport/default.aspx"));
         Assert.Contains(name, b.Get("passport/default.aspx"));
         b.Get("passport/exit.aspx");
         Assert.Contains("passport/login.aspx", b.LastUrl);
@@ -76,7 +79,7 @@ public class PassportTests(Site site)
         var b = site.Browser();
         var page = b.Get("passport/retrievepassword.aspx");
         b.Get("Ajax/ValidateCode.aspx");
-        var code = b.Cookies.GetCookies(new Uri(site.Url))["ADMIN_LOGIN_CODE"].Value;
+        var code = b.Get("code.aspx");
         var wrong = code == "0000" ? "1111" : "0000";
         Assert.Contains("验证码错误", b.PostBack("passport/retrievepassword.aspx", page, new() { ["username"] = name, ["code"] = wrong, ["btn_state1"] = "x" }));
         var listener = new TcpListener(IPAddress.Loopback, 25);
@@ -147,6 +150,10 @@ public class PassportTests(Site site)
         Assert.Equal("100 站内支付", $"{row["state"]} {row["payment"]}");
         Assert.NotEqual(DBNull.Value, row["time2"]);
         Assert.Equal(20.0, Convert.ToDouble(site.Scalar("select money1 from u where id=@u", ("@u", uid))));
+        var big = Order(uid, "000", 12345678.9);
+        site.Sql("update u set money1=12345679 where id=@u", ("@u", uid));
+        Assert.Contains("支付成功", b.PostBack("passport/orders.aspx?Id=" + big, b.Get("passport/orders.aspx?Id=" + big), new() { ["btn_state1"] = "用余额支付" }));
+        Assert.Equal(0.1, Convert.ToDouble(site.Scalar("select money1 from u where id=@u", ("@u", uid))), 6);
         var other = Member().Item1;
         Assert.DoesNotContain("btn_state1", other.Get("passport/orders.aspx?Id=" + id));
     }

@@ -94,13 +94,13 @@ namespace ASP
             HttpCookie ckuser = HttpContext.Current.Request.Cookies["shop_user_id"];
             if (ckuser != null)
             {
-                Session["user_id"] = STR.StrToInt(ckuser["userid"].ToString());
+                Session["user_id"] = PowerCheck.CookieId(ckuser["userid"]);
                 Session["user_name"] = ckuser["username"].ToString();
             }
             ckuser = HttpContext.Current.Request.Cookies["shop_admin_id"];
             if (ckuser != null)
             {
-                Session["admin_id"] = STR.StrToInt(ckuser["userid"].ToString());
+                Session["admin_id"] = PowerCheck.CookieId(ckuser["userid"]);
             }
 
 		}

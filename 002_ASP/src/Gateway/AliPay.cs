@@ -122,7 +122,7 @@ namespace Gateway
             {
                 // URL values are URL-encoded in the same order as signed. sign and sign_type are
                 // added last and are not part of the signed string.
-                sb.Append(Sortedstr[i].Split(sp)[0] + "=" + HttpUtility.UrlEncode(Sortedstr[i].Split(sp)[1]) + "&");
+                sb.Append(Sortedstr[i].Split(sp, 2)[0] + "=" + HttpUtility.UrlEncode(Sortedstr[i].Split(sp, 2)[1]) + "&");
             }
             sb.Append("sign=" +pre_sign + "&sign_type=" + sign_type);
             return sb.ToString();
