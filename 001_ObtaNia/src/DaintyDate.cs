@@ -194,7 +194,7 @@ namespace ObtaNia
 				else
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Type, "text");
-					writer.AddAttribute(HtmlTextWriterAttribute.Name, GetInstanceID());
+					writer.AddAttribute(HtmlTextWriterAttribute.Name, UniqueID);
 					if (!enableTextBox) writer.AddAttribute(HtmlTextWriterAttribute.ReadOnly, "true");
 					// A JustCalendar still needs the text input, because it is the posted field.
 					// It is hidden, and the calendar is shown instead.
