@@ -71,13 +71,13 @@ namespace ObtaNia
         protected void BuildStyleSheet()
         {
             CSS = "<style>";
-            // Color.Name is written straight into CSS, so each colour must resolve to a name or
-            // hex string that browsers accept.
+            // ColorTranslator.ToHtml writes each colour as a name or #RRGGBB string that browsers
+            // accept.
             CSS += "."+ GetInstanceID() + @"HeaderStyle{
                         text-align:center;
                         
                         
-                        background-color:" + headerBackColor.Name.ToString() + @";
+                        background-color:" + ColorTranslator.ToHtml(headerBackColor) + @";
                         height:18px;
                      }
                     ." + GetInstanceID() + @"day{
@@ -88,10 +88,10 @@ namespace ObtaNia
 
                     ." + GetInstanceID() + @"dim
                     {
-	                    background-color:" + BackColor.Name.ToString() + @";
+	                    background-color:" + ColorTranslator.ToHtml(BackColor) + @";
                         text-align:center;
                         font-size:11px;
-                        color:" + otherMonthDayFontColor.Name.ToString() + @";
+                        color:" + ColorTranslator.ToHtml(otherMonthDayFontColor) + @";
                         width:15px;
                     }
 
@@ -118,8 +118,8 @@ namespace ObtaNia
                     ." + GetInstanceID() + @"normalDayCell{
                         border-style:solid;
                         border-width:1px;
-                        border-color:" + normalDayColor.Name.ToString() + @";
-                        background-color:" + backColor.Name.ToString() + @";
+                        border-color:" + ColorTranslator.ToHtml(normalDayColor) + @";
+                        background-color:" + ColorTranslator.ToHtml(backColor) + @";
                         cursor:pointer;
                         width:15px;
                         height:15px;
@@ -128,7 +128,7 @@ namespace ObtaNia
                     ." + GetInstanceID() + @"mainTable{
                         width:160px;height:140px;
                         font-family:Arial;
-                        background-color:" + backColor.Name.ToString() + @";
+                        background-color:" + ColorTranslator.ToHtml(backColor) + @";
                         border-width:1px;
                         border-style:solid;
                         border-color:#8A99BA;";
@@ -224,7 +224,7 @@ namespace ObtaNia
 			writer.Write(RendereCalendarType());
 			
 			// Only JustCalendar flows inline. All other types float above the page.
-			CalendarBodyStyle+=(calendarType==eCalendarType.JustCalendar?"position:relative;":"z-index:99998;position:absolute;background-color:" + BackColor.Name.ToString() + "; ");
+			CalendarBodyStyle+=(calendarType==eCalendarType.JustCalendar?"position:relative;":"z-index:99998;position:absolute;background-color:" + ColorTranslator.ToHtml(BackColor) + "; ");
 			CalendarBodyStyle+=(!hideCalendar?"visibility:visible;":"visibility:hidden;");
             
             //menus for the years and months dropdown
