@@ -156,8 +156,8 @@ namespace ObtaNia
             // The hour list starts at 0 in 24-hour mode and at 1 in 12-hour mode.
             int iStartHourPoint = TimeMode == eTimeMode.Hours24 ? 0 : 1;
             // The end point is exclusive, so 12-hour mode lists 1 through 12 and 24-hour mode
-            // lists 0 up to 24.
-            int iEndHourPoint = TimeMode == eTimeMode.Hours24 ? 25 : 13;
+            // lists 0 through 23.
+            int iEndHourPoint = TimeMode == eTimeMode.Hours24 ? 24 : 13;
             // The hour of Time as the hour list shows it: 0 to 23, or 12, 1 to 11 on a 12-hour clock.
             int iSelectedHour = TimeMode == eTimeMode.Hours24 ? time.Hours : (time.Hours + 11) % 12 + 1;
             string sTempV;

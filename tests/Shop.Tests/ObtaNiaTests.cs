@@ -38,7 +38,8 @@ public class ObtaNiaTests(Site site)
     public void TimeMachineListsHoursMinutesAndSeconds()
     {
         var html = site.Browser().Get(Page);
-        Assert.Matches("name=\"tmTimeHours\">(?:(?!</select>)[\\s\\S])*<option value=\"24\">", html);
+        Assert.Matches("name=\"tmTimeHours\">(?:(?!</select>)[\\s\\S])*<option value=\"23\">", html);
+        Assert.DoesNotMatch("name=\"tmTimeHours\">(?:(?!</select>)[\\s\\S])*<option value=\"24\">", html);
         Assert.Matches("name=\"tmTimeMinutes\">(?:(?!</select>)[\\s\\S])*<option value=\"59\">", html);
         Assert.Contains("name=\"tmTimeSeconds\"", html);
         var browser = site.Browser();
