@@ -171,6 +171,7 @@ namespace ObtaNia
                     writer.Write("<script>alert('This demo version of TimeMachine can only be used for local development\\r\\n\\r\\nYou can purchase the full version for $20 by emailing sales@vendor.example');</script>");
             }
 
+            writer.Write(renderhtml);
             // The name attribute is the key under which the browser posts the chosen hour, so it
             // must stay unique per control instance.
             writer.AddAttribute(HtmlTextWriterAttribute.Name, GetInstanceID() + "Hours");
@@ -290,7 +291,7 @@ namespace ObtaNia
 
             }
 
-            renderhtml += "</div>";
+            renderhtml = "</div>";
             writer.Write(renderhtml);
 
         }
