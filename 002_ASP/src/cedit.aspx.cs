@@ -50,7 +50,7 @@ public partial class admin_company_cedit : System.Web.UI.Page
             }
             else
             {
-                PowerCheck.Msg("缺少参数!", "管理公司栏目", "cedit.aspx?Id=" + lab_id.Text, this.Page);
+                PowerCheck.Msg("缺少参数!", "管理公司栏目", "../base/cmanage.aspx", this.Page);
             }
         }
     }

@@ -32,7 +32,7 @@ public partial class admin_left : System.Web.UI.Page
             DataTable ds = DB.GetTable("select id,s_mc from c where s_lb='0' order by id asc");
             foreach(DataRow dr in ds.Rows)
             {
-                disglelist += "<dl class='bitem' id='sun3items2_1'><dt onClick='showHide(\"3items2_1\")'><b>" + dr["s_mc"].ToString() + "</b></dt><dd style='display:block' class='sitem' id='3items2_1'><ul class='sitemu'>";
+                disglelist += "<dl class='bitem' id='sun3items2_" + dr["id"].ToString() + "'><dt onClick='showHide(\"3items2_" + dr["id"].ToString() + "\")'><b>" + dr["s_mc"].ToString() + "</b></dt><dd style='display:block' class='sitem' id='3items2_" + dr["id"].ToString() + "'><ul class='sitemu'>";
                 disglelist += clist(dr["id"].ToString());
                 disglelist +="</ul></dd></dl>";
            }
