@@ -87,7 +87,9 @@ public partial class admin_base_cmanage : System.Web.UI.Page
         {
             parm = parm.Substring(1);
             string[] strarr = parm.Split(',');
-            for (int i = 0; i <= strarr.Length - 1; i++)
+            // The ids come parent first, so they are taken from the end: a checked parent is
+            // tested after its checked children have been deleted.
+            for (int i = strarr.Length - 1; i >= 0; i--)
             {
                 int id;
                 if (!int.TryParse(strarr[i], out id)) continue;
