@@ -78,7 +78,7 @@ public partial class admin_system_indexadb : System.Web.UI.Page
             int image_size = 512000;
             if (image.ContentLength <= image_size)
             { 
-                filename=System.DateTime.Now.Year.ToString()+System.DateTime.Now.Month.ToString()+System.DateTime.Now.Day.ToString()+System.DateTime.Now.Hour.ToString()+System.DateTime.Now.Minute.ToString(); 
+                filename=System.DateTime.Now.ToString("yyyyMMddHHmmssfff"); //fixed-width stamp to the millisecond, so names do not repeat within a minute
                 Random rd=new Random();
                 int mnum=rd.Next(1,100);
                 filename=filename+mnum.ToString();

@@ -113,11 +113,8 @@ public partial class admin_5_adedit : System.Web.UI.Page
                 if (oFile.ContentLength <= fileSize)
                 {
                     string NewFileName = "";
-                    NewFileName = System.DateTime.Now.Year.ToString() +
-                                       System.DateTime.Now.Month.ToString() +
-                                       System.DateTime.Now.Day.ToString() +
-                                       System.DateTime.Now.Hour.ToString() +
-                                       System.DateTime.Now.Minute.ToString();
+                    // A fixed-width stamp down to the millisecond, so names do not repeat within a minute.
+                    NewFileName = System.DateTime.Now.ToString("yyyyMMddHHmmssfff");
                     Random j = new Random();
                     int k = j.Next(1, 100);
                     NewFileName = NewFileName + k.ToString();

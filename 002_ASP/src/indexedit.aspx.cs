@@ -120,13 +120,8 @@ public partial class admin_5_indexedit : System.Web.UI.Page
 				if (postedFile.ContentLength <= num)
 				{
 					string text = "";
-					string[] array = new string[5];
-					array[0] = DateTime.Now.Year.ToString();
-					array[1] = DateTime.Now.Month.ToString();
-					array[2] = DateTime.Now.Day.ToString();
-					array[3] = DateTime.Now.Hour.ToString();
-					array[4] = DateTime.Now.Minute.ToString();
-					text = string.Concat(array);
+					// A fixed-width stamp down to the millisecond, so names do not repeat within a minute.
+					text = DateTime.Now.ToString("yyyyMMddHHmmssfff");
 					Random random = new Random();
 					int num2 = random.Next(1, 100);
 					text += num2.ToString();
