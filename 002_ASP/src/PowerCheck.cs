@@ -172,5 +172,11 @@ public class PowerCheck
         {
             return false;
         }
+        finally
+        {
+            // The message and the client are freed whether or not the mail went out.
+            if (message != null) message.Dispose();
+            if (sc != null) sc.Dispose();
+        }
     }
 }

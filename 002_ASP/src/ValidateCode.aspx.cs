@@ -57,12 +57,17 @@ public partial class Ajax_ValidateCode : System.Web.UI.Page
                 int y1 = random.Next(image.Height);
                 int y2 = random.Next(image.Height);
 
-                g.DrawLine(new Pen(Color.White), x1, y1, x2, y2);
+                using (Pen pen = new Pen(Color.White))
+                {
+                    g.DrawLine(pen, x1, y1, x2, y2);
+                }
             }
 
-            Font font = new System.Drawing.Font("Arial", 13, (System.Drawing.FontStyle.Regular));
-            System.Drawing.Drawing2D.LinearGradientBrush brush = new System.Drawing.Drawing2D.LinearGradientBrush(new Rectangle(0, 0, image.Width, image.Height), Color.Navy, Color.Navy, 1.2f, true);
-            g.DrawString(checkCode, font, brush, 2, 2);
+            using (Font font = new System.Drawing.Font("Arial", 13, (System.Drawing.FontStyle.Regular)))
+            using (System.Drawing.Drawing2D.LinearGradientBrush brush = new System.Drawing.Drawing2D.LinearGradientBrush(new Rectangle(0, 0, image.Width, image.Height), Color.Navy, Color.Navy, 1.2f, true))
+            {
+                g.DrawString(checkCode, font, brush, 2, 2);
+            }
 
             //画图片的前景干扰点
             for (int i = 0; i < 20; i++)
@@ -74,7 +79,10 @@ public partial class Ajax_ValidateCode : System.Web.UI.Page
             }
 
             //画图片的边框线.
-            g.DrawRectangle(new Pen(Color.Red), 0, 0, image.Width - 1, image.Height - 1);
+            using (Pen pen = new Pen(Color.Red))
+            {
+                g.DrawRectangle(pen, 0, 0, image.Width - 1, image.Height - 1);
+            }
 
             //保存图片数据
             MemoryStream stream = new MemoryStream();

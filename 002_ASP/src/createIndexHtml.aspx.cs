@@ -20,11 +20,12 @@ public partial class admin_system_createIndexHtml : System.Web.UI.Page
     public void CreateHTML(string sourceurl, string url)
     {
         System.Net.WebRequest wr = System.Net.WebRequest.Create(sourceurl);
-        System.Net.WebResponse ws = wr.GetResponse();
-        System.IO.Stream sr = ws.GetResponseStream();
-        System.IO.StreamReader st = new System.IO.StreamReader(sr, System.Text.Encoding.GetEncoding("utf-8"));
-        System.IO.StreamWriter sw = new System.IO.StreamWriter(HttpContext.Current.Server.MapPath(url), false, System.Text.Encoding.UTF8);
-        sw.WriteLine(st.ReadToEnd());
-        sw.Close();
+        using (System.Net.WebResponse ws = wr.GetResponse())
+        using (System.IO.Stream sr = ws.GetResponseStream())
+        using (System.IO.StreamReader st = new System.IO.StreamReader(sr, System.Text.Encoding.GetEncoding("utf-8")))
+        using (System.IO.StreamWriter sw = new System.IO.StreamWriter(HttpContext.Current.Server.MapPath(url), false, System.Text.Encoding.UTF8))
+        {
+            sw.WriteLine(st.ReadToEnd());
+        }
     }
 }
