@@ -50,10 +50,10 @@ public partial class shop_cart_sDefault1 : System.Web.UI.Page
                     zj = double.Parse(cou[2]) * double.Parse(cou[1]);
                     zfjg += "<td><span class='green'>" + STR.JG(zj.ToString(), 1) + "</span></td>";
                     zfjg += "<td><label class='red'><a href=\"javascript:RemoveCommodity('" + cou[0] + "');\">删除</a></label></td></tr>";
-
+                    // Only items still in the database count towards the total.
+                    zzj += (double.Parse(cou[2])) * int.Parse(cou[1]);
                 }
                 sdr.Close();
-                zzj += (double.Parse(cou[2])) * int.Parse(cou[1]);
               
             }
             Pays = zfjg;

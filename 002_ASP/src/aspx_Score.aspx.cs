@@ -65,8 +65,8 @@ public partial class aspx_score : System.Web.UI.Page
                         if (i == 0) { pic1 = "../attached/image/" + s[i]; }
                         alpic = alpic + "<li><img src=\"../attached/image/78_62/" + s[i] + "\" zom=\"../attached/image/" + s[i] + "\" /></li>";
                     }
-                    // Entries have the form "price,label", separated by '|'. Each entry needs a
-                    // comma for d1[1].
+                    // Entries have the form "price,label", separated by '|'. An entry without a
+                    // comma (such as the empty one after a trailing '|') is skipped.
                     if (akzvalue + "a" != "a")
                     {
                         string[] d = akzvalue.Split('|');
@@ -75,6 +75,7 @@ public partial class aspx_score : System.Web.UI.Page
                         for (int i = 0; i < d.Length; i++)
                         {
                             d1 = d[i].Split(',');
+                            if (d1.Length < 2) continue;
                             akzvalue = akzvalue + "<li jg=\"" + d1[0] + "\"><input type=\"radio\" name=\"s_bz\" value=\"" + d[i] + "\" style=\"display:none\" />" + d1[1] + "</li>";
                         }
                         akzvalue = akzvalue + "</ul></div>";
