@@ -27,43 +27,34 @@ public class ImageThumbnail
         String GoImg = newImagePath;
 
 
-        System.Drawing.Image OldImage = null;
-        System.Drawing.Image ToImage = null;
-        Graphics g = null;
-        try
-        {
-            //原图
-            OldImage = System.Drawing.Image.FromFile(Img);
+        //原图
+        System.Drawing.Image OldImage = System.Drawing.Image.FromFile(Img);
 
-            //目标宽度和高度
-            System.Drawing.Size To = new System.Drawing.Size(newWidth, newHeight);
+        //目标宽度和高度
+        System.Drawing.Size To = new System.Drawing.Size(newWidth, newHeight);
 
-            //按目标大小绘图
-            ToImage = new Bitmap(To.Width, To.Height);
+        //按目标大小绘图
+        System.Drawing.Image ToImage = new Bitmap(To.Width, To.Height);
 
-            //根据ToImage生成画板
-            g = Graphics.FromImage(ToImage);
+        //根据ToImage生成画板
+        Graphics g = Graphics.FromImage(ToImage);
 
-            // High interpolation and smoothing give better quality at the cost of speed.
-            g.InterpolationMode = InterpolationMode.High;
-            g.SmoothingMode = SmoothingMode.HighQuality;
+        // High interpolation and smoothing give better quality at the cost of speed.
+        g.InterpolationMode = InterpolationMode.High;
+        g.SmoothingMode = SmoothingMode.HighQuality;
 
-            //清除画布,背景设置为透明
-            g.Clear(Color.Transparent);
+        //清除画布,背景设置为透明
+        g.Clear(Color.Transparent);
 
-            g.DrawImage(OldImage, new Rectangle(0, 0, ToImage.Width, ToImage.Height), new Rectangle(0, 0, OldImage.Width, OldImage.Height), GraphicsUnit.Pixel);
+        g.DrawImage(OldImage, new Rectangle(0, 0, ToImage.Width, ToImage.Height), new Rectangle(0, 0, OldImage.Width, OldImage.Height), GraphicsUnit.Pixel);
 
-            OldImage.Dispose();
-            // The output format follows the target file's extension, not the source's.
-            ToImage.Save(GoImg, GetFormat(GoImg));
-        }
-        finally
-        {
-            // Freed whether or not the thumbnail was saved.
-            if (OldImage != null) OldImage.Dispose();
-            if (g != null) g.Dispose();
-            if (ToImage != null) ToImage.Dispose();
-        }
+        OldImage.Dispose();
+        // The output format follows the target file's extension, not the source's.
+        ToImage.Save(GoImg, GetFormat(GoImg));
+
+        OldImage.Dispose();
+        g.Dispose();
+        ToImage.Dispose();
     }
     private ImageFormat GetFormat(string name)
     {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls;
@@ -81,19 +80,7 @@ public partial class admin_shop_cpmanage : System.Web.UI.Page
             }
             else
             {
-                // The category itself and every category below it, at any depth: the tree is read
-                // once and walked here, level by level.
-                DataTable all = DB.GetTable("select id,upid from cpc");
-                List<string> ids = new List<string>();
-                ids.Add(s_lb.SelectedValue);
-                for (int n = 0; n < ids.Count; n++)
-                {
-                    foreach (DataRow dr in all.Select("upid=" + ids[n]))
-                    {
-                        ids.Add(dr["id"].ToString());
-                    }
-                }
-                lab_where.Text = " and s_lb in (" + string.Join(",", ids.ToArray()) + ")";
+                lab_where.Text = " and s_lb in (select id from cpc where upid=" + s_lb.SelectedValue + ")";
             }
         }
         Pager1.RecordCount = DB.Query("select id from cp where s_ck='1' and s_mc like '%" + s_mc.Text.Replace("'", "''") + "%'" + lab_where.Text).Tables[0].Rows.Count;

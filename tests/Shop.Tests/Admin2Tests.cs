@@ -103,10 +103,10 @@ public class Admin2Tests(Site site)
         Assert.Contains("编辑成功", Save(b, "admin/company/cedit.aspx?Id=" + page, new() { ["s_mc"] = "pg2" + u, ["s_details"] = "<p>text" + u + "</p>" }));
         Assert.Contains("<p>text" + u + "</p>", b.Get("aspx/help.aspx?Id=" + page));
 
+        Tree(b, "admin/base/cmanage.aspx", "Btn_Del", "h" + u);
+        Assert.NotNull(Q("select id from c where id=@v", col));
         Tree(b, "admin/base/cmanage.aspx", "Btn_Del", "h" + u, "pg2" + u);
         Gone("c", page);
-        Assert.NotNull(Q("select id from c where id=@v", col));
-        Tree(b, "admin/base/cmanage.aspx", "Btn_Del", "h" + u);
         Gone("c", col);
     }
 
