@@ -59,9 +59,8 @@ public partial class tool_CartList : System.Web.UI.Page
             }
 
             //如果列表有内容,则输出
-            // The list sits in a single-quoted script string, so backslashes, apostrophes and line
-            // breaks in it are escaped.
-            Response.Write("document.write('" + listAll.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\u2028", "\\u2028").Replace("\u2029", "\\u2029") + "');" + "jQuery('#PublicCartCount').append('" + strNumber + "');");
+            // The list sits in a single-quoted script string, so it goes through JsString.
+            Response.Write("document.write('" + PowerCheck.JsString(listAll) + "');" + "jQuery('#PublicCartCount').append('" + strNumber + "');");
         }
     }
 }

@@ -113,7 +113,7 @@ public class CartTests : IDisposable
         var g = site.Browser();
         Assert.Contains("包邮" + U, g.Get($"cart/buy.aspx?productId={a}&qty=2&url=0"));
         Assert.Contains("window.close", g.Get($"cart/buy.aspx?productId={b}&qty=1&url=1"));
-        Assert.Contains("href=\"/product/details.aspx?Id=" + a + "\"", g.Get("tool/CartList.aspx"));
+        Assert.Contains("href=\"/product/details.aspx?Id=" + a + "\"", Regex.Unescape(g.Get("tool/CartList.aspx")));
         var cart = g.Get("cart/default.aspx");
         Assert.Equal("运费(10)|250", Regex.Match(cart, @"运费\(\d+\)").Value + "|" + Total(cart));
         g.Get($"cart/Operation.aspx?Type=2&Id={a}&psl=3");
@@ -203,7 +203,7 @@ public class CartTests : IDisposable
         var p = Product("积分品", 99, 0, score: "1", scores: 300);
         var m = As(uid);
         Assert.Contains("积分品" + U, m.Get($"cart/sbuy.aspx?productId={p}&qty=1"));
-        Assert.Contains("href=\"/aspx/Score.aspx?Id=" + p + "\"", m.Get("tool/CartList.aspx"));
+        Assert.Contains("href=\"/aspx/Score.aspx?Id=" + p + "\"", Regex.Unescape(m.Get("tool/CartList.aspx")));
         m.Get($"cart/sOperation.aspx?Type=2&Id={p}&psl=2");
         Assert.Contains("商品总积分: <span class='green'>600", m.Get("cart/sdefault.aspx"));
         var done = m.PostBack("cart/sConfirmation.aspx", m.Get("cart/sConfirmation.aspx"), new() { ["udz1"] = udz, ["btn_ok"] = "确认兑换" });

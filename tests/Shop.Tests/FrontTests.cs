@@ -227,7 +227,7 @@ public class FrontTests(Site site) : IDisposable
         Assert.Contains(u + "b01", Part(b.Get("aspx/category.aspx?bigId=" + top), "<div class=\"hot\">", "</div>\n</div>"));
 
         Assert.Contains("passport/login.aspx", b.Get("tools/AjaxUser.aspx"));
-        var cart = b.Get("tool/CartList.aspx");
+        var cart = Regex.Unescape(b.Get("tool/CartList.aspx"));
         Assert.StartsWith("document.write('<div class=\"no_cart\">", cart);
         Assert.EndsWith("jQuery('#PublicCartCount').append('0');", cart);
 
