@@ -59,7 +59,7 @@ namespace ObtaNia
                 try
                 {
                     // Split throws on a null value, and the catch then clears the valid-date flag.
-                    string[] completeDateParts = value.Split('/');
+                    value.Split('/');
                 }
                 catch
                 {
@@ -151,8 +151,6 @@ namespace ObtaNia
         protected override void RenderContents(HtmlTextWriter writer)
         {
 
-            string renderhtml = "<div>";
-            
             // The hour list starts at 0 in 24-hour mode and at 1 in 12-hour mode.
             int iStartHourPoint = TimeMode == eTimeMode.Hours24 ? 0 : 1;
             // The end point is exclusive, so 12-hour mode lists 1 through 12 and 24-hour mode
@@ -160,8 +158,6 @@ namespace ObtaNia
             int iEndHourPoint = TimeMode == eTimeMode.Hours24 ? 24 : 13;
             // The hour of Time as the hour list shows it: 0 to 23, or 12, 1 to 11 on a 12-hour clock.
             int iSelectedHour = TimeMode == eTimeMode.Hours24 ? time.Hours : (time.Hours + 11) % 12 + 1;
-            string sTempV;
-
             // In the designer there is no live request to read the URL from, so the host check
             // runs only at run time.
             if (!this.DesignMode)
@@ -171,7 +167,7 @@ namespace ObtaNia
                     writer.Write("<script>alert('This demo version of TimeMachine can only be used for local development\\r\\n\\r\\nYou can purchase the full version for $20 by emailing sales@vendor.example');</script>");
             }
 
-            writer.Write(renderhtml);
+            writer.Write("<div>");
             // The name attribute is the key under which the browser posts the chosen hour, so it
             // must stay unique per control instance.
             writer.AddAttribute(HtmlTextWriterAttribute.Name, GetInstanceID() + "Hours");
@@ -254,10 +250,6 @@ namespace ObtaNia
                 // Lists every millisecond value from 0 to 999, posted and shown unpadded.
                 for (int i = 0; i < 1000; i++)
                 {
-                    sTempV = i.ToString();
-                    if (i < 10) sTempV += "000";
-                    else if (9 < i && i < 100) sTempV += "00";
-
                     writer.AddAttribute(HtmlTextWriterAttribute.Value, i.ToString());
                     if (i == time.Milliseconds) writer.AddAttribute(HtmlTextWriterAttribute.Selected, "selected");
                     writer.RenderBeginTag(HtmlTextWriterTag.Option);
@@ -291,8 +283,7 @@ namespace ObtaNia
 
             }
 
-            renderhtml = "</div>";
-            writer.Write(renderhtml);
+            writer.Write("</div>");
 
         }
 
