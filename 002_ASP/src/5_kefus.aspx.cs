@@ -14,7 +14,7 @@ public partial class admin_5_kefus : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        PowerCheck.po0(Session["admin_id"].ToString(), this.Page);
+        PowerCheck.LoginOrStop(Session["admin_id"].ToString(), this.Page);
         if (!IsPostBack)
         { 
             if (Request.QueryString.Count > 0)

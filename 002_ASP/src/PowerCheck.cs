@@ -17,7 +17,7 @@ public class PowerCheck
     /// </summary>
     /// <param name="username"></param>
     /// <param name="s"></param>
-    public static void po0(string username, Page s)
+    public static void LoginOrStop(string username, Page s)
     {
         // Both "0" and null count as not logged in; Response.End stops the rest of the page.
         if (username == "0" || username == null)
@@ -33,7 +33,7 @@ public class PowerCheck
     /// </summary>
     /// <param name="username"></param>
     /// <param name="s"></param>
-    public static void po2(string username, Page s)
+    public static void LoginOrRedirect(string username, Page s)
     {
         if (username == "0" || username == null)
         {
@@ -51,7 +51,7 @@ public class PowerCheck
     /// <param name="usertype"></param>
     /// <param name="item"></param>
     /// <param name="s"></param>
-    public static void po1(string usercheck, string usertype, string item, Page s)
+    public static void PowerOrStop(string usercheck, string usertype, string item, Page s)
     {
         // User type "1" passes every check. Others pass only if item exactly equals one
         // comma-separated entry, with no trimming, so "a, b" does not match "b".

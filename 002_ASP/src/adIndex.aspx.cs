@@ -13,7 +13,7 @@ public partial class admin_system_indexadb : System.Web.UI.Page
     public string ptext;
     protected void Page_Load(object sender, EventArgs e)
     {
-        PowerCheck.po0(Session["admin_id"].ToString(),this.Page);
+        PowerCheck.LoginOrStop(Session["admin_id"].ToString(),this.Page);
         if (!IsPostBack)
         {
             //存在lb参数

@@ -9,7 +9,7 @@ public partial class passport_address : System.Web.UI.Page
 {
 	protected void Page_Load(object sender, EventArgs e)
 	{
-		PowerCheck.po2(base.Session["user_id"].ToString(), this.Page);
+		PowerCheck.LoginOrRedirect(base.Session["user_id"].ToString(), this.Page);
 		if (!base.IsPostBack)
 		{
 			this.proband();

@@ -12,7 +12,7 @@ public partial class admin_5_adedit : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        PowerCheck.po0(Session["admin_id"].ToString(), Page);
+        PowerCheck.LoginOrStop(Session["admin_id"].ToString(), Page);
         if (!IsPostBack)
         {
             if (STR.ContactKey(Request.QueryString.AllKeys, "Id"))

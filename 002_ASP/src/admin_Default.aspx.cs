@@ -12,6 +12,6 @@ public partial class admin_Default : System.Web.UI.Page
 {    
     protected void Page_Load(object sender, EventArgs e)
     {
-		PowerCheck.po0(Session["admin_id"].ToString(), this.Page);
+		PowerCheck.LoginOrStop(Session["admin_id"].ToString(), this.Page);
     }
 }

@@ -13,7 +13,7 @@ public partial class admin_base_cedit : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-		PowerCheck.po0(Session["admin_id"].ToString(), this.Page);
+		PowerCheck.LoginOrStop(Session["admin_id"].ToString(), this.Page);
         if (!IsPostBack)
         {
             s_lb.Items.Add(new ListItem("作为顶级目录", "0"));

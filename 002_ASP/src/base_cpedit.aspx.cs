@@ -15,7 +15,7 @@ public partial class admin_base_cpedit : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-		PowerCheck.po0(Session["admin_id"].ToString(), this.Page);
+		PowerCheck.LoginOrStop(Session["admin_id"].ToString(), this.Page);
         if (!IsPostBack)
         {
             GetAllArticleClass();

@@ -13,7 +13,7 @@ public partial class admin_company_cadd : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-		PowerCheck.po0(Session["admin_id"].ToString(), this.Page);
+		PowerCheck.LoginOrStop(Session["admin_id"].ToString(), this.Page);
         if (!IsPostBack)
         {
             DataTable ds = DB.GetTable("select * from c where s_lb='0'");

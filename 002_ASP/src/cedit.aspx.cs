@@ -35,7 +35,7 @@ public partial class admin_company_cedit : System.Web.UI.Page
     #endregion
     protected void Page_Load(object sender, EventArgs e)
     {
-		PowerCheck.po0(Session["admin_id"].ToString(), this.Page);
+		PowerCheck.LoginOrStop(Session["admin_id"].ToString(), this.Page);
         if (!IsPostBack)
         {
             if (STR.ContactKey(Request.QueryString.AllKeys, "Id"))

@@ -38,7 +38,7 @@ public class admin_shop_cpedit : System.Web.UI.Page
     public string editUploadPicture, kzvalue;
     protected void Page_Load(object sender, EventArgs e)
     {
-        PowerCheck.po0(Session["admin_id"].ToString(), Page);
+        PowerCheck.LoginOrStop(Session["admin_id"].ToString(), Page);
         if (!IsPostBack)
         {
             GetAllArticleClass();

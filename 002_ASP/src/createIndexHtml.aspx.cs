@@ -10,7 +10,7 @@ public partial class admin_system_createIndexHtml : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        PowerCheck.po0(Session["admin_id"].ToString(), this.Page);
+        PowerCheck.LoginOrStop(Session["admin_id"].ToString(), this.Page);
         if (!IsPostBack)
         {
             CreateHTML(Application["domainName"].ToString() + "aspx/mbindex.aspx", "../../index.html");

@@ -17,7 +17,7 @@ public partial class passport_Default : System.Web.UI.Page
 
 	protected void Page_Load(object sender, EventArgs e)
 	{
-		PowerCheck.po2(base.Session["user_id"].ToString(), this.Page);
+		PowerCheck.LoginOrRedirect(base.Session["user_id"].ToString(), this.Page);
 		if (!base.IsPostBack)
 		{
 			DataTable table = DB.GetTable("select a.username,a.money1,a.money2,a.score as jf,b.* from u a,ul b where a.ul=b.id and a.id=" + base.Session["user_id"].ToString());

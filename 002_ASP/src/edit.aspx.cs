@@ -14,7 +14,7 @@ public partial class admin_news_edit : System.Web.UI.Page
 {
     protected void Page_Load(object sender, System.EventArgs e)
     {
-        PowerCheck.po0(Session["admin_id"].ToString(), this.Page);	//检查管理员是否登陆
+        PowerCheck.LoginOrStop(Session["admin_id"].ToString(), this.Page);	//检查管理员是否登陆
         if (!IsPostBack)
         {
             GetAllArticleClass();

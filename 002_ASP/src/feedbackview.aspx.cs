@@ -13,7 +13,7 @@ public partial class passport_feedbackview : BasePage
 
 	protected void Page_Load(object sender, EventArgs e)
 	{
-		PowerCheck.po2(base.Session["user_id"].ToString(), this.Page);
+		PowerCheck.LoginOrRedirect(base.Session["user_id"].ToString(), this.Page);
 		if (!base.IsPostBack)
 		{
 			if (base.Request.QueryString.Count > 0 && STR.ContactKey(base.Request.QueryString.AllKeys, "Id"))

@@ -10,7 +10,7 @@ public partial class admin_5_indexedit : System.Web.UI.Page
 {
 	protected void Page_Load(object sender, EventArgs e)
 	{
-		PowerCheck.po0(base.Session["admin_id"].ToString(), this.Page);
+		PowerCheck.LoginOrStop(base.Session["admin_id"].ToString(), this.Page);
 		if (!base.IsPostBack)
 		{
 			DataTable table = DB.Query("select id,name from cpc where upid=0 order by sort asc").Tables[0];

@@ -14,7 +14,7 @@ public partial class admin_5_indexmanage : System.Web.UI.Page
     public string gyslist;
     protected void Page_Load(object sender, EventArgs e)
     {
-        PowerCheck.po0(Session["admin_id"].ToString(), Page);
+        PowerCheck.LoginOrStop(Session["admin_id"].ToString(), Page);
         if (!IsPostBack)
         {
             ProcedurePage();

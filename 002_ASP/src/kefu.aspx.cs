@@ -13,7 +13,7 @@ public partial class admin_5_kefu : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        PowerCheck.po0(Session["admin_id"].ToString(),this.Page);        
+        PowerCheck.LoginOrStop(Session["admin_id"].ToString(),this.Page);        
         if (!IsPostBack)
         {
             ProcedurePage();//加载客服信息

@@ -18,7 +18,7 @@ public partial class admin_left : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        PowerCheck.po0(Session["admin_id"].ToString(), this.Page);
+        PowerCheck.LoginOrStop(Session["admin_id"].ToString(), this.Page);
         if (STR.ContactKey(Request.QueryString.AllKeys, "queryId"))
         {
             queryId = Request.QueryString["queryId"];

@@ -12,7 +12,7 @@ public partial class admin_base_nedit : System.Web.UI.Page
     public int num;
     protected void Page_Load(object sender, EventArgs e)
     {
-        PowerCheck.po0(Session["admin_id"].ToString(), this.Page);
+        PowerCheck.LoginOrStop(Session["admin_id"].ToString(), this.Page);
         if (!IsPostBack)
         {
             GetAllArticleClass();            

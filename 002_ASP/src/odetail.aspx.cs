@@ -34,7 +34,7 @@ public class admin_shop_odetail : System.Web.UI.Page
     public string btn_ok3,fh_list,btn_ok4;
     protected void Page_Load(object sender, EventArgs e)
     {
-        PowerCheck.po0(Session["admin_id"].ToString(), Page);
+        PowerCheck.LoginOrStop(Session["admin_id"].ToString(), Page);
         if (!IsPostBack)
         {
             if (Request.QueryString.Count > 0 && STR.ContactKey (Request.QueryString.AllKeys,"Id"))

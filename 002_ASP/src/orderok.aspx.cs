@@ -8,7 +8,7 @@ public partial class passport_orderok : System.Web.UI.Page
 {
 	protected void Page_Load(object sender, EventArgs e)
 	{
-		PowerCheck.po2(base.Session["user_id"].ToString(), this.Page);
+		PowerCheck.LoginOrRedirect(base.Session["user_id"].ToString(), this.Page);
 		if (STR.ContactKey(base.Request.QueryString.AllKeys, "Id"))
 		{
 			this.lab_id.Text = STR.StrToInt(base.Request.QueryString["Id"]);

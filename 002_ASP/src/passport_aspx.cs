@@ -23,7 +23,7 @@ public class passport_order : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         
-        PowerCheck.po2(Session["user_id"].ToString(), this.Page);
+        PowerCheck.LoginOrRedirect(Session["user_id"].ToString(), this.Page);
         
         if (!IsPostBack)
         { ProcedurePage(); }
@@ -114,7 +114,7 @@ public class passport_orders : System.Web.UI.Page
     protected void Page_Load(object sender, System.EventArgs e)
     {
      
-        PowerCheck.po2(Session["user_id"].ToString(), this.Page);
+        PowerCheck.LoginOrRedirect(Session["user_id"].ToString(), this.Page);
         
         Session["user_menu_id"] = "menu2";
         if (!IsPostBack)
@@ -322,7 +322,7 @@ public class passport_userinfo : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
           
-        PowerCheck.po2(Session["user_id"].ToString(), this.Page);
+        PowerCheck.LoginOrRedirect(Session["user_id"].ToString(), this.Page);
 
         if (!IsPostBack)
         {
@@ -407,7 +407,7 @@ public class passport_password : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         
-        PowerCheck.po2(Session["user_id"].ToString(), this.Page);
+        PowerCheck.LoginOrRedirect(Session["user_id"].ToString(), this.Page);
     }
 
     //修改会员密码
@@ -463,7 +463,7 @@ public class passport_addressedit : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
 
-        PowerCheck.po2(Session["user_id"].ToString(), this.Page);
+        PowerCheck.LoginOrRedirect(Session["user_id"].ToString(), this.Page);
         
         if (!IsPostBack)
         {
@@ -550,7 +550,7 @@ public class passport_pinlun : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         
-        PowerCheck.po2(Session["user_id"].ToString(), this.Page);
+        PowerCheck.LoginOrRedirect(Session["user_id"].ToString(), this.Page);
         
         if (!IsPostBack)
         { ProcedurePage(); }
@@ -681,7 +681,7 @@ public class passport_feedback : System.Web.UI.Page
     protected void Page_Load(object sender, System.EventArgs e)
     {
         
-        PowerCheck.po2(Session["user_id"].ToString(), this.Page);
+        PowerCheck.LoginOrRedirect(Session["user_id"].ToString(), this.Page);
 
         if (!IsPostBack)
         { ProcedurePage(0); }

@@ -11,7 +11,7 @@ public class admin_pic_picdel : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        PowerCheck.po0(Session["admin_id"].ToString(), Page);
+        PowerCheck.LoginOrStop(Session["admin_id"].ToString(), Page);
         if (!IsPostBack)
         {
             if (STR.ContactKey(Request.QueryString.AllKeys, "Path"))

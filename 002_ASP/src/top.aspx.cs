@@ -14,7 +14,7 @@ public partial class admin_top : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        PowerCheck.po0(Session["admin_id"].ToString(), this.Page);
+        PowerCheck.LoginOrStop(Session["admin_id"].ToString(), this.Page);
         if (!IsPostBack)
         {
             foreach (DataRow dr in DB.GetTable("select s_mc from gl where id=" + Session["admin_id"].ToString()).Rows)

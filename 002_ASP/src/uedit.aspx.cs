@@ -11,7 +11,7 @@ public partial class admin_shop_uedit : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        PowerCheck.po0(Session["admin_id"].ToString(), this.Page);
+        PowerCheck.LoginOrStop(Session["admin_id"].ToString(), this.Page);
         if (!IsPostBack)
         {
             foreach (DataRow dr in DB.GetTable("select id,name from ul where 1=1").Rows)

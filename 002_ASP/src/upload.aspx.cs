@@ -11,7 +11,7 @@ public partial class admin_pic_upload : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        PowerCheck.po0(Session["admin_id"].ToString(), this.Page);
+        PowerCheck.LoginOrStop(Session["admin_id"].ToString(), this.Page);
     }
     //上传商品图片,文件名23位,并生成五种缩略图
     protected void BTN_UPFILE_Click(object sender, EventArgs e)

@@ -10,7 +10,7 @@ public partial class passport_wishlist : System.Web.UI.Page
 {
 	protected void Page_Load(object sender, EventArgs e)
 	{
-		PowerCheck.po2(base.Session["user_id"].ToString(), this.Page);
+		PowerCheck.LoginOrRedirect(base.Session["user_id"].ToString(), this.Page);
 		if (!base.IsPostBack)
 		{
 			if (STR.ContactKey(base.Request.QueryString.AllKeys, "Id"))
