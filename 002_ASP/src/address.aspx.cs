@@ -1,7 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using System.Runtime.CompilerServices;
-using ObtaNia;
 using System.Web;
 using System.Web.UI.WebControls;
 
@@ -30,37 +28,30 @@ public partial class passport_address : System.Web.UI.Page
 	{
 		if (e.Item.ItemIndex >= 0)
 		{
-			string text = e.Item.Cells[7].Text.Trim();
-			string a;
-			if ((a = text) != null)
+			string state = e.Item.Cells[7].Text.Trim();
+			if (state != null)
 			{
-				if (!(a == "0"))
+				if (!(state == "0"))
 				{
-					if (a == "1")
+					if (state == "1")
 					{
-						text = "<font color='red'>是</font>";
+						state = "<font color='red'>是</font>";
 					}
 				}
 				else
 				{
-					text = "否";
+					state = "否";
 				}
 			}
-			e.Item.Cells[7].Text = text;
+			e.Item.Cells[7].Text = state;
 			e.Item.Cells[8].Attributes.Add("onclick", "return confirm('是否要删除？');");
 		}
 	}
 
 	protected void data1_DeleteCommand(object source, DataGridCommandEventArgs e)
 	{
-		int num = int.Parse(e.Item.Cells[0].Text);
-		DB.ExecuteSql(string.Concat(new object[]
-		{
-			"delete from udz where uid=",
-			base.Session["user_id"].ToString(),
-			" and id=",
-			num
-		}));
+		int id = int.Parse(e.Item.Cells[0].Text);
+		DB.ExecuteSql("delete from udz where uid=" + base.Session["user_id"].ToString() + " and id=" + id);
 		this.proband();
 	}
 

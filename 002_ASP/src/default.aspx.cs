@@ -1,7 +1,5 @@
 using System;
 using System.Data;
-using System.Runtime.CompilerServices;
-using ObtaNia;
 using System.Web;
 
 public partial class passport_Default : System.Web.UI.Page
@@ -32,8 +30,7 @@ public partial class passport_Default : System.Web.UI.Page
 				this.p7 = STR.JG(dataRow["money1"].ToString(), 1);
 				this.p8 = dataRow["jf"].ToString();
 			}
-			double num = double.Parse(this.p4) - double.Parse(this.p3);
-			this.p4 = num.ToString();
+			this.p4 = (double.Parse(this.p4) - double.Parse(this.p3)).ToString();
 			this.Data1.DataSource = DB.Query("select top 10 * from cpo where uid=" + base.Session["user_id"].ToString() + " order by time1 desc,id desc");
 			this.Data1.DataBind();
 		}
@@ -42,25 +39,24 @@ public partial class passport_Default : System.Web.UI.Page
 	public string STATE(string state)
 	{
 		string result = "";
-		string a;
-		if ((a = state) != null)
+		if (state != null)
 		{
-			if (a == "000")
+			if (state == "000")
 			{
 				result = "待支付";
 				return result;
 			}
-			if (a == "100")
+			if (state == "100")
 			{
 				result = "待发货";
 				return result;
 			}
-			if (a == "110")
+			if (state == "110")
 			{
 				result = "待收货";
 				return result;
 			}
-			if (a == "111")
+			if (state == "111")
 			{
 				result = "已完成";
 				return result;

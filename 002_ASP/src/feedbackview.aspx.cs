@@ -1,7 +1,5 @@
 using System;
 using System.Data;
-using System.Runtime.CompilerServices;
-using ObtaNia;
 using System.Web;
 
 public partial class passport_feedbackview : BasePage

@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 using System.IO;
-using System.Runtime.CompilerServices;
-using ObtaNia;
 using System.Web;
 using System.Web.UI.WebControls;
 
@@ -13,29 +11,27 @@ public partial class admin_5_indexedit : System.Web.UI.Page
 		PowerCheck.LoginOrStop(base.Session["admin_id"].ToString(), this.Page);
 		if (!base.IsPostBack)
 		{
-			DataTable table = DB.Query("select id,name from cpc where upid=0 order by sort asc").Tables[0];
-			foreach (DataRow dataRow in table.Rows)
+			foreach (DataRow category in DB.Query("select id,name from cpc where upid=0 order by sort asc").Tables[0].Rows)
 			{
-				this.s_lb.Items.Add(new ListItem(dataRow["Name"].ToString(), dataRow["id"].ToString()));
+				this.s_lb.Items.Add(new ListItem(category["Name"].ToString(), category["id"].ToString()));
 			}
 			if (STR.ContactKey(base.Request.QueryString.AllKeys, "Id"))
 			{
 				this.LAB_ID.Text = STR.StrToInt(base.Request.QueryString["Id"]);
-				DataTable table2 = DB.GetTable("select * from indexlb where id=" + this.LAB_ID.Text);
-				foreach (DataRow dataRow2 in table2.Rows)
+				foreach (DataRow row in DB.GetTable("select * from indexlb where id=" + this.LAB_ID.Text).Rows)
 				{
 					for (int i = 0; i < this.s_lb.Items.Count; i++)
 					{
-						if (this.s_lb.Items[i].Value == dataRow2["s_lb"].ToString())
+						if (this.s_lb.Items[i].Value == row["s_lb"].ToString())
 						{
 							this.s_lb.Items[i].Selected = true;
 							break;
 						}
 					}
-					this.s_mc.Text = dataRow2["s_mc"].ToString();
-					this.s_ys.Text = dataRow2["s_ys"].ToString();
-					this.sort.Text = dataRow2["sort"].ToString();
-					this.s_logo.Text = STR.ToText(dataRow2["s_logo"].ToString());
+					this.s_mc.Text = row["s_mc"].ToString();
+					this.s_ys.Text = row["s_ys"].ToString();
+					this.sort.Text = row["sort"].ToString();
+					this.s_logo.Text = STR.ToText(row["s_logo"].ToString());
 					this.s_logo_ys.Text = "<img src='" + this.s_logo.Text + "' />";
 				}
 			}
@@ -52,47 +48,19 @@ public partial class admin_5_indexedit : System.Web.UI.Page
 		{
 			if (base.IsValid)
 			{
-				string text = "";
-				string value = this.s_lb.SelectedValue;
-				string text2 = STR.LeftStr(this.s_mc.Text.Trim(), 200).Replace("'", "''");
-				string text3 = this.s_logo.Text.Replace("'", "''");
+				string lb = this.s_lb.SelectedValue;
+				string mc = STR.LeftStr(this.s_mc.Text.Trim(), 200).Replace("'", "''");
+				string logo = this.s_logo.Text.Replace("'", "''");
 				string s = STR.StrToInt(this.sort.Text.Trim());
-				string text4 = this.s_ys.Text.Replace("'", "''");
+				string ys = this.s_ys.Text.Replace("'", "''");
 				if (this.LAB_ID.Text == "0")
 				{
-					string[] insertParts = new string[11];
-					insertParts[0] = "insert into indexlb(s_lb,s_mc,s_logo,sort,s_ys) values(";
-					insertParts[1] = value;
-					insertParts[2] = ",'";
-					insertParts[3] = text2;
-					insertParts[4] = "','";
-					insertParts[5] = text3;
-					insertParts[6] = "',";
-					insertParts[7] = s;
-					insertParts[8] = ",'";
-					insertParts[9] = text4;
-					insertParts[10] = "')";
-					text = string.Concat(insertParts);
-					DB.ExecuteSql(text);
+					DB.ExecuteSql("insert into indexlb(s_lb,s_mc,s_logo,sort,s_ys) values(" + lb + ",'" + mc + "','" + logo + "'," + s + ",'" + ys + "')");
 					PowerCheck.Msg("添加广告成功!", "管理广告", "indexmanage.aspx", this.Page);
 				}
 				else
 				{
-					string[] updateParts = new string[12];
-					updateParts[0] = "update indexlb set s_lb=";
-					updateParts[1] = value;
-					updateParts[2] = ",s_mc='";
-					updateParts[3] = text2;
-					updateParts[4] = "',s_logo='";
-					updateParts[5] = text3;
-					updateParts[6] = "',sort=";
-					updateParts[7] = s;
-					updateParts[8] = ",s_ys='";
-					updateParts[9] = text4;
-					updateParts[10] = "' where id=";
-					updateParts[11] = this.LAB_ID.Text;
-					text = string.Concat(updateParts);
-					DB.ExecuteSql(text);
+					DB.ExecuteSql("update indexlb set s_lb=" + lb + ",s_mc='" + mc + "',s_logo='" + logo + "',sort=" + s + ",s_ys='" + ys + "' where id=" + this.LAB_ID.Text);
 					PowerCheck.Msg("编辑广告成功!", "管理广告", "indexmanage.aspx", this.Page);
 				}
 			}
@@ -116,19 +84,19 @@ public partial class admin_5_indexedit : System.Web.UI.Page
 			}
 			else
 			{
-				int num = 512000;
-				if (postedFile.ContentLength <= num)
+				int maxSize = 512000;
+				if (postedFile.ContentLength <= maxSize)
 				{
-					string text = "";
+					string fileName = "";
 					// A fixed-width stamp down to the millisecond, so names do not repeat within a minute.
-					text = DateTime.Now.ToString("yyyyMMddHHmmssfff");
+					fileName = DateTime.Now.ToString("yyyyMMddHHmmssfff");
 					Random random = new Random();
-					int num2 = random.Next(1, 100);
-					text += num2.ToString();
-					postedFile.SaveAs(path + text + extension);
-					if (File.Exists(path + text + extension))
+					int suffix = random.Next(1, 100);
+					fileName += suffix.ToString();
+					postedFile.SaveAs(path + fileName + extension);
+					if (File.Exists(path + fileName + extension))
 					{
-						this.s_logo.Text = "/attached/ad/" + text + extension;
+						this.s_logo.Text = "/attached/ad/" + fileName + extension;
 						this.s_logo_ys.Text = "<img src='" + this.s_logo.Text + "' />";
 					}
 					else

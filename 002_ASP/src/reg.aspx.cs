@@ -1,7 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using System.Runtime.CompilerServices;
-using ObtaNia;
 using System.Web;
 using System.Web.Security;
 
@@ -13,40 +11,34 @@ public partial class passport_reg : System.Web.UI.Page
 
 	protected void btn_ok_Click(object sender, EventArgs e)
 	{
-		string text = "";
-		string text2 = "";
-		string text3 = "";
 		string[] fields = new string[3];
-		fields[0] = text;
-		fields[1] = text2;
-		fields[2] = text3;
-		string[] array = fields;
-		array[0] = STR.GetText(this.uid.Text.Trim());
+		fields[0] = "";
+		fields[1] = "";
+		fields[2] = "";
+		fields[0] = STR.GetText(this.uid.Text.Trim());
 		bool exists;
 		using (SqlConnection sqlConnection = new SqlConnection(DB.connectionString))
 		using (SqlCommand sqlCommand = new SqlCommand("select id from U where username=@username", sqlConnection))
 		{
-			sqlCommand.Parameters.AddWithValue("@username", array[0]);
+			sqlCommand.Parameters.AddWithValue("@username", fields[0]);
 			sqlConnection.Open();
 			object found = sqlCommand.ExecuteScalar();
 			exists = found != null && found != DBNull.Value;
 		}
 		if (!exists)
 		{
-			array[1] = FormsAuthentication.HashPasswordForStoringInConfigFile(STR.LeftStr(this.pwd2.Text, 32), "MD5").ToLower();
-			string text4 = "insert into U([username],[password],state,ip,ul) values(@username,@password,'1',@ip,1)";
+			fields[1] = FormsAuthentication.HashPasswordForStoringInConfigFile(STR.LeftStr(this.pwd2.Text, 32), "MD5").ToLower();
 			using (SqlConnection sqlConnection = new SqlConnection(DB.connectionString))
-			using (SqlCommand sqlCommand = new SqlCommand(text4, sqlConnection))
+			using (SqlCommand sqlCommand = new SqlCommand("insert into U([username],[password],state,ip,ul) values(@username,@password,'1',@ip,1)", sqlConnection))
 			{
-				sqlCommand.Parameters.AddWithValue("@username", array[0]);
-				sqlCommand.Parameters.AddWithValue("@password", array[1]);
+				sqlCommand.Parameters.AddWithValue("@username", fields[0]);
+				sqlCommand.Parameters.AddWithValue("@password", fields[1]);
 				sqlCommand.Parameters.AddWithValue("@ip", STR.GetClientIP());
 				sqlConnection.Open();
 				sqlCommand.ExecuteNonQuery();
 			}
-			string text5 = DB.Readzid("select id from U where username=@username", "id", new SqlParameter("@username", array[0]));
-			base.Session["user_id"] = text5;
-			base.Session["user_name"] = array[0];
+			base.Session["user_id"] = DB.Readzid("select id from U where username=@username", "id", new SqlParameter("@username", fields[0]));
+			base.Session["user_name"] = fields[0];
 			base.Response.Write("<script>alert('注册成功!');location.href='default.aspx';</script>");
 			base.Response.End();
 			return;

@@ -1,7 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using System.Runtime.CompilerServices;
-using ObtaNia;
 using System.Web;
 using System.Web.Security;
 
@@ -19,40 +17,39 @@ public partial class passport_retrievepassword : System.Web.UI.Page
 			base.Response.End();
 			return;
 		}
-		string text = STR.GetText(this.username.Text.Trim());
-		string text2 = "";
+		string userName = STR.GetText(this.username.Text.Trim());
+		string emailAddress = "";
 		using (SqlConnection sqlConnection = new SqlConnection(DB.connectionString))
 		using (SqlCommand sqlCommand = new SqlCommand("select email from u where username=@username", sqlConnection))
 		{
-			sqlCommand.Parameters.AddWithValue("@username", text);
+			sqlCommand.Parameters.AddWithValue("@username", userName);
 			sqlConnection.Open();
 			object email = sqlCommand.ExecuteScalar();
 			if (email != null && email != DBNull.Value)
 			{
-				text2 = email.ToString();
+				emailAddress = email.ToString();
 			}
 		}
-		if (text2 + "a" != "a")
+		if (emailAddress + "a" != "a")
 		{
 			Guid guid = Guid.NewGuid();
-			string text3 = guid.ToString().Substring(0, 6);
+			string newPassword = guid.ToString().Substring(0, 6);
 			string[] fields = new string[3];
 			fields[0] = "";
 			fields[1] = "";
 			fields[2] = "";
-			string[] array = fields;
-			array[2] = STR.ToText(text2);
-			array[2] = array[2].Replace("＠", "@");
-			array[0] = "找回密码";
-			array[1] = "尊敬的" + text + "，您好：<br />";
-			array[1] = array[1] + "您的新密码为：" + text3;
-			if (PowerCheck.SendEmail("service@shop.example", "SMTP_PASSWORD_PLACEHOLDER", System.Web.Configuration.WebConfigurationManager.AppSettings["SmtpServer"], array[2], array[0], array[1]))
+			fields[2] = STR.ToText(emailAddress);
+			fields[2] = fields[2].Replace("＠", "@");
+			fields[0] = "找回密码";
+			fields[1] = "尊敬的" + userName + "，您好：<br />";
+			fields[1] = fields[1] + "您的新密码为：" + newPassword;
+			if (PowerCheck.SendEmail("service@shop.example", "SMTP_PASSWORD_PLACEHOLDER", System.Web.Configuration.WebConfigurationManager.AppSettings["SmtpServer"], fields[2], fields[0], fields[1]))
 			{
 				using (SqlConnection sqlConnection = new SqlConnection(DB.connectionString))
 				using (SqlCommand sqlCommand = new SqlCommand("update u set [password]=@password where [username]=@username", sqlConnection))
 				{
-					sqlCommand.Parameters.AddWithValue("@password", FormsAuthentication.HashPasswordForStoringInConfigFile(text3, "MD5").ToLower());
-					sqlCommand.Parameters.AddWithValue("@username", text);
+					sqlCommand.Parameters.AddWithValue("@password", FormsAuthentication.HashPasswordForStoringInConfigFile(newPassword, "MD5").ToLower());
+					sqlCommand.Parameters.AddWithValue("@username", userName);
 					sqlConnection.Open();
 					sqlCommand.ExecuteNonQuery();
 				}
@@ -60,7 +57,7 @@ public partial class passport_retrievepassword : System.Web.UI.Page
 				base.Response.End();
 				return;
 			}
-			base.Response.Write("<script>alert('此帐号的电子信箱" + text2 + "拒绝本站的激活码，请电话联系本站客服!');window.close();</script>");
+			base.Response.Write("<script>alert('此帐号的电子信箱" + emailAddress + "拒绝本站的激活码，请电话联系本站客服!');window.close();</script>");
 			base.Response.End();
 			return;
 		}

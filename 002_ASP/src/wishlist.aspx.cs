@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using System.Runtime.CompilerServices;
-using ObtaNia;
 using System.Web;
 using Wuqi.Webdiyer;
 
@@ -15,23 +13,16 @@ public partial class passport_wishlist : System.Web.UI.Page
 		{
 			if (STR.ContactKey(base.Request.QueryString.AllKeys, "Id"))
 			{
-				string str = STR.StrToInt(base.Request.QueryString["Id"]);
-				string str2 = STR.StrToInt(base.Request.QueryString["Lx"]);
-				if (str2 == "0")
+				string id = STR.StrToInt(base.Request.QueryString["Id"]);
+				string lx = STR.StrToInt(base.Request.QueryString["Lx"]);
+				if (lx == "0")
 				{
-					DB.ExecuteSql(string.Concat(new string[]
-					{
-						"insert into wishlist(uid,pid) values(",
-						base.Session["user_id"].ToString(),
-						",",
-						str,
-						")"
-					}));
+					DB.ExecuteSql("insert into wishlist(uid,pid) values(" + base.Session["user_id"].ToString() + "," + id + ")");
 					base.Response.Write("<script>alert('收藏成功!');location.href='wishlist.aspx';</script>");
 				}
 				else
 				{
-					DB.ExecuteSql("delete from wishlist where id=" + str + " and uid=" + base.Session["user_id"].ToString());
+					DB.ExecuteSql("delete from wishlist where id=" + id + " and uid=" + base.Session["user_id"].ToString());
 					base.Response.Write("<script>alert('取消收藏成功!');location.href='wishlist.aspx';</script>");
 				}
 				base.Response.End();

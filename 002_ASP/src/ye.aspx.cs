@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using System.Runtime.CompilerServices;
-using ObtaNia;
 using System.Web;
 using Wuqi.Webdiyer;
 
