@@ -21,7 +21,7 @@ public partial class OnlinePayment_Alipay_Notify : System.Web.UI.Page
         //以POST方式通知的参数
         NameValueCollection def = Request.Form;
         string Verify = System.Configuration.ConfigurationManager.AppSettings["AlipayGateway"] + "service=notify_verify&partner=" + partnerId + "&notify_id=" + def["notify_id"];
-        string flag = new OnlinePayment_Alipay_Return().Get_Http(Verify, 120000);
+        string verifyResult = new OnlinePayment_Alipay_Return().Get_Http(Verify, 120000);
 
         //获取签名：除sign、sign_type和空值外按名排序
         string[] tmpstr = Gateway.AliPay.BubbleSort(def.AllKeys);
@@ -35,7 +35,7 @@ public partial class OnlinePayment_Alipay_Notify : System.Web.UI.Page
         }
         string mysign = Gateway.AliPay.GetMD5(sb.ToString().TrimEnd('&') + key, "utf-8");
 
-        if (mysign == def["sign"] && flag == "true")
+        if (mysign == def["sign"] && verifyResult == "true")
         {
             if (def["trade_status"] == "TRADE_FINISHED")
             {

@@ -31,7 +31,7 @@ public partial class OnlinePayment_Alipay_Return : System.Web.UI.Page
             String _input_charset = "utf-8";
             //以GET方式返回的参数
             Verify = Verify + "service=notify_verify&partner=" + partnerId + "&notify_id=" + Request.QueryString["notify_id"];
-            string flag = Get_Http(Verify, 120000);
+            string verifyResult = Get_Http(Verify, 120000);
 
 
             //获取签名
@@ -62,7 +62,7 @@ public partial class OnlinePayment_Alipay_Return : System.Web.UI.Page
 
             string out_trade_no = Request.QueryString["out_trade_no"];
             string trade_status = Request.QueryString["trade_status"];
-            if (mysign == sign && flag == "true")//判断签名与支付平台发来的签名是否相符&&是否经过支付平台校验
+            if (mysign == sign && verifyResult == "true")//判断签名与支付平台发来的签名是否相符&&是否经过支付平台校验
             {
                 //判断支付状态
                 if (trade_status == "TRADE_FINISHED")

@@ -27,8 +27,8 @@ public partial class Receive : System.Web.UI.Page
         remark2 = Request["remark2"];
 
         //将 MD5res 与 v_md5str 对比，如果相等，则说明数据在传输过程中没有被篡改，可以进行数据库操作，如果不相等，则说明返回数据被篡改过。
-        string text = v_oid + v_pstatus + v_amount + v_moneytype + key;
-        string MD5res = FormsAuthentication.HashPasswordForStoringInConfigFile(text, "md5").ToUpper();
+        string md5Source = v_oid + v_pstatus + v_amount + v_moneytype + key;
+        string MD5res = FormsAuthentication.HashPasswordForStoringInConfigFile(md5Source, "md5").ToUpper();
         if (MD5res == v_md5str)
         {
             if (v_pstatus.Equals("20"))

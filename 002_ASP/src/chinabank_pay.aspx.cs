@@ -37,8 +37,8 @@ public partial class OnlinePayment_chinabank_pay : System.Web.UI.Page
             }
             v_moneytype = "CNY";
 
-            string text = v_amount + v_moneytype + v_oid + v_mid + v_url + key;
-            v_md5info = FormsAuthentication.HashPasswordForStoringInConfigFile(text, "md5").ToUpper();
+            string md5Source = v_amount + v_moneytype + v_oid + v_mid + v_url + key;
+            v_md5info = FormsAuthentication.HashPasswordForStoringInConfigFile(md5Source, "md5").ToUpper();
             //---------------------------送货信息---------------------
             v_rcvname = ""; //收货人姓名
             v_rcvaddr = ""; //收货人地址

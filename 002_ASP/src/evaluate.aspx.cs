@@ -64,8 +64,8 @@ public class tool_Evaluate : System.Web.UI.Page
             Sta1 = _pa.ToString();
             Sta2 = _pb.ToString();
             Sta3 = _pc.ToString();
-            DataTable dataTable = DB.GetTable("select distinct top 5 b.username from cpos a,u b where a.uid=b.id and a.pid=" + PID);
-            foreach (DataRow drd2 in dataTable.Rows)
+            DataTable users = DB.GetTable("select distinct top 5 b.username from cpos a,u b where a.uid=b.id and a.pid=" + PID);
+            foreach (DataRow drd2 in users.Rows)
             {
                 this.pUser += "<span>" + drd2["username"].ToString() + "</span>";
             }
@@ -103,58 +103,58 @@ public class tool_Evaluate : System.Web.UI.Page
     }
     private string goPage(string url, int page, int allCount, int PageCount)
     {
-        string text = "";
+        string pagestr = "";
         if (page <= 0)
         {
             page = 1;
         }
-        int num = 0;
+        int allpage = 0;
         if (allCount % PageCount > 0)
         {
-            num = allCount / PageCount + 1;
+            allpage = allCount / PageCount + 1;
         }
         else
         {
-            num = allCount / PageCount;
+            allpage = allCount / PageCount;
         }
-        if (num == 0)
+        if (allpage == 0)
         {
-            num = 1;
+            allpage = 1;
         }
-        int num2 = page - 6;
-        int num3 = page + 6;
-        if (num2 < 1)
+        int first = page - 6;
+        int last = page + 6;
+        if (first < 1)
         {
-            num2 = 1;
+            first = 1;
         }
-        if (num3 > num)
+        if (last > allpage)
         {
-            num3 = num;
+            last = allpage;
         }
-        text = "<span class=\"all-page\">共<span class=\"num\">" + num + "</span>页</span>";
+        pagestr = "<span class=\"all-page\">共<span class=\"num\">" + allpage + "</span>页</span>";
        
         if (page != 1)
         {
-            text += "<a href=\"?Id=" + PID + "&page=1\">首页</a>";
+            pagestr += "<a href=\"?Id=" + PID + "&page=1\">首页</a>";
         }
-        for (int i = num2; i <= num3; i++)
+        for (int i = first; i <= last; i++)
         {
             if (i == page)
             {
-                text = text + "<span class=\"now-page\">" + i + "</span>";
+                pagestr = pagestr + "<span class=\"now-page\">" + i + "</span>";
             }
             else
             {
-                text = text + "<a href=\"?Id=" + PID + "&page=" + i.ToString() + "\">" + i + "</a> ";
+                pagestr = pagestr + "<a href=\"?Id=" + PID + "&page=" + i.ToString() + "\">" + i + "</a> ";
             }
         }
 		int nextPage = 0;
-		if (page != num)
+		if (page != allpage)
 		{
 			nextPage = page + 1;
-			text = text+ "<a class=\"next-page\" href=\"?Id=" + PID + "&page=" + nextPage.ToString() + "\">下一页</a>";
+			pagestr = pagestr+ "<a class=\"next-page\" href=\"?Id=" + PID + "&page=" + nextPage.ToString() + "\">下一页</a>";
 		}
 
-        return text;
+        return pagestr;
     }
 }
