@@ -119,7 +119,7 @@ public class CART
         // plus a 4-digit sequence. If the highest stored number ends in "0041" and l=1, the result
         // ends in "0042".
         string ono = "";
-        int no = (int)0;
+        int no = 0;
         string s1, s2, s3, s4, s5, s6;
         s1 = DateTime.Now.Year.ToString();
         s2 = DateTime.Now.Month.ToString();

@@ -36,7 +36,6 @@ public class aspx_article : System.Web.UI.Page
                p_addtime = dr["addtime"].ToString();
                p_details = STR.ToText(dr["s_details"].ToString());
                p_hits = dr["hits"].ToString();
-               string s_lb = dr["s_lb"].ToString();
             }
             DB.ExecuteSql("update news set hits=hits+1 where id=" + id);
             DataTable dataVar2 = DB.GetTable("select id,name from newsc where id=(select s_lb from news where id=" + id + ")");

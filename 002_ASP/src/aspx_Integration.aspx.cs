@@ -25,10 +25,9 @@ public partial class aspx_Integration : System.Web.UI.Page
             // P5 picks the sort: 0 popularity, 1 points ascending, 2 points descending.
             if (STR.ContactKey(Request.QueryString.AllKeys, "P5")) { P5 = STR.StrToInt(Request.QueryString["P5"]); }
             public_order = "hits desc,addtime desc,id desc";
-            string s_type = P5;
             // Any other P5 value keeps the popularity order set above and leaves TJ_P5 unset.
             // addtime and id break ties, so paging stays stable.
-            switch (s_type)
+            switch (P5)
             {
                 case "0":
                     TJ_P5 = "<label class='pro_px1'>人气</label><label class='pro_px2'><a href='" + STR.isURL(STR.goURL("Integration", PageCount)) + "P5=1'>积分由低到高</a></label>";

@@ -44,12 +44,9 @@ public partial class aspx_score : System.Web.UI.Page
                     a2 = STR.JG(dr["s_jg"].ToString(), 1);
                     a7 = STR.JG(dr["s_jg1"].ToString(), 1);
                     a5 = dr["s_buy"].ToString();
-                    string c = dr["s_sl"].ToString();
                     a6 = STR.ToText(dr["s_details"].ToString());
                     alpic = dr["s_logo"].ToString();
                     button_buynow = dr["taobao"].ToString();
-                    string a = dr["s_lb"].ToString();
-                    msId = dr["ms"].ToString();
                     msId = dr["ms"].ToString();
                     akzname = dr["kzname"].ToString();
                     akzvalue = dr["kzvalue"].ToString();

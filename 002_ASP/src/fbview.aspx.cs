@@ -46,7 +46,6 @@ public partial class admin_news_fbview : System.Web.UI.Page
         {
             String Id = STR.StrToInt(Request.QueryString["Id"]);
             String rp = STR.GetText(replay.Text);
-            String syy1 = this.syy.SelectedValue;
             DB.ExecuteSql("update fb set s_answer='" + rp  + "',state='" + this.syy.SelectedValue+ "',time2=getdate() where id=" + Id);
             Response.Redirect("fbview.aspx?Id=" + Id);
         }

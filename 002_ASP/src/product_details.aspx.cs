@@ -54,7 +54,6 @@ public partial class product_details : System.Web.UI.Page
                     button_buynow = dr["taobao"].ToString();
                     a = dr["s_lb"].ToString();
                     msId = dr["ms"].ToString();
-                    msId = dr["ms"].ToString();
                     akzname = dr["kzname"].ToString();
                     akzvalue = dr["kzvalue"].ToString();
                     smallName = dr["lbname"].ToString();

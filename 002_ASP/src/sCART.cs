@@ -115,7 +115,7 @@ public class sCART
         // stamp yyyyMMddHHmmss plus a 4-digit sequence. Example: if the highest stored number is
         // stamp+"0007" and l=2, the result is stamp+"0008#"+stamp+"0009".
         string ono = "";
-        int no = (int)0;
+        int no = 0;
         string s1, s2, s3, s4, s5, s6;
         s1 = DateTime.Now.Year.ToString();
         s2 = DateTime.Now.Month.ToString();

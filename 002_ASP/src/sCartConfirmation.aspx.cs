@@ -171,7 +171,6 @@ public partial class Product_sCartConfirmation : System.Web.UI.Page
                 string[] CartItem = CartList.Split('#');           //所有购物商品
                 string SqlS = "";//SQL语句
 
-                DataSet DS2 = new DataSet();
                 int ScoreCount = 0;   //购物车里面所有商品消耗的积分累加值。
                 int PsCount = 0;      //累计订货量。
                 //Key|Number|Score|Jg|Pic|Name
