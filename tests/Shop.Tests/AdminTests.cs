@@ -49,6 +49,7 @@ public class AdminTests(Site site) : IDisposable
         var b = site.Browser();
         Assert.Contains("帐号或密码错误", b.Submit("admin/login.aspx", new() { ["txtUid"] = site.Admin, ["txtPwd"] = "wrong", ["Button1"] = "登录" }));
         foreach (var p in new[] { "95shop", "left", "shop/omanage", "system/config" }) Assert.Equal(NoLogin, b.Get("admin/" + p + ".aspx"));
+        Assert.Equal("utf-8", b.Raw("admin/left.aspx").Content.Headers.ContentType.CharSet);
         site.AdminBrowser(b: b);
         var frame = b.Get("admin/95shop.aspx");
         foreach (var f in new[] { "top.aspx", "left.aspx", "system/default.aspx" }) Assert.Contains("src=\"" + f + "\"", frame);
