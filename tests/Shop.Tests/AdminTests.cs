@@ -101,13 +101,16 @@ public class AdminTests(Site site) : IDisposable
         f["txt10"] = WebUtility.HtmlDecode(Regex.Match(page, "<textarea[^>]*>([^<]*)<").Groups[1].Value);
         f["url"] = WebUtility.HtmlDecode(Regex.Match(page, "name=\"url\" id=\"url\" type=\"text\" value=\"([^\"]*)\"").Groups[1].Value);
         foreach (var c in Cells(page, "name=\"(\\w+)\" checked=\"checked\"")) f[c] = "on";
-        var freight = f["txt11"];
-        f["txt11"] = "13";
+        var (freight, keys, logo) = (f["txt11"], f["txt8"], f["url"]);
+        (f["txt11"], f["txt8"], f["url"]) = ("13", "kw" + n, "/images/logo" + n + ".gif");
         f["btn_ok"] = "保存";
         try
         {
             Assert.Contains("设置成功", b.PostBack("admin/system/config.aspx", page, f));
             Assert.Contains("<yunfei>13</yunfei>", File.ReadAllText(Path.Combine(site.Web, "attached", "web.xml")));
+            var home = site.Browser().Get("aspx/mbindex.aspx");
+            Assert.Contains("<meta name=\"keywords\" content=\"kw" + n + "\" />", home);
+            Assert.Contains("<img src=\"/images/logo" + n + ".gif\" />", home);
             var pid = Insert("insert into cp(s_mc,s_lb,s_logo,s_jg,s_fre) values(@n,0,'x',5,20)", ("@n", "fr" + n));
             var shopper = site.Browser();
             shopper.Get("cart/buy.aspx?productId=" + pid + "&qty=1");
@@ -115,7 +118,7 @@ public class AdminTests(Site site) : IDisposable
         }
         finally
         {
-            f["txt11"] = freight;
+            (f["txt11"], f["txt8"], f["url"]) = (freight, keys, logo);
             b.Submit("admin/system/config.aspx", f);
         }
     }

@@ -4,7 +4,7 @@
 <%@ Register Src="~/control/hotProduct.ascx" TagName="hotProduct" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>
-<head><meta charset="utf-8" /><title><%= Application["title"] %></title></head>
+<head><meta charset="utf-8" /><title><%= Application["title"] %></title><meta name="keywords" content="<%= Application["keys"] %>" /><meta name="description" content="<%= Application["des"] %>" /></head>
 <body>
 <uc:header ID="header1" runat="server" />
 <div class="banner"><%= bannerbox %></div>
